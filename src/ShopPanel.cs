@@ -1,0 +1,12 @@
+using UnityEngine;
+using Protocol;
+using BaseProtocol;
+using UnityEngine.UI;
+
+
+/// <summary>
+/// 商城界面
+/// </summary>
+public class ShopPanel : MonoBehaviour
+{
+}

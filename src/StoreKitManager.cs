@@ -1,0 +1,10 @@
+using UnityEngine;
+using IAPPARM;
+using LitJson;
+
+/// <summary>
+/// Holds no members or behaviour.
+/// </summary>
+public class StoreKitManager : MonoBehaviour 
+{
+}
