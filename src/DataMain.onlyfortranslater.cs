@@ -1,4 +1,3 @@
-using GProto;
 using System.Collections.Generic;
 using System;
 using UnityEngine.UI;

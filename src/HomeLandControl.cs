@@ -1,5 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
+using LuaFramework;
 using System.Collections;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

@@ -1,4 +1,3 @@
-using GProto;
 using LuaFramework;
 using UnityEngine;
 using UnityEngine.UI;

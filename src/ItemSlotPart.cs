@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using ConfigManager;
-using KickoutFromGame;
 
 public class ItemSlotPart : MonoBehaviour {
     public Image slotBackground;

@@ -4,8 +4,6 @@
 using UnityEngine;
 using UnityEngine.U2D;
 using System.Collections;
-using Protocol;
-using BaseProtocol;
 using LitJson;
 using LuaFramework;
 using cn.sharesdk;
@@ -244,7 +242,7 @@ public class LoginPanel : MonoBehaviour
         }
         if (m_curLoginPlatformType == PlatformType.WeChat)
         {
-            ServerMain.Send(new WeixinLoginForShareSDKRequest
+            ServerMain.Send<GenLoginResponse>(new WeixinLoginForShareSDKRequest
             {
                 openid = (string)data["openid"],
                 unionid = (string)data["unionid"],
@@ -264,7 +262,7 @@ public class LoginPanel : MonoBehaviour
 				// is handled.
 				string url = test.picture.data.url;
 				url = UrlEncode(url);
-				ServerMain.Send(new FacebookLoginForShareSDKRequest
+				ServerMain.Send<GenLoginResponse>(new FacebookLoginForShareSDKRequest
 				                {
 					facebookid = id,
 					last_login_device = getLoginDevice(),

@@ -222,7 +222,7 @@ public class MapMain : MonoBehaviour
 
             if (Input.location.status == LocationServiceStatus.Running)
             {
-                LocationInfo data = Input.location.lastData;
+                UnityEngine.LocationInfo data = Input.location.lastData;
                 // Device coordinates are converted with VectorD.wgs2GCJ before use.
                 call.Invoke(VectorD.wgs2GCJ(data.longitude, data.latitude));
             } else

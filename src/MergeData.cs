@@ -10,4 +10,5 @@ public class MergeData
     public List<UserItem> items; //道具集合
     public StarCoreGameInfo starCoreGame; //怪兽星魂合体游戏
     public string uid; //用户ID
+    public int merged_conf; //合成得到的道具配置id
 }

@@ -1,7 +1,5 @@
 using LuaFramework;
 using UnityEngine;
-using KickoutFromGame;
-using static GetHero;
 
 public static class OriginalUtil
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// Both methods do nothing, so a call costs only its arguments.
+/// Every method does nothing, so a call costs only its arguments.
 /// </summary>
 public static class PersonalLog 
 {
@@ -10,5 +10,8 @@ public static class PersonalLog
 	}
 
 	public static void JYY(object s, Object o = null){
+	}
+
+	public static void ZALLETIX(object s, Object o = null){
 	}
 }

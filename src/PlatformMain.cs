@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Runtime.InteropServices;
 using cn.sharesdk.unity3d;
-using Debugger;
 using LuaFramework;
 using System;
 

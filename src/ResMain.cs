@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Debugger;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine.Networking;

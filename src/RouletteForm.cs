@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Protocol;
 
 /// <summary>
 /// Roulette form component with no members.

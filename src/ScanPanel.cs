@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using UnityEngine;
+using LuaFramework;
 using System.Collections;
 using UnityEngine.UI;
 using ZXing;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Protocol;
-using BaseProtocol;
 using UnityEngine.UI;
 
 

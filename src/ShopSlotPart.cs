@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-using Protocol;
-using BaseProtocol;
 
 /// <summary>
 /// Item slot with cost icon, cost amount, cost group and a limit label for the shop.

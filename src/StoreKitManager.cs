@@ -1,5 +1,4 @@
 using UnityEngine;
-using IAPPARM;
 using LitJson;
 
 /// <summary>

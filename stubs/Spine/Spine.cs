@@ -1,0 +1,138 @@
+// Stand-in for the Spine runtime (not its code): a skeleton records the animation set on each track
+// and its skin; an animation lasts one second of frames, then fires its events and Complete.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Spine
+{
+    public class Event { public string Name; public Event(string name) { Name = name; } }
+    public class TrackEntry
+    {
+        public string AnimationName;
+        public bool Loop;
+        public float Delay;
+        public int TrackIndex;
+        public delegate void TrackEntryDelegate(TrackEntry entry);
+        public event TrackEntryDelegate Start, Complete, End;
+        public float AnimationStart;
+        public Spine.Animation Animation => new Spine.Animation { Name = AnimationName };
+        internal void FireStart() => Start?.Invoke(this);
+        internal void FireComplete() => Complete?.Invoke(this);
+        internal void FireEnd() => End?.Invoke(this);
+    }
+    public class Animation { public string Name; public float Duration = 1f; }
+    public class AnimationStateData { public float defaultMix; }
+    public class SkeletonData { public Animation FindAnimation(string name) => new Animation { Name = name }; }
+    public class Skin { public string Name; }
+    public class SlotData { public string name; }
+    public class Attachment { public string Name; }
+    public class MeshAttachment : Attachment
+    {
+        public object RendererObject;
+        public float Width, Height;
+        public float RegionU, RegionV, RegionU2, RegionV2;
+        public float[] UVs, RegionUVs;
+        public void UpdateUVs() { }
+    }
+    public class Slot { public SlotData data = new SlotData(); public Attachment attachment; }
+    public class Skeleton
+    {
+        public readonly List<Slot> slots = new List<Slot>();
+        public Skeleton() { }
+        public Skeleton(SkeletonData data) { }
+        public Slot FindSlot(string name) => slots.Find(s => s.data.name == name);
+        public string SkinName { get; private set; } = "default";
+        public float ScaleX = 1, ScaleY = 1;
+        public SkeletonData Data { get; } = new SkeletonData();
+        public Skin Skin => new Skin { Name = SkinName };
+        public void SetSkin(string name) { SkinName = name; }
+        public void SetSlotsToSetupPose() { }
+        public void SetToSetupPose() { }
+        public void SetAttachment(string slot, string attachment) { }
+    }
+    public class AnimationState
+    {
+        public delegate void TrackEntryDelegate(TrackEntry entry);
+        public delegate void TrackEntryEventDelegate(TrackEntry entry, Event e);
+        public event TrackEntryDelegate Start, Complete, End;
+        public event TrackEntryEventDelegate Event;
+        public AnimationStateData Data { get; } = new AnimationStateData();
+        readonly Dictionary<int, (TrackEntry entry, float started)> tracks = new Dictionary<int, (TrackEntry, float)>();
+        readonly List<(TrackEntry entry, float at)> queued = new List<(TrackEntry, float)>();
+        /// <summary>Every animation set, "track:name", in order.</summary>
+        public readonly List<string> History = new List<string>();
+        public TrackEntry SetAnimation(int track, string name, bool loop)
+        {
+            var e = new TrackEntry { AnimationName = name, Loop = loop, TrackIndex = track };
+            tracks[track] = (e, Time.time);
+            History.Add(track + ":" + name);
+            e.FireStart(); Start?.Invoke(e);
+            return e;
+        }
+        public TrackEntry SetAnimation(int track, Animation a, bool loop) => SetAnimation(track, a.Name, loop);
+        public TrackEntry AddAnimation(int track, string name, bool loop, float delay)
+        {
+            var e = new TrackEntry { AnimationName = name, Loop = loop, Delay = delay, TrackIndex = track };
+            queued.Add((e, Time.time + delay));
+            return e;
+        }
+        public TrackEntry GetCurrent(int track) => tracks.TryGetValue(track, out var t) ? t.entry : null;
+        public void ClearTracks() { tracks.Clear(); queued.Clear(); }
+        public void ClearTrack(int t) { tracks.Remove(t); }
+        /// <summary>Advances: an animation ends one second after it starts, with its event and Complete.</summary>
+        public void Update(float now)
+        {
+            foreach (var q in queued.ToArray())
+                if (q.at <= now) { queued.Remove(q); tracks[q.entry.TrackIndex] = (q.entry, now); History.Add(q.entry.TrackIndex + ":" + q.entry.AnimationName); q.entry.FireStart(); Start?.Invoke(q.entry); }
+            foreach (var kv in new List<KeyValuePair<int, (TrackEntry entry, float started)>>(tracks))
+            {
+                if (now - kv.Value.started < 1f) continue;
+                var e = kv.Value.entry;
+                Event?.Invoke(e, new Spine.Event(e.AnimationName));
+                e.FireComplete(); Complete?.Invoke(e);
+                if (e.Loop) tracks[kv.Key] = (e, now);
+                else { tracks.Remove(kv.Key); e.FireEnd(); End?.Invoke(e); }
+            }
+        }
+    }
+}
+
+namespace Spine.Unity
+{
+    public interface IAnimationStateComponent { AnimationState AnimationState { get; } }
+    public interface ISkeletonComponent { Skeleton Skeleton { get; } }
+    public class SkeletonDataAsset : ScriptableObject
+    {
+        readonly AnimationStateData data = new AnimationStateData();
+        public AnimationStateData GetAnimationStateData() => data;
+        public SkeletonData GetSkeletonData(bool quiet) => new SkeletonData();
+    }
+    public class SkeletonGraphic : UnityEngine.UI.MaskableGraphic, IAnimationStateComponent, ISkeletonComponent
+    {
+        public SkeletonDataAsset skeletonDataAsset = new SkeletonDataAsset();
+        public string startingAnimation = "";
+        public bool startingLoop;
+        public float timeScale = 1f;
+        public bool freeze;
+        AnimationState state;
+        Skeleton skeleton;
+        public AnimationState AnimationState => state ??= new AnimationState();
+        public Skeleton Skeleton => skeleton ??= new Skeleton();
+        public void Initialize(bool overwrite) { }
+        protected virtual void Update() { if (state != null) state.Update(Time.time); }
+    }
+    public class SkeletonAnimation : MonoBehaviour, IAnimationStateComponent, ISkeletonComponent
+    {
+        public SkeletonDataAsset skeletonDataAsset = new SkeletonDataAsset();
+        public string AnimationName;
+        public bool loop;
+        public float timeScale = 1f;
+        AnimationState state;
+        Skeleton skeleton;
+        public AnimationState AnimationState => state ??= new AnimationState();
+        public Skeleton Skeleton => skeleton ??= new Skeleton();
+        public AnimationState state2 => AnimationState;
+        protected virtual void Update() { if (state != null) state.Update(Time.time); }
+    }
+}

@@ -1,0 +1,259 @@
+// Stand-in for the Unity engine (not Unity's code): input and devices. They keep what is set and
+// give what a setting supplies: a GPS fix (GAME_GPS="lat,lng"), gyro/acceleration (GAME_GYRO,
+// GAME_ACCEL as "x,y,z"), a camera frame from an image file (GAME_CAMERA_IMAGE), touches and keys
+// set by the player. AndroidJavaClass hands static calls to a handler the start registers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public TouchPhase phase { get; set; }
+        public int tapCount { get; set; }
+    }
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Mouse0 = 323, Mouse1, Mouse2
+    }
+    public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }
+    public struct LocationInfo
+    {
+        public float latitude { get; internal set; }
+        public float longitude { get; internal set; }
+        public float altitude { get; internal set; }
+        public float horizontalAccuracy { get; internal set; }
+        public double timestamp { get; internal set; }
+    }
+    public class LocationService
+    {
+        public LocationServiceStatus status { get; private set; } = LocationServiceStatus.Stopped;
+        public bool isEnabledByUser => Environment.GetEnvironmentVariable("GAME_GPS") != null || Input.GpsFix != null;
+        public void Start() => Start(10f, 10f);
+        public void Start(float accuracy, float distance) { status = isEnabledByUser ? LocationServiceStatus.Running : LocationServiceStatus.Failed; }
+        public void Stop() { status = LocationServiceStatus.Stopped; }
+        public LocationInfo lastData
+        {
+            get
+            {
+                var fix = Input.GpsFix ?? Parse(Environment.GetEnvironmentVariable("GAME_GPS"));
+                return fix == null ? new LocationInfo() : new LocationInfo { latitude = fix[0], longitude = fix[1], horizontalAccuracy = 5, timestamp = Time.time };
+            }
+        }
+        internal static float[] Parse(string s) => string.IsNullOrEmpty(s) ? null : s.Split(',').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+    }
+    public class Gyroscope
+    {
+        public bool enabled { get; set; }
+        Vector3 G => Input.Gravity ?? (LocationService.Parse(Environment.GetEnvironmentVariable("GAME_GYRO")) is float[] f ? new Vector3(f[0], f[1], f[2]) : new Vector3(0, -1, 0));
+        public Vector3 gravity => G;
+        public Quaternion attitude => Quaternion.FromToRotation(new Vector3(0, 0, -1), G);
+        public Vector3 rotationRate => Vector3.zero;
+        public Vector3 userAcceleration => Vector3.zero;
+        public float updateInterval { get; set; }
+    }
+    public class Compass { public bool enabled { get; set; } public float trueHeading => 0; public float magneticHeading => 0; }
+
+    public static class Input
+    {
+        /// <summary>The fix the GPS reports, [lat, lng]; the GAME_GPS setting when null.</summary>
+        public static float[] GpsFix;
+        /// <summary>Gravity as the gyro reports it; GAME_GYRO when null.</summary>
+        public static Vector3? Gravity;
+        public static Vector3? Acceleration;
+        public static readonly List<Touch> Touches = new List<Touch>();
+        public static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
+        public static readonly HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
+        public static Vector3 MousePosition;
+        public static LocationService location { get; } = new LocationService();
+        public static Gyroscope gyro { get; } = new Gyroscope();
+        public static Compass compass { get; } = new Compass();
+        public static Vector3 acceleration => Acceleration ?? (LocationService.Parse(Environment.GetEnvironmentVariable("GAME_ACCEL")) is float[] f ? new Vector3(f[0], f[1], f[2]) : new Vector3(0, 0, -1));
+        public static Touch[] touches => Touches.ToArray();
+        public static int touchCount => Touches.Count;
+        public static Touch GetTouch(int i) => Touches[i];
+        public static bool touchSupported => true;
+        public static bool multiTouchEnabled { get; set; } = true;
+        public static Vector3 mousePosition => MousePosition;
+        public static bool GetKey(KeyCode k) => Keys.Contains(k);
+        public static bool GetKeyDown(KeyCode k) => KeysDown.Contains(k);
+        public static bool GetKeyUp(KeyCode k) => false;
+        public static bool GetMouseButton(int b) => Keys.Contains(KeyCode.Mouse0 + b);
+        public static bool GetMouseButtonDown(int b) => KeysDown.Contains(KeyCode.Mouse0 + b);
+        public static bool GetMouseButtonUp(int b) => false;
+        public static float GetAxis(string n) => 0f;
+        public static bool anyKeyDown => KeysDown.Count > 0;
+    }
+
+    public struct WebCamDevice
+    {
+        public string name { get; internal set; }
+        public bool isFrontFacing { get; internal set; }
+    }
+    /// <summary>Its frame is the image file GAME_CAMERA_IMAGE names (or the one the player sets), else black.</summary>
+    public sealed class WebCamTexture : Texture
+    {
+        public static string ImageFile;
+        public static WebCamDevice[] devices => new[] { new WebCamDevice { name = "back" }, new WebCamDevice { name = "front", isFrontFacing = true } };
+        public string deviceName { get; set; }
+        public bool isPlaying { get; private set; }
+        public bool didUpdateThisFrame => isPlaying;
+        public int videoRotationAngle => 0;
+        public bool videoVerticallyMirrored => false;
+        public float requestedFPS { get; set; }
+        public int requestedWidth { get; set; }
+        public int requestedHeight { get; set; }
+        Texture2D frame;
+        public WebCamTexture() { width = 640; height = 480; }
+        public WebCamTexture(string device) : this() { deviceName = device; }
+        public WebCamTexture(string device, int w, int h) : this(device) { requestedWidth = w; requestedHeight = h; }
+        public WebCamTexture(string device, int w, int h, int fps) : this(device, w, h) { }
+        Texture2D Frame()
+        {
+            var file = ImageFile ?? Environment.GetEnvironmentVariable("GAME_CAMERA_IMAGE");
+            var t = new Texture2D(640, 480);
+            if (file != null && File.Exists(file)) t.LoadImage(File.ReadAllBytes(file));
+            return t;
+        }
+        public void Play() { isPlaying = true; frame = Frame(); width = frame.width; height = frame.height; }
+        public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+        public Color32[] GetPixels32() { if (isPlaying) frame = Frame(); return (frame ?? Frame()).GetPixels32(); }
+        public Color32[] GetPixels32(Color32[] buffer) => GetPixels32();
+        public Color[] GetPixels() { if (isPlaying) frame = Frame(); return (frame ?? Frame()).GetPixels(); }
+        public Color[] GetPixels(int x, int y, int w, int h) => (frame ?? Frame()).GetPixels(x, y, w, h);
+        public Color GetPixel(int x, int y) => (frame ?? Frame()).GetPixel(x, y);
+        internal Texture2D Image => frame ?? Frame();
+    }
+
+    public static class Handheld
+    {
+        public static void Vibrate() { }
+        public static void PlayFullScreenMovie(string path) { }
+    }
+
+    /// <summary>Stands in for the Android Java side: static calls go to the handler registered for the class name.</summary>
+    public class AndroidJavaObject : IDisposable
+    {
+        public static readonly Dictionary<string, Func<string, object[], object>> Handlers = new Dictionary<string, Func<string, object[], object>>();
+        /// <summary>Every call made, "Class.method(args)".</summary>
+        public static readonly List<string> Calls = new List<string>();
+        protected readonly string className;
+        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        object Dispatch(string m, object[] args)
+        {
+            Calls.Add(className + "." + m + "(" + string.Join(",", args.Select(a => a?.ToString())) + ")");
+            Debug.Log("[android] " + className + "." + m);
+            return Handlers.TryGetValue(className, out var h) ? h(m, args) : null;
+        }
+        public void CallStatic(string m, params object[] args) => Dispatch(m, args);
+        public T CallStatic<T>(string m, params object[] args) => Dispatch(m, args) is T t ? t : default;
+        public void Call(string m, params object[] args) => Dispatch(m, args);
+        public T Call<T>(string m, params object[] args) => Dispatch(m, args) is T t ? t : default;
+        public T GetStatic<T>(string f) => Dispatch("get_" + f, new object[0]) is T t ? t : default;
+        public T Get<T>(string f) => Dispatch("get_" + f, new object[0]) is T t ? t : default;
+        public void Dispose() { }
+    }
+    public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
+}
+
+namespace UnityEngine.Video
+{
+    public enum VideoSource { VideoClip, Url }
+    public sealed class VideoClip : Object { public double length { get; set; } = 10; }
+    /// <summary>Plays nothing: time runs while it plays and loopPointReached fires at the clip's end.</summary>
+    public sealed class VideoPlayer : Behaviour
+    {
+        public delegate void EventHandler(VideoPlayer source);
+        public event EventHandler loopPointReached;
+        public event EventHandler prepareCompleted;
+        public VideoSource source { get; set; }
+        public VideoClip clip { get; set; }
+        public string url { get; set; }
+        public bool isLooping { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public bool isPlaying { get; private set; }
+        public bool isPrepared => true;
+        public double time { get; set; }
+        public RenderTexture targetTexture { get; set; }
+        public Texture texture => targetTexture;
+        public double length => clip?.length ?? 10;
+        float lastFrame;
+        public void Play() { isPlaying = true; lastFrame = Time.time; Runtime.Delay(0, Tick); }
+        void Tick()
+        {
+            if (!isPlaying || destroyed) return;
+            time += Time.time - lastFrame; lastFrame = Time.time;
+            if (time >= length) { isPlaying = isLooping; if (isLooping) time = 0; loopPointReached?.Invoke(this); }
+            if (isPlaying) Runtime.Delay(0, Tick);
+        }
+        public void Pause() { isPlaying = false; }
+        public void Stop() { isPlaying = false; time = 0; }
+        public void Prepare() { prepareCompleted?.Invoke(this); }
+    }
+}
+
+namespace UnityEngine.Playables
+{
+    public struct PlayableGraph { }
+    public struct Playable { public static Playable Null => new Playable(); }
+    public struct FrameData { public float deltaTime; public float effectiveWeight; }
+    public interface IPlayableBehaviour { }
+    public abstract class PlayableBehaviour : IPlayableBehaviour
+    {
+        public virtual void OnGraphStart(Playable playable) { }
+        public virtual void OnBehaviourPlay(Playable playable, FrameData info) { }
+        public virtual void OnBehaviourPause(Playable playable, FrameData info) { }
+        public virtual void ProcessFrame(Playable playable, FrameData info, object playerData) { }
+    }
+    public struct ScriptPlayable<T> where T : class, IPlayableBehaviour, new()
+    {
+        T behaviour;
+        public static ScriptPlayable<T> Create(PlayableGraph graph, T template) => new ScriptPlayable<T> { behaviour = template ?? new T() };
+        public static ScriptPlayable<T> Create(PlayableGraph graph) => new ScriptPlayable<T> { behaviour = new T() };
+        public T GetBehaviour() => behaviour;
+        public static implicit operator Playable(ScriptPlayable<T> p) => new Playable();
+    }
+    public abstract class PlayableAsset : ScriptableObject
+    {
+        public abstract Playable CreatePlayable(PlayableGraph graph, GameObject owner);
+        public virtual double duration => 1;
+    }
+    public class PlayableDirector : Behaviour { public void Play() { } public void Stop() { } public double time { get; set; } }
+}
+
+namespace UnityEngine.Timeline
+{
+    [Flags] public enum ClipCaps { None = 0, Looping = 1, Extrapolation = 2, ClipIn = 4, SpeedMultiplier = 8, Blending = 16, All = 31 }
+    public interface ITimelineClipAsset { ClipCaps clipCaps { get; } }
+    public class TrackAsset : Playables.PlayableAsset { public override Playables.Playable CreatePlayable(Playables.PlayableGraph g, GameObject o) => new Playables.Playable(); }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum CompareFunction { Disabled, Never, Less, Equal, LessEqual, Greater, NotEqual, GreaterEqual, Always }
+    public enum StencilOp { Keep, Zero, Replace, IncrementSaturate, DecrementSaturate, Invert, IncrementWrap, DecrementWrap }
+    [Flags] public enum ColorWriteMask { Alpha = 1, Blue = 2, Green = 4, Red = 8, All = 15 }
+    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+}
+
+namespace UnityEngine.Serialization
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string old) { } }
+}
+
+namespace UnityEngine.iOS
+{
+    public enum DeviceGeneration { Unknown, iPhoneX = 37 }
+    public static class Device { public static DeviceGeneration generation => DeviceGeneration.Unknown; }
+}

@@ -1,0 +1,229 @@
+// Stand-in for the Unity engine (not Unity's code): scenes, Application, Debug, PlayerPrefs (kept in
+// a file), Screen, SystemInfo.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+        public bool isLoaded => true;
+        public bool IsValid() => name != null;
+        public GameObject[] GetRootGameObjects() => SceneManager.AllRoots().ToArray();
+    }
+
+    public static class SceneManager
+    {
+        static readonly List<GameObject> roots = new List<GameObject>();
+        static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+        static Scene active = new Scene { name = "" };
+        static string pending;
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+
+        /// <summary>The start registers how each scene is built, since there are no scene files.</summary>
+        public static void Register(string name, Action build) => builders[name] = build;
+        internal static void AddRoot(GameObject go) { if (!roots.Contains(go)) roots.Add(go); }
+        internal static void RemoveRoot(GameObject go) => roots.Remove(go);
+        internal static List<GameObject> AllRoots() => roots.Where(r => !r.destroyed).ToList();
+        internal static void ResetScenes() { roots.Clear(); pending = null; active = new Scene { name = "" }; }
+        public static Scene GetActiveScene() => active;
+        public static int sceneCount => 1;
+
+        public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
+        public static void LoadScene(string name, LoadSceneMode mode)
+        {
+            if (!builders.ContainsKey(name)) throw new ArgumentException("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+            pending = name;
+        }
+        public static void LoadScene(int index) => LoadScene(builders.Keys.ElementAt(index));
+        public static AsyncOperation LoadSceneAsync(string name)
+        {
+            LoadScene(name);
+            var op = new AsyncOperation();
+            Runtime.Post(() => op.isDone = true);
+            return op;
+        }
+
+        /// <summary>Loads the scene now: the old scene's objects go (but DontDestroyOnLoad ones), the new one is built.</summary>
+        public static void LoadNow(string name)
+        {
+            foreach (var root in AllRoots().Where(r => !r.dontDestroy)) root.DestroyNow();
+            active = new Scene { name = name, buildIndex = builders.Keys.ToList().IndexOf(name) };
+            builders[name]();
+            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
+        }
+        internal static void ApplyPendingLoad()
+        {
+            if (pending == null) return;
+            var name = pending;
+            pending = null;
+            LoadNow(name);
+        }
+    }
+}
+
+namespace UnityEngine
+{
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public static class Application
+    {
+        static string root = AppContext.BaseDirectory;
+        /// <summary>Where the Assets folder copied beside the build is; a setting may point elsewhere.</summary>
+        public static string dataPath => Environment.GetEnvironmentVariable("GAME_DATA_PATH") ?? Path.Combine(root, "Assets").Replace('\\', '/');
+        public static string streamingAssetsPath => dataPath + "/StreamingAssets";
+        public static string persistentDataPath
+        {
+            get
+            {
+                var p = Environment.GetEnvironmentVariable("GAME_PERSISTENT_PATH") ?? Path.Combine(Path.GetTempPath(), "game-persistent");
+                Directory.CreateDirectory(p);
+                return p.Replace('\\', '/');
+            }
+        }
+        public static string temporaryCachePath => persistentDataPath;
+        public static bool isEditor => Environment.GetEnvironmentVariable("GAME_EDITOR") == "1";
+        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
+        public static bool isPlaying => true;
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+        public static string identifier { get; set; } = "com.game.client";
+        public static string productName { get; set; } = "Game";
+        public static string companyName { get; set; } = "Game";
+        public static string version { get; set; } = "1.0.0";
+        public static string unityVersion => "2019.4.0f1";
+        public static int targetFrameRate { get; set; } = 30;
+        public static bool runInBackground { get; set; }
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.ChineseSimplified;
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        /// <summary>Every URL opened, in order (the stand-in has no browser).</summary>
+        public static readonly List<string> OpenedURLs = new List<string>();
+        public static void OpenURL(string url) { OpenedURLs.Add(url); Debug.Log("[OpenURL] " + url); }
+        public static event Action<string, string, LogType> logMessageReceived;
+        internal static void Log(string msg, string trace, LogType type) => logMessageReceived?.Invoke(msg, trace, type);
+        public static bool QuitRequested { get; private set; }
+        public static void Quit() { QuitRequested = true; Debug.Log("[Application.Quit]"); }
+    }
+
+    public class UnityException : Exception { public UnityException() { } public UnityException(string m) : base(m) { } }
+    public static class QualitySettings { public static int antiAliasing { get; set; } public static int vSyncCount { get; set; } }
+    public static class ScreenCapture
+    {
+        /// <summary>Nothing renders on the stand-in: the capture is a blank screen-sized texture.</summary>
+        public static Texture2D CaptureScreenshotAsTexture() => new Texture2D(Screen.width, Screen.height);
+        public static void CaptureScreenshot(string file) => System.IO.File.WriteAllBytes(file, CaptureScreenshotAsTexture().EncodeToPNG());
+    }
+    public static class GUI
+    {
+        public static void Box(Rect r, string text) { }
+        public static void Label(Rect r, string text) { }
+        public static bool Button(Rect r, string text) => false;
+        public static bool Toggle(Rect r, bool v, string text) => v;
+        public static float HorizontalSlider(Rect r, float v, float min, float max) => v;
+    }
+    public static class Debug
+    {
+        /// <summary>Where log lines go; the player prints them, tests may collect them.</summary>
+        public static Action<LogType, string> Sink = (t, m) => Console.WriteLine((t == LogType.Log ? "" : "[" + t + "] ") + m);
+        static void Write(LogType t, object m)
+        {
+            var s = m?.ToString() ?? "Null";
+            Sink?.Invoke(t, s);
+            Application.Log(s, "", t);
+        }
+        public static void Log(object m) => Write(LogType.Log, m);
+        public static void Log(object m, Object context) => Write(LogType.Log, m);
+        public static void LogWarning(object m) => Write(LogType.Warning, m);
+        public static void LogWarning(object m, Object context) => Write(LogType.Warning, m);
+        public static void LogError(object m) => Write(LogType.Error, m);
+        public static void LogError(object m, Object context) => Write(LogType.Error, m);
+        public static void LogException(Exception e) => Write(LogType.Exception, e);
+        public static void LogException(Exception e, Object context) => Write(LogType.Exception, e);
+        public static void LogFormat(string f, params object[] a) => Write(LogType.Log, string.Format(f, a));
+        public static void LogFormat(Object c, string f, params object[] a) => Write(LogType.Log, string.Format(f, a));
+        public static void LogWarningFormat(string f, params object[] a) => Write(LogType.Warning, string.Format(f, a));
+        public static void LogWarningFormat(Object c, string f, params object[] a) => Write(LogType.Warning, string.Format(f, a));
+        public static void LogErrorFormat(string f, params object[] a) => Write(LogType.Error, string.Format(f, a));
+        public static void LogErrorFormat(Object c, string f, params object[] a) => Write(LogType.Error, string.Format(f, a));
+        public static void DrawLine(Vector3 a, Vector3 b) { }
+        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
+        public static void DrawRay(Vector3 a, Vector3 b) { }
+        public static void DrawRay(Vector3 a, Vector3 b, Color c) { }
+        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
+        public static bool isDebugBuild => true;
+    }
+
+    /// <summary>Kept in a JSON file under the persistent data path (or GAME_PREFS_FILE).</summary>
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, JsonElement> store;
+        static string FilePath => Environment.GetEnvironmentVariable("GAME_PREFS_FILE") ?? Path.Combine(Application.persistentDataPath, "playerprefs.json");
+        static Dictionary<string, JsonElement> Store
+        {
+            get
+            {
+                if (store == null)
+                {
+                    store = new Dictionary<string, JsonElement>();
+                    if (File.Exists(FilePath))
+                        store = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath)) ?? store;
+                }
+                return store;
+            }
+        }
+        static void Set(string key, object v) { Store[key] = JsonSerializer.SerializeToElement(v); Save(); }
+        public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Store)); }
+        /// <summary>Forgets the cached values so the file is read again (a new start of the app).</summary>
+        public static void Reload() { store = null; }
+        public static bool HasKey(string key) => Store.ContainsKey(key);
+        public static void DeleteKey(string key) { Store.Remove(key); Save(); }
+        public static void DeleteAll() { Store.Clear(); Save(); }
+        public static void SetString(string key, string v) => Set(key, v);
+        public static void SetInt(string key, int v) => Set(key, v);
+        public static void SetFloat(string key, float v) => Set(key, v);
+        public static string GetString(string key) => GetString(key, "");
+        public static string GetString(string key, string def) => Store.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.String ? e.GetString() : def;
+        public static int GetInt(string key) => GetInt(key, 0);
+        public static int GetInt(string key, int def) => Store.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out var i) ? i : def;
+        public static float GetFloat(string key) => GetFloat(key, 0f);
+        public static float GetFloat(string key, float def) => Store.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : def;
+    }
+
+    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public static class Screen
+    {
+        public static int width { get; set; } = 1080;
+        public static int height { get; set; } = 1920;
+        public static float dpi => 320;
+        public static Rect safeArea => new Rect(0, 0, width, height);
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
+        public static int sleepTimeout { get; set; }
+        public static bool fullScreen { get; set; } = true;
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
+    }
+    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+
+    public enum DeviceType { Unknown, Handheld, Console, Desktop }
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier => "stand-in-device";
+        public static string deviceModel => "stand-in";
+        public static string deviceName => "stand-in";
+        public static string operatingSystem => "Android OS 10 / API-29";
+        public static DeviceType deviceType => DeviceType.Handheld;
+        public static int systemMemorySize => 4096;
+        public static bool supportsGyroscope => true;
+        public static bool supportsLocationService => true;
+        public static bool supportsImageEffects => true;
+        public static bool supportsRenderTextures => true;
+        public static string graphicsDeviceName => "stand-in";
+    }
+}
