@@ -137,10 +137,10 @@ public static UIMain instance;
 
     public static void CloseForm(GameObject go)
     {
-        // Compares with the last entry, although the newest form sits at index 0.
-        if (forms[forms.Count - 1] == go && forms.Count > 1)
+        // Closing the newest form (index 0) shows the one below it again.
+        if (forms[0] == go && forms.Count > 1)
         {
-            forms[forms.Count - 2].SetActive(true);
+            forms[1].SetActive(true);
         }
         forms.Remove(go);
         Destroy(go);

@@ -11,8 +11,6 @@ namespace LuaFramework
     /// </summary>
     public static class Util
     {
-        static string[] m_ServerPaths;
-
         /// <summary>
         /// 取得数据存放目录
         /// </summary>
@@ -31,19 +29,8 @@ namespace LuaFramework
 
         static string ServerPath(int line)
         {
-            if (m_ServerPaths == null)
-            {
-                m_ServerPaths = File.ReadAllLines(Application.streamingAssetsPath + "/config/serverpaths.txt");
-            }
-            return line < m_ServerPaths.Length ? m_ServerPaths[line].Trim() : "";
-        }
-
-        /// <summary>
-        /// 重新读取serverpaths.txt
-        /// </summary>
-        public static void ReloadServerPaths()
-        {
-            m_ServerPaths = null;
+            string[] lines = File.ReadAllLines(Application.streamingAssetsPath + "/config/serverpaths.txt");
+            return line < lines.Length ? lines[line].Trim() : "";
         }
 
         public static string GetCorePath()

@@ -170,7 +170,7 @@ end
             a();
             L.Pop(1);
         }
-        public void RegFunction(string name, LuaCSFunction f) => WithClass(() => { PushFunction(f); L.SetField(-2, name); });
+        public void RegFunction(string name, LuaCSFunction f) => WithClass(() => { L.PushString(name); PushFunction(f); L.RawSet(-3); });
         public void RegVar(string name, LuaCSFunction get, LuaCSFunction set) => WithClass(() =>
         {
             if (get != null) { L.GetField(-1, ".get"); PushFunction(get); L.SetField(-2, name); L.Pop(1); }

@@ -490,7 +490,13 @@ namespace UnityEngine
         {
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
-            if (v is Events.UnityEventBase) return Activator.CreateInstance(v.GetType());
+            if (v is Events.UnityEventBase ev)
+            {
+                var ne = (Events.UnityEventBase)Activator.CreateInstance(v.GetType());
+                foreach (var p in ev.persistent)
+                    ne.persistent.Add(new Events.PersistentCall { target = p.target != null && map.TryGetValue(p.target, out var pt) ? pt : p.target, method = p.method, argument = p.argument });
+                return ne;
+            }
             var t = v.GetType();
             if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType) return v;
             if (depth > 6) return v;

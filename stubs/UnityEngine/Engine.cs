@@ -25,6 +25,8 @@ namespace UnityEngine.SceneManagement
         static Scene active = new Scene { name = "" };
         static string pending;
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
+        /// <summary>Stand-in hook: raised while the old scene's objects still stand, before a load replaces them.</summary>
+        public static event Action<Scene> sceneUnloading;
 
         /// <summary>The start registers how each scene is built, since there are no scene files.</summary>
         public static void Register(string name, Action build) => builders[name] = build;
@@ -53,6 +55,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>Loads the scene now: the old scene's objects go (but DontDestroyOnLoad ones), the new one is built.</summary>
         public static void LoadNow(string name)
         {
+            if (active.name != "") sceneUnloading?.Invoke(active);
             foreach (var root in AllRoots().Where(r => !r.dontDestroy)) root.DestroyNow();
             active = new Scene { name = name, buildIndex = builders.Keys.ToList().IndexOf(name) };
             builders[name]();

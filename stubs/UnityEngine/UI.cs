@@ -11,33 +11,54 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1>(T0 a, T1 b);
     public delegate void UnityAction<T0, T1, T2>(T0 a, T1 b, T2 c);
 
+    /// <summary>A listener set in the layout (the inspector's list): a method on an object of the same tree.</summary>
+    public class PersistentCall
+    {
+        public Object target;
+        public string method;
+        public object argument;
+        internal void Invoke(object[] eventArgs)
+        {
+            if (target == null) return;
+            foreach (var m in target.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public).Where(m => m.Name == method))
+            {
+                var ps = m.GetParameters();
+                if (ps.Length == 0) { m.Invoke(target, null); return; }
+                if (ps.Length == 1 && argument != null) { m.Invoke(target, new[] { Convert.ChangeType(argument, ps[0].ParameterType) }); return; }
+                if (ps.Length == eventArgs.Length) { m.Invoke(target, eventArgs); return; }
+            }
+            throw new MissingMethodException(target.GetType().Name, method);
+        }
+    }
     public abstract class UnityEventBase
     {
         protected readonly List<Delegate> calls = new List<Delegate>();
+        internal List<PersistentCall> persistent = new List<PersistentCall>();
         public int ListenerCount => calls.Count;
         public void RemoveAllListeners() => calls.Clear();
-        public int GetPersistentEventCount() => 0;
+        public int GetPersistentEventCount() => persistent.Count;
+        protected void InvokePersistent(params object[] args) { foreach (var p in persistent.ToArray()) p.Invoke(args); }
     }
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction a) => calls.Add(a);
         public void RemoveListener(UnityAction a) { var i = calls.LastIndexOf(a); if (i >= 0) calls.RemoveAt(i); }
-        public void Invoke() { foreach (UnityAction a in calls.ToArray()) a(); }
+        public void Invoke() { InvokePersistent(); foreach (UnityAction a in calls.ToArray()) a(); }
     }
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> a) => calls.Add(a);
         public void RemoveListener(UnityAction<T0> a) { var i = calls.LastIndexOf(a); if (i >= 0) calls.RemoveAt(i); }
-        public void Invoke(T0 v) { foreach (UnityAction<T0> a in calls.ToArray()) a(v); }
+        public void Invoke(T0 v) { InvokePersistent(v); foreach (UnityAction<T0> a in calls.ToArray()) a(v); }
     }
     [Serializable]
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> a) => calls.Add(a);
         public void RemoveListener(UnityAction<T0, T1> a) { var i = calls.LastIndexOf(a); if (i >= 0) calls.RemoveAt(i); }
-        public void Invoke(T0 v, T1 w) { foreach (UnityAction<T0, T1> a in calls.ToArray()) a(v, w); }
+        public void Invoke(T0 v, T1 w) { InvokePersistent(v, w); foreach (UnityAction<T0, T1> a in calls.ToArray()) a(v, w); }
     }
 }
 

@@ -1,0 +1,293 @@
+// The player's typed commands: what a touch or the Lua scripts would do.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using LuaInterface;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static class Shell
+    {
+        /// <summary>Game seconds of frames run after each command.</summary>
+        public static float SettleSeconds = 0.3f;
+
+        public const string Help = @"commands:
+  tree [PATH]             the active hierarchy (with texts)
+  click PATH              a tap on the object
+  type PATH TEXT          types into an InputField
+  drag PATH DX DY [DROP]  drags the object by DX,DY (over DROP, where it is dropped)
+  wait SECONDS            runs frames
+  call Type.Member ARGS   calls a static method, or sets (shows) a static field
+  lua CHUNK               runs Lua in the main Lua state
+  quit";
+
+        /// <summary>Runs one command line; returns what it prints.</summary>
+        public static string Execute(string line)
+        {
+            line = line.Trim();
+            if (line == "" || line.StartsWith("#")) return "";
+            var sp = line.IndexOf(' ');
+            var cmd = sp < 0 ? line : line.Substring(0, sp);
+            var rest = sp < 0 ? "" : line.Substring(sp + 1).Trim();
+            try
+            {
+                string output;
+                switch (cmd)
+                {
+                    case "tree": output = Tree(rest); break;
+                    case "click": output = Click(rest); break;
+                    case "type": output = TypeText(rest); break;
+                    case "drag": output = Drag(rest); break;
+                    case "wait": Runtime.Run(float.Parse(rest, CultureInfo.InvariantCulture)); return "";
+                    case "call": output = Call(rest); break;
+                    case "lua": output = Lua(rest); break;
+                    case "help": return Help;
+                    default: return "unknown command: " + cmd + "\n" + Help;
+                }
+                Runtime.Run(SettleSeconds);
+                return output;
+            }
+            catch (Exception e)
+            {
+                var inner = e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e;
+                return "error: " + inner.GetType().Name + ": " + inner.Message;
+            }
+        }
+
+        /// <summary>An object by path: "Root/Child/..." from a scene root, or a bare name anywhere.</summary>
+        public static GameObject Find(string path, bool includeInactive = false)
+        {
+            path = path.Trim().Trim('/');
+            var parts = path.Split('/');
+            foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects())
+            {
+                if (root.name != parts[0]) continue;
+                var t = Walk(root.transform, parts, 1, includeInactive);
+                if (t != null) return t.gameObject;
+            }
+            if (parts.Length == 1)
+                foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects())
+                    foreach (var t in root.GetComponentsInChildren<Transform>(includeInactive))
+                        if (t.name == path) return t.gameObject;
+            return null;
+        }
+        /// <summary>Follows the path; among children of the same name an active one is taken first.</summary>
+        static Transform Walk(Transform t, string[] parts, int i, bool includeInactive)
+        {
+            if (i == parts.Length) return includeInactive || t.gameObject.activeInHierarchy ? t : null;
+            foreach (Transform c in t)
+                if (c.name == parts[i])
+                {
+                    var hit = Walk(c, parts, i + 1, includeInactive);
+                    if (hit != null) return hit;
+                }
+            return null;
+        }
+        static GameObject Need(string path) => Find(path) ?? throw new ArgumentException("no active object at " + path);
+
+        public static string Tree(string path)
+        {
+            var sb = new StringBuilder();
+            if (path == "")
+                foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects()) Print(root, 0, sb);
+            else Print(Find(path, true) ?? throw new ArgumentException("no object at " + path), 0, sb);
+            return sb.ToString().TrimEnd();
+        }
+        static void Print(GameObject go, int depth, StringBuilder sb)
+        {
+            if (!go.activeSelf) return;
+            sb.Append(new string(' ', depth * 2)).Append(go.name);
+            var comps = go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name).ToArray();
+            if (comps.Length > 0) sb.Append(" [").Append(string.Join(", ", comps)).Append(']');
+            var text = go.GetComponent<Text>();
+            if (text != null) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+            var input = go.GetComponent<InputField>();
+            if (input != null) sb.Append(" input=\"").Append(input.text).Append('"');
+            var toggle = go.GetComponent<Toggle>();
+            if (toggle != null) sb.Append(toggle.isOn ? " (on)" : " (off)");
+            var sel = go.GetComponent<Selectable>();
+            if (sel != null && !sel.interactable) sb.Append(" (disabled)");
+            var image = go.GetComponent<Image>();
+            if (image != null && image.sprite != null) sb.Append(" sprite=").Append(image.sprite.name);
+            sb.Append('\n');
+            foreach (Transform c in go.transform) Print(c.gameObject, depth + 1, sb);
+        }
+
+        static PointerEventData Pointer(GameObject go) => new PointerEventData(EventSystem.current) { pointerEnter = go, pointerPress = go, position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+
+        static string Click(string path)
+        {
+            var go = Need(path);
+            var e = Pointer(go);
+            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
+            var hit = ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerClickHandler);
+            return hit == null ? "nothing took the click on " + path : "";
+        }
+
+        static string TypeText(string rest)
+        {
+            var sp = rest.IndexOf(' ');
+            var path = sp < 0 ? rest : rest.Substring(0, sp);
+            var input = Need(path).GetComponent<InputField>() ?? throw new ArgumentException(path + " has no InputField");
+            input.Type(sp < 0 ? "" : rest.Substring(sp + 1));
+            return "";
+        }
+
+        static string Drag(string rest)
+        {
+            var a = Tokens(rest);
+            var go = Need(a[0]);
+            var delta = new Vector2(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture));
+            var drop = a.Count > 3 ? Need(a[3]) : null;
+            var e = Pointer(go);
+            e.pressPosition = e.position;
+            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.beginDragHandler);
+            e.dragging = true;
+            const int steps = 5;
+            for (int i = 0; i < steps; i++)
+            {
+                e.delta = delta / steps;
+                e.position += e.delta;
+                if (drop != null && i == steps - 1) e.pointerEnter = drop;
+                ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.dragHandler);
+                Runtime.Frame();
+            }
+            if (drop != null) ExecuteEvents.ExecuteHierarchy(drop, e, ExecuteEvents.dropHandler);
+            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.endDragHandler);
+            e.dragging = false;
+            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
+            return "";
+        }
+
+        static string Lua(string chunk)
+        {
+            var state = LuaClient.GetMainState() ?? throw new InvalidOperationException("the Lua state is not started (the Game scene starts it)");
+            state.DoString(chunk, "player");
+            return "";
+        }
+
+        /// <summary>Splits on spaces; "double quotes" keep spaces, \" and \\ escape.</summary>
+        public static List<string> Tokens(string s)
+        {
+            var list = new List<string>();
+            var cur = new StringBuilder();
+            bool quoted = false, any = false;
+            for (int i = 0; i < s.Length; i++)
+            {
+                char c = s[i];
+                if (c == '\\' && quoted && i + 1 < s.Length) { cur.Append(s[++i]); continue; }
+                if (c == '"') { quoted = !quoted; any = true; continue; }
+                if (c == ' ' && !quoted) { if (cur.Length > 0 || any) list.Add(cur.ToString()); cur.Clear(); any = false; continue; }
+                cur.Append(c);
+            }
+            if (cur.Length > 0 || any) list.Add(cur.ToString());
+            return list;
+        }
+
+        static Type FindType(string name)
+        {
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                var t = asm.GetType(name);
+                if (t != null) return t;
+            }
+            return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
+                .FirstOrDefault(t => t.Name == name) ?? throw new ArgumentException("no type " + name);
+        }
+
+        static string Call(string rest)
+        {
+            var args = Tokens(rest);
+            var target = args[0];
+            args.RemoveAt(0);
+            int dot = target.LastIndexOf('.');
+            var type = FindType(target.Substring(0, dot));
+            var member = target.Substring(dot + 1);
+            const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+            var field = type.GetField(member, flags);
+            if (field != null)
+            {
+                if (args.Count > 0) field.SetValue(null, Convert(args[0], field.FieldType));
+                return Show(field.GetValue(null));
+            }
+            var prop = type.GetProperty(member, flags);
+            if (prop != null)
+            {
+                if (args.Count > 0) prop.SetValue(null, Convert(args[0], prop.PropertyType));
+                return Show(prop.GetValue(null));
+            }
+            var method = type.GetMethods(flags).Where(m => m.Name == member && !m.IsGenericMethodDefinition)
+                .Where(m => m.GetParameters().Length >= args.Count && m.GetParameters().Count(p => !p.IsOptional && !p.IsDefined(typeof(ParamArrayAttribute))) <= args.Count)
+                .OrderBy(m => m.GetParameters().Length).FirstOrDefault()
+                ?? throw new ArgumentException($"no static {type.Name}.{member} taking {args.Count} arguments");
+            var ps = method.GetParameters();
+            var values = new object[ps.Length];
+            for (int i = 0; i < ps.Length; i++)
+            {
+                if (ps[i].IsDefined(typeof(ParamArrayAttribute)))
+                {
+                    var et = ps[i].ParameterType.GetElementType();
+                    var rem = args.Skip(i).Select(a => Convert(a, et)).ToArray();
+                    var arr = Array.CreateInstance(et, rem.Length);
+                    for (int j = 0; j < rem.Length; j++) arr.SetValue(rem[j], j);
+                    values[i] = arr;
+                    break;
+                }
+                values[i] = i < args.Count ? Convert(args[i], ps[i].ParameterType) : ps[i].DefaultValue;
+            }
+            var result = method.Invoke(null, values);
+            return method.ReturnType == typeof(void) ? "" : Show(result);
+        }
+
+        static string Show(object o)
+        {
+            if (o == null) return "null";
+            if (o is string s) return s;
+            if (o is System.Collections.IEnumerable e) return "[" + string.Join(", ", e.Cast<object>().Select(Show)) + "]";
+            var t = o.GetType();
+            if (t.IsPrimitive || t.IsEnum || o is UnityEngine.Object) return o.ToString();
+            return LitJson.JsonMapper.ToJson(o);
+        }
+
+        static LuaFunction LuaFunc(string source)
+        {
+            var state = LuaClient.GetMainState() ?? throw new InvalidOperationException("the Lua state is not started");
+            state.DoString("__player_arg = " + source, "call");
+            return state.GetFunction("__player_arg") ?? throw new ArgumentException("not a Lua function: " + source);
+        }
+
+        /// <summary>Converts a typed argument by the parameter's type.</summary>
+        public static object Convert(string a, Type t)
+        {
+            if (t == typeof(string)) return a;
+            if (a == "null") return null;
+            if (t == typeof(int)) return int.Parse(a, CultureInfo.InvariantCulture);
+            if (t == typeof(long)) return long.Parse(a, CultureInfo.InvariantCulture);
+            if (t == typeof(float)) return float.Parse(a, CultureInfo.InvariantCulture);
+            if (t == typeof(double)) return double.Parse(a, CultureInfo.InvariantCulture);
+            if (t == typeof(bool)) return bool.Parse(a);
+            if (t.IsEnum) return Enum.Parse(t, a);
+            if (t == typeof(LuaFunction)) return LuaFunc(a);
+            if (t == typeof(GameObject)) return Need(a);
+            if (t == typeof(Transform)) return Need(a).transform;
+            if (typeof(Component).IsAssignableFrom(t)) return Need(a).GetComponent(t) ?? throw new ArgumentException(a + " has no " + t.Name);
+            if (t == typeof(Action) || t == typeof(UnityEngine.Events.UnityAction))
+            {
+                var f = LuaFunc(a);
+                Action act = () => f.Call();
+                return t == typeof(Action) ? act : (object)new UnityEngine.Events.UnityAction(act);
+            }
+            if (t == typeof(object)) return a;
+            return System.Convert.ChangeType(a, t, CultureInfo.InvariantCulture);
+        }
+    }
+}
