@@ -58,6 +58,12 @@ namespace Game.Tests
             return output;
         }
 
+        /// <summary>A Lua function from source, run in the main Lua state.</summary>
+        public static LuaInterface.LuaFunction Lua(string source) => (LuaInterface.LuaFunction)Shell.Convert(source, typeof(LuaInterface.LuaFunction));
+
+        /// <summary>Runs frames until the condition holds (at most 10 game seconds); fails the test otherwise.</summary>
+        public static void Until(Func<bool> condition) => Assert.True(Runtime.RunUntil(condition, 10f));
+
         public static bool Logged(string text) { lock (Log) return Log.Any(l => l.Contains(text)); }
         public static string Tree(string path) => Shell.Tree(path);
     }

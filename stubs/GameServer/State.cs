@@ -1,0 +1,47 @@
+// Stand-in for the game's servers (not their code): the small in-memory state the answers are
+// computed from.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public class User
+    {
+        public string Uid, Token, Key, Username, Avatar = "";
+        /// <summary>Tokens of earlier logins: using one means the account signed in elsewhere.</summary>
+        public readonly List<string> OldTokens = new List<string>();
+        public bool Frozen;
+        public int Level = 1, NoviceConf, BagMaxConf = 1, Gender;
+        public List<int[]> Coins = new List<int[]> { new[] { 1, 100 }, new[] { 2, 1000 }, new[] { 3, 50 }, new[] { 4, 5 } };
+        public double Lat = 22.5431, Lng = 114.0579;
+        public string City = "深圳";
+        public int[] RegionPath = { 1, 44, 4403 };
+        public List<Dictionary<string, object>> Pets = new List<Dictionary<string, object>>();
+    }
+
+    public class State
+    {
+        readonly object gate = new object();
+        public readonly Dictionary<string, User> Users = new Dictionary<string, User>();
+        /// <summary>While set, every request is answered 203 with this notice.</summary>
+        public string Maintenance;
+        /// <summary>Every request seen, "METHOD path", in order.</summary>
+        public readonly List<string> Requests = new List<string>();
+
+        /// <summary>Adds a user from "uid,token,key[,username]".</summary>
+        public User AddUser(string spec)
+        {
+            var p = spec.Split(',');
+            var u = new User { Uid = p[0], Token = p[1], Key = p[2], Username = p.Length > 3 ? p[3] : "player" + p[0] };
+            u.Pets.Add(new Dictionary<string, object> { ["id"] = "pet" + u.Uid, ["uid"] = u.Uid, ["name"] = "Momo", ["breed"] = 1, ["star"] = 1, ["total_star"] = 1 });
+            lock (gate) Users[u.Uid] = u;
+            return u;
+        }
+
+        public User Find(string uid) { lock (gate) return uid != null && Users.TryGetValue(uid, out var u) ? u : null; }
+
+        public void Record(string line) { lock (gate) Requests.Add(line); }
+        public string[] RequestLog() { lock (gate) return Requests.ToArray(); }
+    }
+}
