@@ -57,7 +57,8 @@ namespace Player
             catch (Exception e)
             {
                 var inner = e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e;
-                return "error: " + inner.GetType().Name + ": " + inner.Message;
+                var at = inner.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
+                return "error: " + inner.GetType().Name + ": " + inner.Message + (at == null ? "" : " (" + at + ")");
             }
         }
 
@@ -120,7 +121,9 @@ namespace Player
             foreach (Transform c in go.transform) Print(c.gameObject, depth + 1, sb);
         }
 
-        static PointerEventData Pointer(GameObject go) => new PointerEventData(EventSystem.current) { pointerEnter = go, pointerPress = go, position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
+        static int touches;
+        /// <summary>Each touch starts at a slightly different point, as a finger does.</summary>
+        static PointerEventData Pointer(GameObject go) => new PointerEventData(EventSystem.current) { pointerEnter = go, pointerPress = go, position = new Vector2(Screen.width / 2f + (++touches % 50), Screen.height / 2f) };
 
         static string Click(string path)
         {

@@ -334,7 +334,8 @@ public class LoginPanel : MonoBehaviour
             scorll.OnSelect.AddListener(OnScroll);
             skipBtn = openingGo.transform.Find("SkipBtn").GetComponent<Button>();
             skipBtn.onClick.AddListener(OnSkip);
-            openingAnim = openingGo.GetComponentInChildren<Animator>();
+            // The intro is already hidden here, so its inactive children are searched too.
+            openingAnim = openingGo.GetComponentInChildren<Animator>(true);
         }
     }
 

@@ -395,7 +395,7 @@ public class MapMain : MonoBehaviour
             }
 
             string path = string.Format(
-                 "http://vdata.amap.com/tiles?mapType=normal&v=3&style=5&flds=region,road,building&t=" +
+                 LuaFramework.Util.GetMapPath() + "?mapType=normal&v=3&style=5&flds=region,road,building&t=" +
                  string.Join(";", blocks));
             LogManager.DebugLog("....path:" + path);
             try
@@ -406,7 +406,6 @@ public class MapMain : MonoBehaviour
             {
               
                 LogManager.DebugLogError(e);
-                throw;
             }
 
         }).Start();
@@ -421,9 +420,9 @@ public class MapMain : MonoBehaviour
         HttpWebRequest request = WebRequest.Create(path) as HttpWebRequest;
         request.Method = "GET";
         StreamReader stream = new StreamReader(request.GetResponse().GetResponseStream());
-        // The stream length is compared with the decoded text length; on mismatch the request is
+        // The response length is compared with the decoded text length; on mismatch the request is
         // retried recursively with no limit on attempts.
-        long length = request.GetResponse().GetResponseStream().Length;
+        long length = request.GetResponse().ContentLength;
         string strdata = stream.ReadToEnd();
         LogManager.DebugLogError("strdata" + strdata.Length);
         if (length != strdata.Length)

@@ -265,7 +265,18 @@ public class SocketMain : MonoBehaviour
             var t = new Thread(() =>
             {
                 LogManager.DebugLog("Socket-Connect:" + ip + ":" + port);
+                // On .NET an exception left in a thread ends the process, so a failed connect is
+                // caught here and retried after a pause.
+                try
+                {
                 client.Connect(ip, port);
+                }
+                catch (Exception)
+                {
+                    LogManager.DebugLog("Socket-Connect:异常");
+                    Thread.Sleep(1000);
+                    return;
+                }
                 stream = client.GetStream();
                 Read();
                 Login();                
@@ -273,14 +284,14 @@ public class SocketMain : MonoBehaviour
             t.Start();
 
 
-            // Watchdog: if the connection is not up after 5 seconds the worker is aborted and
+            // Watchdog: if the connection is not up after 5 seconds the attempt is closed and
             // Connect starts again, with no limit on attempts.
             var overTimeProc = new Thread(() =>
             {
                 t.Join(5000);
                 if (!tcp.Connected)
                 {
-                    t.Abort();
+                    tcp.Close();
                     Connect();
                 }
             });
@@ -313,6 +324,7 @@ public class SocketMain : MonoBehaviour
             {
                 try{
                     var n = stream.EndRead(ar);
+                    if (n == 0) throw new System.IO.EndOfStreamException();
                     Buf2Data(n);
                     Read();
 

@@ -7,7 +7,7 @@ namespace LuaFramework
 {
     /// <summary>
     /// 工具类：数据路径、服务器地址（serverpaths.txt）、调用Lua函数
-    /// serverpaths.txt 各行：1 核心接口地址，2 登录接口地址，3 语言id，4 支付接口地址
+    /// serverpaths.txt 各行：1 核心接口地址，2 登录接口地址，3 语言id，4 支付接口地址，5 地图瓦片地址
     /// </summary>
     public static class Util
     {
@@ -51,6 +51,14 @@ namespace LuaFramework
         public static string GetPayPath()
         {
             return ServerPath(3);
+        }
+
+        /// <summary>
+        /// 地图瓦片服务地址
+        /// </summary>
+        public static string GetMapPath()
+        {
+            return ServerPath(4);
         }
 
         /// <summary>

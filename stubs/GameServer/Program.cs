@@ -1,5 +1,5 @@
 // Stand-in for the game's servers (not their code), on 127.0.0.1 only. Usage:
-//   GameServer [--port N] [--user uid,token,key[,username]]...
+//   GameServer [--port N] [--user uid,token,key[,username[,wx:openid|fb:id]]]...
 using System;
 using System.Threading;
 

@@ -159,6 +159,12 @@ namespace GameServer
         partial void AddRoutes();
         partial void StartExtras();
         partial void StopExtras();
-        bool ServeFile(Request req, HttpListenerResponse resp) => false;
+        /// <summary>Answers that are not API JSON: map tiles and image files.</summary>
+        bool ServeFile(Request req, HttpListenerResponse resp)
+        {
+            if (req.Path == "tiles") { Write(resp, "text/plain", Encoding.ASCII.GetBytes(Tiles(req["t"] ?? ""))); return true; }
+            if (req.Path.StartsWith("img/")) { var png = Image(req.Path.Substring(4)); Write(resp, "image/png", png ?? new byte[0], png == null ? 404 : 200); return true; }
+            return false;
+        }
     }
 }

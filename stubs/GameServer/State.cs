@@ -18,6 +18,8 @@ namespace GameServer
         public string City = "深圳";
         public int[] RegionPath = { 1, 44, 4403 };
         public List<Dictionary<string, object>> Pets = new List<Dictionary<string, object>>();
+        /// <summary>The user's items, as items/query lists them.</summary>
+        public List<Dictionary<string, object>> Items = new List<Dictionary<string, object>>();
     }
 
     public class State
@@ -29,11 +31,15 @@ namespace GameServer
         /// <summary>Every request seen, "METHOD path", in order.</summary>
         public readonly List<string> Requests = new List<string>();
 
-        /// <summary>Adds a user from "uid,token,key[,username]".</summary>
+        /// <summary>Sign-in accounts ("wx:openid", "fb:id") to uids.</summary>
+        public readonly Dictionary<string, string> Accounts = new Dictionary<string, string>();
+
+        /// <summary>Adds a user from "uid,token,key[,username[,account]]"; the account is "wx:openid" or "fb:id".</summary>
         public User AddUser(string spec)
         {
             var p = spec.Split(',');
             var u = new User { Uid = p[0], Token = p[1], Key = p[2], Username = p.Length > 3 ? p[3] : "player" + p[0] };
+            if (p.Length > 4) lock (Accounts) Accounts[p[4]] = u.Uid;
             u.Pets.Add(new Dictionary<string, object> { ["id"] = "pet" + u.Uid, ["uid"] = u.Uid, ["name"] = "Momo", ["breed"] = 1, ["star"] = 1, ["total_star"] = 1 });
             lock (gate) Users[u.Uid] = u;
             return u;

@@ -138,10 +138,12 @@ namespace UnityEngine
         {
             if (transform is RectTransform) return;
             var rt = new RectTransform();
-            rt.CopyFrom(transform);
-            components[components.IndexOf(transform)] = rt;
+            var old = transform;
+            rt.CopyFrom(old);
+            components[components.IndexOf(old)] = rt;
             transform = rt;
             rt.Attach(this);
+            old.MoveLinksTo(rt);
         }
 
         public GameObject gameObject => this;

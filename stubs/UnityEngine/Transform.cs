@@ -61,6 +61,15 @@ namespace UnityEngine
             }
             else if (!gameObject.isAsset) SceneManagement.SceneManager.AddRoot(gameObject);
         }
+        /// <summary>Hands this transform's place in the hierarchy to its replacement.</summary>
+        internal void MoveLinksTo(Transform to)
+        {
+            to.parentT = parentT;
+            if (parentT != null) parentT.children[parentT.children.IndexOf(this)] = to;
+            parentT = null;
+            foreach (var c in children) { c.parentT = to; to.children.Add(c); }
+            children.Clear();
+        }
         internal void DetachFromParent()
         {
             parentT?.children.Remove(this);

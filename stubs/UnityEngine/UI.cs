@@ -146,12 +146,21 @@ namespace UnityEngine
         public int shortNameHash => hash;
         public int fullPathHash => hash;
     }
-    /// <summary>Plain: keeps its current state, parameters and speed; states take one second.</summary>
-    public class Animator : Behaviour
+    /// <summary>Plain: keeps its current state, parameters and speed. It moves through the states
+    /// the layout names (stateSeconds each, the last one stays) from the first, again on each enable.</summary>
+    public class Animator : MonoBehaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public string[] states = new string[0];
+        public float stateSeconds = 1f;
         public string CurrentState { get; private set; } = "";
         float stateStart;
+        void OnEnable() { if (states.Length > 0) Play(states[0]); }
+        void Update()
+        {
+            int i = System.Array.IndexOf(states, CurrentState);
+            if (i >= 0 && i < states.Length - 1 && (Time.time - stateStart) * speed >= stateSeconds) Play(states[i + 1]);
+        }
         public float speed { get; set; } = 1f;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public bool applyRootMotion { get; set; }

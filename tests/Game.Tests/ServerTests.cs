@@ -11,11 +11,12 @@ namespace Game.Tests
     {
         protected readonly Server server = new Server();
         protected readonly User alice;
-        public WithServer()
+        public WithServer() : this(1) { }
+        protected WithServer(int language)
         {
-            alice = server.State.AddUser("1001,tok1,key1,alice");
+            alice = server.State.AddUser("1001,tok1,key1,alice,wx:wx001");
             server.Start(Server.FreePort());
-            Start(port: server.Port);
+            Start(language, server.Port);
         }
         public void Dispose() => server.Stop();
         protected string Api => "http://127.0.0.1:" + server.Port + "/api/";

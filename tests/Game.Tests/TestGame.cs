@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Player;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -25,25 +26,52 @@ namespace Game.Tests
         }
 
         /// <summary>A fresh start: serverpaths.txt gets the language and the server's port.</summary>
-        public static void Start(int language = 1, int port = 1)
+        static string dir;
+        public static void Start(int language = 1, int port = 1, bool keepData = false)
         {
-            var dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            if (!keepData || dir == null) dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Copy(Path.Combine(AppContext.BaseDirectory, "Assets"), Path.Combine(dir, "Assets"));
             var host = "http://127.0.0.1:" + port;
             File.WriteAllLines(Path.Combine(dir, "Assets/StreamingAssets/config/serverpaths.txt"),
-                new[] { host + "/api/", host + "/login/", language.ToString(), host + "/pay/" });
+                new[] { host + "/api/", host + "/login/", language.ToString(), host + "/pay/", host + "/tiles" });
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(dir, "Assets"));
             Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(dir, "persistent"));
             Runtime.RealTimeScale = 0.1f;
             Shell.SettleSeconds = 0.3f;
-            Log.Clear();
+            lock (Log) Log.Clear();
             LoadingText = null;
             UnityEngine.Debug.Sink = (t, m) => { lock (Log) Log.Add(m); };
             SceneManager.sceneUnloading -= Remember;
             SceneManager.sceneUnloading += Remember;
+            Runtime.Reset();
+            ResetStatics();
             Scenes.Start();
-            Assert.True(Runtime.RunUntil(() => SceneManager.GetActiveScene().name == "Game", 10f));
+            Assert.True(Runtime.RunUntil(() => SceneManager.GetActiveScene().name == "Game", 10f), SceneManager.GetActiveScene().name + "\n" + Shell.Tree("") + "\n" + string.Join("\n", Log.TakeLast(40)));
             Runtime.Run(0.3f);
+        }
+        static Dictionary<FieldInfo, object> initial;
+
+        /// <summary>The game's static state as a new process has it: each static field gets its
+        /// first value again (a collection a new empty one; an object that is not a collection,
+        /// such as a random generator, is kept).</summary>
+        static void ResetStatics()
+        {
+            var fields = typeof(UIMain).Assembly.GetTypes()
+                .Where(t => !t.IsGenericTypeDefinition && !t.IsNestedPrivate && t.Namespace != "Im" && t.Namespace != "Config")
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Where(f => !f.IsInitOnly && !f.IsLiteral).ToArray();
+            if (initial == null)
+            {
+                initial = fields.ToDictionary(f => f, f => f.GetValue(null));
+                return;
+            }
+            foreach (var f in fields)
+            {
+                var first = initial[f];
+                if (first is Array arr) f.SetValue(null, arr.Clone());
+                else if (first is System.Collections.ICollection) f.SetValue(null, Activator.CreateInstance(first.GetType()));
+                else if (first == null || first.GetType().IsValueType || first is string) f.SetValue(null, first);
+            }
         }
         static void Remember(Scene s)
         {
@@ -61,8 +89,16 @@ namespace Game.Tests
         /// <summary>A Lua function from source, run in the main Lua state.</summary>
         public static LuaInterface.LuaFunction Lua(string source) => (LuaInterface.LuaFunction)Shell.Convert(source, typeof(LuaInterface.LuaFunction));
 
-        /// <summary>Runs frames until the condition holds (at most 10 game seconds); fails the test otherwise.</summary>
-        public static void Until(Func<bool> condition) => Assert.True(Runtime.RunUntil(condition, 10f));
+        /// <summary>Runs frames until the condition holds (at most 15 real seconds); fails the test otherwise.</summary>
+        public static void Until(Func<bool> condition)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(clock.Elapsed.TotalSeconds < 15, "timed out; last log:\n" + string.Join("\n", Log.TakeLast(20)));
+                Runtime.Run(Runtime.FrameTime);
+            }
+        }
 
         public static bool Logged(string text) { lock (Log) return Log.Any(l => l.Contains(text)); }
         public static string Tree(string path) => Shell.Tree(path);

@@ -1,0 +1,85 @@
+using System.Collections;
+using cn.sharesdk.unity3d;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.TestGame;
+
+namespace Game.Tests
+{
+    public class LoginTests : WithServer
+    {
+        public LoginTests() { ShareSDK.Accounts.Clear(); }
+
+        static void SignInAs(string openid) =>
+            ShareSDK.Accounts[PlatformType.WeChat] = new Hashtable { ["openid"] = openid, ["unionid"] = "u" + openid, ["headimgurl"] = "" };
+
+        [Fact]
+        public void FirstSignInReachesSetUserInfo()
+        {
+            SignInAs("wx001");
+            Do("call OriginalUtil.LoginShow");
+            Do("click AgreementToggle");
+            Do("click LoginBtn");
+            Until(() => DataMain.userInfo?.username == "alice");
+            Assert.Equal(alice.Token, PlayerPrefs.GetString("loginToken"));
+            Assert.Equal("1001", PlayerPrefs.GetString("uid"));
+            Assert.True(Logged("[lua] EventManager.Brocast ON_LOGIN"));
+            Until(() => SocketMain.CanSend("chat"));
+            Assert.Contains("GET api/items/query", server.State.RequestLog());
+        }
+
+        [Fact]
+        public void ANewPlayerSeesTheOpeningUntilPageThree()
+        {
+            SignInAs("wx-new");
+            Do("call OriginalUtil.LoginShow");
+            Do("click AgreementToggle");
+            Do("click LoginBtn");
+            Until(() => Tree("Canvas/CanvasPanel").Contains("Opening(Clone)"));
+            Do("wait 3.5");
+            for (int i = 0; i < 3; i++) Do("drag Opening(Clone) -400 0");
+            Assert.DoesNotContain("Opening(Clone)", Tree("Canvas/CanvasPanel"));
+            Assert.Null(DataMain.userInfo);
+        }
+
+        [Fact]
+        public void TheTokenPathFallsBackToThePlatformSignIn()
+        {
+            PlayerPrefs.SetString("loginToken", "tok1");
+            PlayerPrefs.SetString("uid", "1001");
+            Do("call OriginalUtil.LoginShow");
+            Do("click EnterBtn");
+            Until(() => DataMain.userInfo?.username == "alice");
+            Assert.Contains("POST login/users/token", server.State.RequestLog());
+
+            // A token the server no longer knows: users/token fails, the WeChat sign-in runs.
+            Start(port: server.Port);
+            PlayerPrefs.SetString("loginToken", "stale");
+            PlayerPrefs.SetString("uid", "1001");
+            SignInAs("wx001");
+            Do("call OriginalUtil.LoginShow");
+            Do("click EnterBtn");
+            Until(() => DataMain.userInfo?.username == "alice");
+            Assert.Contains("POST login/weixinLoginForShareSDK", server.State.RequestLog());
+        }
+
+        [Fact]
+        public void TheAgreementIsCheckedAndKept()
+        {
+            Do("call OriginalUtil.LoginShow");
+            Do("click LoginBtn");
+            Assert.Contains("请先阅读并同意用户协议", Tree("Canvas/Hint"));
+            Do("click AgreementToggle");
+            Do("click LoginBtn");
+            Until(() => Logged("取消授权"));  // no account set: Cancel enables the button again
+            Assert.DoesNotContain("(disabled)", Tree("LoginBtn"));
+
+            Start(port: server.Port, keepData: true);
+            server.WeixinLoginOpen = false;
+            Do("call OriginalUtil.LoginShow");
+            Assert.Contains("(on)", Tree("AgreementToggle"));
+            Until(() => Tree("Canvas/CanvasPanel").Contains("Guest"));
+            Assert.DoesNotContain("FirstLogin", Tree("Canvas/CanvasPanel"));
+        }
+    }
+}
