@@ -115,6 +115,8 @@ namespace Player
             if (toggle != null) sb.Append(toggle.isOn ? " (on)" : " (off)");
             var sel = go.GetComponent<Selectable>();
             if (sel != null && !sel.interactable) sb.Append(" (disabled)");
+            var mesh = go.GetComponent<MeshFilter>();
+            if (mesh != null && mesh.mesh != null) sb.Append(" verts=").Append(mesh.mesh.vertexCount);
             var image = go.GetComponent<Image>();
             if (image != null && image.sprite != null) sb.Append(" sprite=").Append(image.sprite.name);
             sb.Append('\n');
