@@ -36,11 +36,13 @@ namespace UnityEngine
     }
     public class LocationService
     {
-        public LocationServiceStatus status { get; private set; } = LocationServiceStatus.Stopped;
+        bool started;
+        /// <summary>Once started: Running while the setting gives a fix, Failed while it gives none.</summary>
+        public LocationServiceStatus status => !started ? LocationServiceStatus.Stopped : isEnabledByUser ? LocationServiceStatus.Running : LocationServiceStatus.Failed;
         public bool isEnabledByUser => Environment.GetEnvironmentVariable("GAME_GPS") != null || Input.GpsFix != null;
         public void Start() => Start(10f, 10f);
-        public void Start(float accuracy, float distance) { status = isEnabledByUser ? LocationServiceStatus.Running : LocationServiceStatus.Failed; }
-        public void Stop() { status = LocationServiceStatus.Stopped; }
+        public void Start(float accuracy, float distance) { started = true; }
+        public void Stop() { started = false; }
         public LocationInfo lastData
         {
             get

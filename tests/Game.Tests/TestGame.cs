@@ -37,6 +37,8 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(dir, "Assets"));
             Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", Path.Combine(dir, "persistent"));
             Runtime.RealTimeScale = 0.1f;
+            Input.GpsFix = null;
+            Input.location.Stop();
             Shell.SettleSeconds = 0.3f;
             lock (Log) Log.Clear();
             LoadingText = null;
@@ -46,7 +48,7 @@ namespace Game.Tests
             Runtime.Reset();
             ResetStatics();
             Scenes.Start();
-            Assert.True(Runtime.RunUntil(() => SceneManager.GetActiveScene().name == "Game", 10f), SceneManager.GetActiveScene().name + "\n" + Shell.Tree("") + "\n" + string.Join("\n", Log.TakeLast(40)));
+            Until(() => SceneManager.GetActiveScene().name == "Game");
             Runtime.Run(0.3f);
         }
         static Dictionary<FieldInfo, object> initial;
