@@ -102,7 +102,8 @@ public class ChatMain : MonoBehaviour
                 {
                     Type = m.type,
                     Content = ByteString.CopyFromUtf8(m.content),
-                    ReceiveUid = m.target
+                    // A proto3 string cannot be null: no target (a world message) goes as "".
+                    ReceiveUid = m.target ?? ""
                 }, (IMessage re) =>
                 {
                     // An error reply only shows its text to the player.

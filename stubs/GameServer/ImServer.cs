@@ -21,26 +21,41 @@ namespace GameServer
         readonly List<ImClient> imClients = new List<ImClient>();
         public int ImPort { get; private set; }
 
+        /// <summary>While set, each packet goes out in two writes a moment apart, as TCP may split it.</summary>
+        public bool SplitPackets;
+
         class ImClient
         {
             public TcpClient Tcp;
             public Stream Stream;
             public string Uid;
+            public Server Server;
             public void Send(int id, IMessage m)
             {
                 var msg = new ImMsg { Id = id, Msg = Any.Pack(m) };
+                var packet = new MemoryStream();
+                var cos = new CodedOutputStream(packet, true);
+                cos.WriteMessage(msg);
+                cos.Flush();
+                var bytes = packet.ToArray();
                 lock (this)
                 {
-                    try { var cos = new CodedOutputStream(Stream, true); cos.WriteMessage(msg); cos.Flush(); Stream.Flush(); }
+                    try
+                    {
+                        int half = Server.SplitPackets ? bytes.Length / 2 : bytes.Length;
+                        Stream.Write(bytes, 0, half);
+                        Stream.Flush();
+                        if (half < bytes.Length) { Thread.Sleep(200); Stream.Write(bytes, half, bytes.Length - half); Stream.Flush(); }
+                    }
                     catch (Exception) { }
                 }
             }
         }
 
-        /// <summary>Starts the IM server on its own port (the given one, or a free one).</summary>
+        /// <summary>Starts the IM server on its own port (the given one, or the last one, or a free one).</summary>
         public void StartIm(int port = 0)
         {
-            im = new TcpListener(IPAddress.Loopback, port);
+            im = new TcpListener(IPAddress.Loopback, port != 0 ? port : ImPort);
             im.Start();
             ImPort = ((IPEndPoint)im.LocalEndpoint).Port;
             new Thread(() =>
@@ -50,7 +65,7 @@ namespace GameServer
                 {
                     TcpClient tcp;
                     try { tcp = l.AcceptTcpClient(); } catch (Exception) { return; }
-                    var c = new ImClient { Tcp = tcp, Stream = tcp.GetStream() };
+                    var c = new ImClient { Tcp = tcp, Stream = tcp.GetStream(), Server = this };
                     lock (imClients) imClients.Add(c);
                     new Thread(() => Serve(c)) { IsBackground = true }.Start();
                 }

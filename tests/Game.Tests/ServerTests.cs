@@ -1,5 +1,6 @@
+extern alias server;
 using System;
-using GameServer;
+using server::GameServer;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.TestGame;
