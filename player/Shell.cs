@@ -25,6 +25,7 @@ namespace Player
   drag PATH DX DY [DROP]  drags the object by DX,DY (over DROP, where it is dropped)
   wait SECONDS            runs frames
   call Type.Member ARGS   calls a static method, or sets (shows) a static field
+                          (a component's instance member: on the scene's instance)
   lua CHUNK               runs Lua in the main Lua state
   quit";
 
@@ -217,23 +218,30 @@ namespace Player
             int dot = target.LastIndexOf('.');
             var type = FindType(target.Substring(0, dot));
             var member = target.Substring(dot + 1);
-            const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+            // A component's instance member is called on the scene's instance of it.
+            object self = null;
+            var flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+            if (typeof(Component).IsAssignableFrom(type) && type.GetMember(member, flags).Length == 0)
+            {
+                self = UnityEngine.Object.FindObjectOfType(type) ?? throw new ArgumentException("no " + type.Name + " in the scene");
+                flags = BindingFlags.Instance | BindingFlags.Public;
+            }
             var field = type.GetField(member, flags);
             if (field != null)
             {
-                if (args.Count > 0) field.SetValue(null, Convert(args[0], field.FieldType));
-                return Show(field.GetValue(null));
+                if (args.Count > 0) field.SetValue(self, Convert(args[0], field.FieldType));
+                return Show(field.GetValue(self));
             }
             var prop = type.GetProperty(member, flags);
             if (prop != null)
             {
-                if (args.Count > 0) prop.SetValue(null, Convert(args[0], prop.PropertyType));
-                return Show(prop.GetValue(null));
+                if (args.Count > 0) prop.SetValue(self, Convert(args[0], prop.PropertyType));
+                return Show(prop.GetValue(self));
             }
             var method = type.GetMethods(flags).Where(m => m.Name == member && !m.IsGenericMethodDefinition)
                 .Where(m => m.GetParameters().Length >= args.Count && m.GetParameters().Count(p => !p.IsOptional && !p.IsDefined(typeof(ParamArrayAttribute))) <= args.Count)
                 .OrderBy(m => m.GetParameters().Length).FirstOrDefault()
-                ?? throw new ArgumentException($"no static {type.Name}.{member} taking {args.Count} arguments");
+                ?? throw new ArgumentException($"no {type.Name}.{member} taking {args.Count} arguments");
             var ps = method.GetParameters();
             var values = new object[ps.Length];
             for (int i = 0; i < ps.Length; i++)
@@ -249,7 +257,7 @@ namespace Player
                 }
                 values[i] = i < args.Count ? Convert(args[i], ps[i].ParameterType) : ps[i].DefaultValue;
             }
-            var result = method.Invoke(null, values);
+            var result = method.Invoke(self, values);
             return method.ReturnType == typeof(void) ? "" : Show(result);
         }
 

@@ -529,6 +529,8 @@ public class ResMain : MonoBehaviour
     public static void LoadIDIcon(int id, Image image)
     {
         ItemIDType type = DataMain.GetItemIDType(id);
+        if (type == ItemIDType.Coin) LoadCurrIcon(id, image);
+        else if (type == ItemIDType.Item) LoadItemIDIcon(id, image);
     }
 
     /// <summary>

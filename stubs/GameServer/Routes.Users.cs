@@ -5,11 +5,11 @@ namespace GameServer
 {
     public partial class Server
     {
-        public static Dictionary<string, object> UserInfo(User u) => new Dictionary<string, object>
+        public Dictionary<string, object> UserInfo(User u) => new Dictionary<string, object>
         {
             ["uid"] = u.Uid,
             ["username"] = u.Username,
-            ["avatar"] = u.Avatar,
+            ["avatar"] = u.Avatar != "" ? u.Avatar : $"http://127.0.0.1:{Port}/img/avatar_{u.Uid}.png",
             ["gender"] = u.Gender,
             ["level"] = u.Level,
             ["novice_conf"] = u.NoviceConf,

@@ -1,5 +1,6 @@
 // Stand-in for the map tile server (not its code): for each requested "17,a,b" tile pair, records
 // in the format the client decodes, computed from the tile: a green region, a road and a building.
+using System;
 using System.Collections.Generic;
 using System.Text;
 
@@ -40,8 +41,45 @@ namespace GameServer
             return sb.ToString();
         }
 
-        /// <summary>The image a path names, or null.</summary>
-        public byte[] Image(string name) => Images.TryGetValue(name, out var png) ? png : null;
+        /// <summary>The image a path names: a stored one, or for any "*.png" an 8x8 picture of one
+        /// colour computed from the name (the avatars handed out in user data); else null.</summary>
+        public byte[] Image(string name)
+        {
+            if (Images.TryGetValue(name, out var png)) return png;
+            if (!name.EndsWith(".png")) return null;
+            int h = name.GetHashCode();
+            return Png(8, 8, (byte)h, (byte)(h >> 8), (byte)(h >> 16));
+        }
         public readonly Dictionary<string, byte[]> Images = new Dictionary<string, byte[]>();
+
+        static byte[] Png(int w, int h, byte r, byte g, byte b)
+        {
+            var raw = new System.IO.MemoryStream();
+            for (int y = 0; y < h; y++) { raw.WriteByte(0); for (int x = 0; x < w; x++) { raw.WriteByte(r); raw.WriteByte(g); raw.WriteByte(b); raw.WriteByte(255); } }
+            var z = new System.IO.MemoryStream();
+            using (var zs = new System.IO.Compression.ZLibStream(z, System.IO.Compression.CompressionLevel.Optimal, true)) raw.WriteTo(zs);
+            var png = new System.IO.MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+            void Chunk(string type, byte[] data)
+            {
+                var t = Encoding.ASCII.GetBytes(type);
+                png.Write(BitConverter.GetBytes(System.Buffers.Binary.BinaryPrimitives.ReverseEndianness(data.Length)));
+                png.Write(t); png.Write(data);
+                var all = new byte[t.Length + data.Length]; t.CopyTo(all, 0); data.CopyTo(all, t.Length);
+                png.Write(BitConverter.GetBytes(System.Buffers.Binary.BinaryPrimitives.ReverseEndianness(Crc(all))));
+            }
+            var ihdr = new byte[13];
+            System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(ihdr, w);
+            System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(ihdr.AsSpan(4), h);
+            ihdr[8] = 8; ihdr[9] = 6;
+            Chunk("IHDR", ihdr); Chunk("IDAT", z.ToArray()); Chunk("IEND", new byte[0]);
+            return png.ToArray();
+        }
+        static uint Crc(byte[] data)
+        {
+            uint c = 0xFFFFFFFF;
+            foreach (var d in data) { c ^= d; for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1; }
+            return c ^ 0xFFFFFFFF;
+        }
     }
 }
