@@ -341,7 +341,7 @@ end
             if (l.Type(i) == LuaType.Nil) return null;
             var o = ToObject(L, i);
             if (o == null || !t.IsInstanceOfType(o))
-                throw new LuaException($"bad argument #{i} ({t.FullName} expected, got {(o == null ? l.TypeName(l.Type(i)) : o.GetType().FullName)})");
+                throw new LuaException($"bad argument #{i} ({t.FullName} expected, got {(l.Type(i) == LuaType.UserData && o != null ? o.GetType().FullName : l.TypeName(l.Type(i)))})");
             return o;
         }
         public static string CheckString(IntPtr L, int i)
