@@ -24,7 +24,8 @@ public class AdMain : MonoBehaviour
 
     public static void ShowVideo(System.Action action)
     {
-
+        PlayCompleted = action;
+        AdStandIn.InterstitialAd.Show(adkey);
     }
     public void onInterstitialAdClick(string unitId)
     {

@@ -1,5 +1,7 @@
 // Stand-in for the game's servers (not their code): the users routes.
+using System;
 using System.Collections.Generic;
+using System.Text;
 
 namespace GameServer
 {
@@ -22,6 +24,19 @@ namespace GameServer
         partial void AddRoutes()
         {
             Route("api/users/info", r => UserInfo(r.User));
+            Route("api/realname/manualcert", r =>
+            {
+                // The one multipart part "file": its name and bytes are kept.
+                var text = Encoding.Latin1.GetString(r.Body);
+                int nameAt = text.IndexOf("filename=\"", StringComparison.Ordinal);
+                int start = text.IndexOf("\r\n\r\n", StringComparison.Ordinal);
+                int end = text.LastIndexOf("\r\n--", StringComparison.Ordinal);
+                if (nameAt < 0 || start < 0 || end < start) throw new ApiError(400, "no file");
+                r.User.CertName = r["name"];
+                r.User.CertFile = text.Substring(nameAt + 10, text.IndexOf('"', nameAt + 10) - nameAt - 10);
+                r.User.CertBytes = end - start - 4;
+                return null;
+            });
             Route("api/users/consumeCoin", r =>
             {
                 var coin = r.User.Coins.Find(c => c[0] == r.Int("coin_id"));

@@ -12,6 +12,9 @@ namespace GameServer
         /// <summary>Tokens of earlier logins: using one means the account signed in elsewhere.</summary>
         public readonly List<string> OldTokens = new List<string>();
         public bool Frozen;
+        /// <summary>The real-name certificate upload: the name given, the file's name and size.</summary>
+        public string CertName, CertFile;
+        public int CertBytes;
         public int Level = 1, NoviceConf, BagMaxConf = 1, Gender;
         public List<int[]> Coins = new List<int[]> { new[] { 1, 100 }, new[] { 2, 1000 }, new[] { 3, 50 }, new[] { 4, 5 } };
         public double Lat = 22.5431, Lng = 114.0579;

@@ -155,7 +155,8 @@ namespace UnityEngine
         {
             Calls.Add(className + "." + m + "(" + string.Join(",", args.Select(a => a?.ToString())) + ")");
             Debug.Log("[android] " + className + "." + m);
-            return Handlers.TryGetValue(className, out var h) ? h(m, args) : null;
+            if (Handlers.TryGetValue(className, out var h)) return h(m, args);
+            return className.EndsWith(".MainActivity") ? MainActivity.Call(m, args) : null;
         }
         public void CallStatic(string m, params object[] args) => Dispatch(m, args);
         public T CallStatic<T>(string m, params object[] args) => Dispatch(m, args) is T t ? t : default;
