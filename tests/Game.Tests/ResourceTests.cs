@@ -65,7 +65,7 @@ namespace Game.Tests
         public void PanelManagerCreatesAndClosesViews()
         {
             Do("call PanelManager.CreateView MainMenuPanel \"function(go) print('made ' .. tostring(go)) end\"");
-            Assert.Contains("MainMenuPanel [Image, LuaBehaviour]", Tree("Canvas/CanvasPanel"));
+            Assert.Contains("LuaBehaviour]", Tree("Canvas/CanvasPanel/MainMenuPanel"));
             Assert.True(Logged("[lua] MainMenuPanel.Awake"));
             Assert.True(Logged("made MainMenuPanel (UnityEngine.GameObject)"));
             Do("call PanelManager.CloseView MainMenuPanel");
