@@ -1,11 +1,8 @@
 // The start: builds the Loading and Game scenes in code (Unity would load them from scene files).
 using System;
 using System.IO;
-using System.Reflection;
-using LuaFramework;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 namespace Player
 {
@@ -23,21 +20,7 @@ namespace Player
             SceneManager.LoadNow("Loading");
         }
 
-        static void BuildLoading()
-        {
-            var gm = new GameObject("GameManager");
-            gm.AddComponent<ConfigMain>();
-            gm.AddComponent<TranslateMain>();
-            gm.AddComponent<GameManager>();
-
-            var canvas = new GameObject("Canvas");
-            canvas.AddComponent<Canvas>();
-            var textGo = new GameObject("LoadingText");
-            textGo.transform.SetParent(canvas.transform, false);
-            var text = textGo.AddComponent<Text>();
-            var loading = canvas.AddComponent<Loading>();
-            SetField(loading, "m_LoadingText", text);
-        }
+        static void BuildLoading() => Load("Loading.json");
 
         static void BuildGame() => Load("Game.json");
 
@@ -48,16 +31,6 @@ namespace Player
             var root = UnityEngine.Object.Instantiate(prefab);
             foreach (Transform child in root.transform) child.SetParent(null, false);
             UnityEngine.Object.DestroyImmediate(root);
-        }
-
-        public static void SetField(object target, string name, object value)
-        {
-            for (var t = target.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-                if (f != null) { f.SetValue(target, value); return; }
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
         }
     }
 }

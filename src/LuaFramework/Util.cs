@@ -12,11 +12,11 @@ namespace LuaFramework
     public static class Util
     {
         /// <summary>
-        /// 取得数据存放目录
+        /// 取得数据存放目录（首次启动时由GameManager从包内资源释放）
         /// </summary>
         public static string DataPath
         {
-            get { return Application.streamingAssetsPath + "/"; }
+            get { return Application.persistentDataPath + "/" + Application.productName.ToLower() + "/"; }
         }
 
         /// <summary>

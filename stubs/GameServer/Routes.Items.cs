@@ -5,8 +5,11 @@ namespace GameServer
 {
     public partial class Server
     {
+        /// <summary>The hearts the charity has collected.</summary>
+        public int CharityHearts = 1314;
         partial void AddGameRoutes()
         {
+            Route("api/system/charity", r => CharityHearts);
             Route("api/items/query", r => new Dictionary<string, object> { ["list"] = r.User.Items, ["totalCount"] = r.User.Items.Count, ["totalPage"] = 1 });
             AddItemRoutes();
         }

@@ -173,8 +173,9 @@ namespace UnityEngine.Video
 {
     public enum VideoSource { VideoClip, Url }
     public sealed class VideoClip : Object { public double length { get; set; } = 10; }
-    /// <summary>Plays nothing: time runs while it plays and loopPointReached fires at the clip's end.</summary>
-    public sealed class VideoPlayer : Behaviour
+    /// <summary>Plays nothing: time runs while it plays (from enable when playOnAwake) and
+    /// loopPointReached fires at the clip's end.</summary>
+    public sealed class VideoPlayer : MonoBehaviour
     {
         public delegate void EventHandler(VideoPlayer source);
         public event EventHandler loopPointReached;
@@ -190,14 +191,13 @@ namespace UnityEngine.Video
         public RenderTexture targetTexture { get; set; }
         public Texture texture => targetTexture;
         public double length => clip?.length ?? 10;
-        float lastFrame;
-        public void Play() { isPlaying = true; lastFrame = Time.time; Runtime.Delay(0, Tick); }
-        void Tick()
+        public void Play() { isPlaying = true; }
+        void OnEnable() { if (playOnAwake) Play(); }
+        void Update()
         {
-            if (!isPlaying || destroyed) return;
-            time += Time.time - lastFrame; lastFrame = Time.time;
+            if (!isPlaying) return;
+            time += Time.deltaTime;
             if (time >= length) { isPlaying = isLooping; if (isLooping) time = 0; loopPointReached?.Invoke(this); }
-            if (isPlaying) Runtime.Delay(0, Tick);
         }
         public void Pause() { isPlaying = false; }
         public void Stop() { isPlaying = false; time = 0; }

@@ -16,7 +16,8 @@ namespace Game.Tests
     public static class TestGame
     {
         public static readonly List<string> Log = new List<string>();
-        public static string LoadingText;
+        public static string LoadingText, LoadingTree;
+        public static float LoadingBar;
 
         static void Copy(string from, string to)
         {
@@ -77,7 +78,10 @@ namespace Game.Tests
         }
         static void Remember(Scene s)
         {
-            if (s.name == "Loading") LoadingText = Shell.Find("Canvas/LoadingText").GetComponent<UnityEngine.UI.Text>().text;
+            if (s.name != "Loading") return;
+            LoadingText = Shell.Find("Canvas/LoadingText").GetComponent<UnityEngine.UI.Text>().text;
+            LoadingBar = Shell.Find("Canvas/UpdateProgress/Bar").GetComponent<UnityEngine.UI.Image>().fillAmount;
+            LoadingTree = Shell.Tree("Canvas/UpdateProgress");
         }
 
         /// <summary>Runs a player command; fails the test on an error.</summary>
