@@ -80,12 +80,17 @@ namespace Player
                         if (t.name == path) return t.gameObject;
             return null;
         }
-        /// <summary>Follows the path; among children of the same name an active one is taken first.</summary>
+        /// <summary>Follows the path; among children of the same name an active one is taken first,
+        /// and "Name#N" takes the Nth (from 0) of them.</summary>
         static Transform Walk(Transform t, string[] parts, int i, bool includeInactive)
         {
             if (i == parts.Length) return includeInactive || t.gameObject.activeInHierarchy ? t : null;
+            var name = parts[i];
+            int nth = -1, hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth)) name = name.Substring(0, hash);
+            int seen = 0;
             foreach (Transform c in t)
-                if (c.name == parts[i])
+                if (c.name == name && (nth < 0 || seen++ == nth))
                 {
                     var hit = Walk(c, parts, i + 1, includeInactive);
                     if (hit != null) return hit;
@@ -116,6 +121,8 @@ namespace Player
             if (toggle != null) sb.Append(toggle.isOn ? " (on)" : " (off)");
             var sel = go.GetComponent<Selectable>();
             if (sel != null && !sel.interactable) sb.Append(" (disabled)");
+            var skeleton = go.GetComponent<Spine.Unity.SkeletonGraphic>();
+            if (skeleton != null) sb.Append(" skin=").Append(skeleton.Skeleton.SkinName).Append(" anim=").Append(skeleton.AnimationState.History.LastOrDefault() ?? "");
             var mesh = go.GetComponent<MeshFilter>();
             if (mesh != null && mesh.mesh != null) sb.Append(" verts=").Append(mesh.mesh.vertexCount);
             var image = go.GetComponent<Image>();
