@@ -170,7 +170,8 @@ public class LadderPanelItem : MonoBehaviour
 			print(star.id);
 		}
 		print(star.id);
-		ServerMain.Send(new Starloc_WatchRequest{star_id=star.id,star_uid=DataMain.userInfo.uid },(Starloc_WatchResponse response) => {
+		// star_uid names the site's holder, as the field says.
+		ServerMain.Send(new Starloc_WatchRequest{star_id=star.id,star_uid=star.winner.user.uid },(Starloc_WatchResponse response) => {
 			UIMain.ShowMessage(TranslateNMain.T("LADDERPANELITEM_01"));
 		}, true);
 	}

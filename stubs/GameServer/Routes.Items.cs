@@ -12,6 +12,7 @@ namespace GameServer
             Route("api/system/charity", r => CharityHearts);
             Route("api/items/query", r => new Dictionary<string, object> { ["list"] = r.User.Items, ["totalCount"] = r.User.Items.Count, ["totalPage"] = 1 });
             AddItemRoutes();
+            AddLadderRoutes();
         }
         partial void AddItemRoutes();
     }
