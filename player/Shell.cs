@@ -139,10 +139,10 @@ namespace Player
         {
             var go = Need(path);
             var e = Pointer(go);
-            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
+            var down = ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
+            var up = ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerUpHandler);
             var hit = ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerClickHandler);
-            return hit == null ? "nothing took the click on " + path : "";
+            return hit == null && down == null && up == null ? "nothing took the click on " + path : "";
         }
 
         static string TypeText(string rest)
@@ -188,7 +188,8 @@ namespace Player
             return "";
         }
 
-        /// <summary>Splits on spaces; "double quotes" keep spaces, \" and \\ escape.</summary>
+        /// <summary>Splits on spaces; "double quotes" keep spaces, \" and \\ escape; a {JSON} or
+        /// [JSON] argument is taken as it is.</summary>
         public static List<string> Tokens(string s)
         {
             var list = new List<string>();
@@ -197,6 +198,21 @@ namespace Player
             for (int i = 0; i < s.Length; i++)
             {
                 char c = s[i];
+                if (!quoted && cur.Length == 0 && !any && (c == '{' || c == '['))
+                {
+                    int depth = 0, j = i;
+                    bool str = false;
+                    for (; j < s.Length; j++)
+                    {
+                        if (str) { if (s[j] == '\\') j++; else if (s[j] == '"') str = false; continue; }
+                        if (s[j] == '"') str = true;
+                        else if (s[j] == '{' || s[j] == '[') depth++;
+                        else if ((s[j] == '}' || s[j] == ']') && --depth == 0) break;
+                    }
+                    list.Add(s.Substring(i, Math.Min(j + 1, s.Length) - i));
+                    i = j + 1;
+                    continue;
+                }
                 if (c == '\\' && quoted && i + 1 < s.Length) { cur.Append(s[++i]); continue; }
                 if (c == '"') { quoted = !quoted; any = true; continue; }
                 if (c == ' ' && !quoted) { if (cur.Length > 0 || any) list.Add(cur.ToString()); cur.Clear(); any = false; continue; }
@@ -307,6 +323,7 @@ namespace Player
                 return t == typeof(Action) ? act : (object)new UnityEngine.Events.UnityAction(act);
             }
             if (t == typeof(object)) return a;
+            if (t.IsClass && a.StartsWith("{")) return LitJson.JsonMapper.ToObject(a, t);
             return System.Convert.ChangeType(a, t, CultureInfo.InvariantCulture);
         }
     }

@@ -31,7 +31,7 @@ public class ItemSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         if (onEqup)
         {
             GameObject
-          .Find("StarLocReadyForm(Clone)").GetComponent<StarLocationReadyForm>().putBack(transform.GetComponent<ItemSlot>());
+          .Find("StarLocationReadyForm(Clone)").GetComponent<StarLocationReadyForm>().putBack(transform.GetComponent<ItemSlot>());
             return;
         }
         // Ready-inventory slots record the press time and never show a tooltip on release.
@@ -279,7 +279,7 @@ public class ItemSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         if (onEqup)
         {
             GameObject
-          .Find("StarLocReadyForm(Clone)").GetComponent<StarLocationReadyForm>().putBack(transform.GetComponent<ItemSlot>());
+          .Find("StarLocationReadyForm(Clone)").GetComponent<StarLocationReadyForm>().putBack(transform.GetComponent<ItemSlot>());
 
         }
     }

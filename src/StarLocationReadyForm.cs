@@ -357,10 +357,11 @@ public class StarLocationReadyForm : MonoBehaviour {
             items = itemsId,
             star_id = starLocation.id
         }, (response) => {
-            // On a server reply, the sent items are removed from the local inventory cache.
+            // On a server reply, the sent items are removed from the local inventory cache. The
+            // cache holds its own copies of the items, so they are matched by id.
             for (int i = 0; i < selectedItem.Length; i++) {
                 if (selectedItem[i] != null) {
-                    DataMain.items.Remove(selectedItem[i]);
+                    DataMain.items.RemoveAll(m => m.id == selectedItem[i].id);
                 }
             }
             for (var i = 0; i < response.resultData.challenger.items.Length; i++) {

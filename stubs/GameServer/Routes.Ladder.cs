@@ -17,6 +17,8 @@ namespace GameServer
         };
         /// <summary>How many computed players each region has besides its users.</summary>
         public readonly Dictionary<int, int> RegionPlayers = new Dictionary<int, int> { [4403] = 24 };
+        /// <summary>Every join: (site id, challenger uid, item ids).</summary>
+        public readonly List<(string site, string uid, string[] items)> Joins = new List<(string, string, string[])>();
         /// <summary>Every watch: (site id, holder uid, watcher uid).</summary>
         public readonly List<(string site, string holder, string watcher)> Watches = new List<(string, string, string)>();
 
@@ -83,6 +85,28 @@ namespace GameServer
             Route("api/regions/parent/query", r =>
                 (Regions.TryGetValue(r.Int("parent_id"), out var list) ? list : new (int, string, string)[0])
                     .Select(x => new Dictionary<string, object> { ["id"] = x.Item1, ["parent_id"] = r.Int("parent_id"), ["name_zh_cn"] = x.Item2, ["name_en_us"] = x.Item3 }).ToArray());
+            Route("api/starloc/join", r =>
+            {
+                // The chosen items leave the bag and go with the challenger; the holder hears of it.
+                var parts = (r["star_id"] ?? "").TrimStart('s').Split('-');
+                if (parts.Length != 2) throw new ApiError(400, "no such site");
+                var ladder = Ladder(int.Parse(parts[0]));
+                var site = Site(int.Parse(parts[0]), int.Parse(parts[1]), ladder);
+                var ids = (r["items"] ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries);
+                var items = r.User.Items.Where(i => ids.Contains((string)i["id"])).ToList();
+                if (items.Count != ids.Length) throw new ApiError(400, "items not in the bag");
+                r.User.Items.RemoveAll(items.Contains);
+                site["status"] = 3;
+                site["challenger"] = new Dictionary<string, object> { ["user"] = UserInfo(r.User), ["pop"] = Stars(r.User) * 10, ["items"] = items };
+                var holder = (Dictionary<string, object>)((Dictionary<string, object>)site["winner"])["user"];
+                lock (Joins) Joins.Add((r["star_id"], r.User.Uid, ids));
+                Notify(new Im.GameNotification
+                {
+                    TargetUid = (string)holder["uid"], Type = Im.GameNotificationType.StarChallengeStart, Content = r.User.Username + "挑战了你的" + site["name"],
+                    SenderUid = r.User.Uid, SenderUsername = r.User.Username,
+                });
+                return site;
+            });
             Route("api/starloc/watch", r =>
             {
                 // As the server does: the uid sent must be the site's holder.

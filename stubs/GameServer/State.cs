@@ -44,6 +44,13 @@ namespace GameServer
             var u = new User { Uid = p[0], Token = p[1], Key = p[2], Username = p.Length > 3 ? p[3] : "player" + p[0] };
             if (p.Length > 4) lock (Accounts) Accounts[p[4]] = u.Uid;
             u.Pets.Add(new Dictionary<string, object> { ["id"] = "pet" + u.Uid, ["uid"] = u.Uid, ["name"] = "Momo", ["breed"] = 1, ["star"] = 1, ["total_star"] = 1 });
+            // A starting bag: artifacts (type 1) of schools 1 to 3 and two treasures (type 2).
+            foreach (var (conf, school, type, quality) in new[] { (10001, 1, 1, 1), (10002, 1, 1, 3), (10003, 2, 1, 2), (10005, 3, 1, 1), (10101, 0, 2, 1), (10102, 0, 2, 2) })
+                u.Items.Add(new Dictionary<string, object>
+                {
+                    ["id"] = u.Uid + "-" + (u.Items.Count + 1), ["conf"] = conf, ["school"] = school, ["type"] = type, ["quality"] = quality,
+                    ["quantity"] = 1, ["score"] = 0, ["uid"] = u.Uid, ["brill"] = new[] { quality * 10, quality * 20 }, ["cd"] = 30, ["merged"] = 0,
+                });
             lock (gate) Users[u.Uid] = u;
             return u;
         }

@@ -104,7 +104,9 @@ namespace UnityEngine.EventSystems
         {
             if (target == null || !target.activeInHierarchy) return false;
             var handlers = target.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToArray();
-            foreach (var h in handlers) f(h, e);
+            // As the event system does, a handler's exception is logged and the event goes on.
+            foreach (var h in handlers)
+                try { f(h, e); } catch (System.Exception ex) { Runtime.Report(ex); }
             return handlers.Length > 0;
         }
         /// <summary>Walks up from the object to the first one with a handler, as a touch bubbles.</summary>

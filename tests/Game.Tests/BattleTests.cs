@@ -1,0 +1,57 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.TestGame;
+
+namespace Game.Tests
+{
+    public class BattleTests : WithServer
+    {
+        const string Site = "{\"id\":\"s4403-3\",\"name\":\"site3\"}";
+        const string Form = "Canvas/CanvasForm/StarLocationReadyForm(Clone)";
+
+        public BattleTests()
+        {
+            SignIn();
+            Do("call OriginalUtil.InitUserInfo");
+            Do("call DataMain.InitSocket");
+            Until(() => DataMain.items != null && DataMain.userInfo != null);
+        }
+
+        static string Icons(string path) => string.Join(",", Player.Shell.Find(path).GetComponentsInChildren<UnityEngine.UI.Image>().Where(i => i.name == "Icon").Select(i => i.sprite?.name));
+
+        [Fact]
+        public void TheRewardRowTakesTheBestArtifactOfEachSchool()
+        {
+            Do("call StarLocReadyForm.Show " + Site);
+            Until(() => Tree("Canvas/CanvasForm").Contains("Slot(Clone)"));
+            // School 1 has two artifacts: the better one (10002) is taken; schools 4 and 5 have none.
+            Assert.Equal("item_10002,item_10003,item_10005", Icons("Canvas/CanvasForm/StarLocReadyForm(Clone)/Rewards"));
+            Do("click RewardBtn");
+            Assert.True(Logged("[lua] EventManager.Brocast STARLOC_JOIN s4403-3 1001-2,1001-3,1001-4,"));
+        }
+
+        [Fact]
+        public void QuickFillsTheSlotsAndFightSendsThem()
+        {
+            Do("call StarLocationReadyForm.Show " + Site);
+            Until(() => Tree(Form).Contains("Treasures"));
+            Do("wait 0.5");
+            Do("click QuickBtn");
+            Assert.Equal("item_10002,item_10003,item_10005,item_10101,item_10102", Icons(Form + "/Slots"));
+
+            // Taking one back returns it to its school's list, and a drag puts it in again.
+            Do($"click {Form}/Slots/Slot0/SlotP(Clone)");
+            Assert.DoesNotContain("SlotP", Tree(Form + "/Slots/Slot0"));
+            Assert.Contains("item_10002", Icons(Form + "/Elements/Gold"));
+            Do($"drag {Form}/Elements/Gold/Content/Slot(Clone)#0 -150 0 {Form}/Slots/Slot0/0");
+            Assert.Equal("item_10002,item_10003,item_10005,item_10101,item_10102", Icons(Form + "/Slots"));
+
+            Do("click FightBtn");
+            Until(() => server.Joins.Count == 1);
+            Assert.Equal(new[] { "1001-2", "1001-3", "1001-4", "1001-5", "1001-6" }, server.Joins[0].items);
+            Until(() => DataMain.items.Count == 1);
+            Assert.Equal("1001-1", DataMain.items[0].id);
+        }
+    }
+}
