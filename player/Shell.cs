@@ -114,7 +114,7 @@ namespace Player
             var comps = go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name).ToArray();
             if (comps.Length > 0) sb.Append(" [").Append(string.Join(", ", comps)).Append(']');
             var text = go.GetComponent<Text>();
-            if (text != null) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+            if (text != null) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"').Append(text.enabled ? "" : " (hidden)");
             var input = go.GetComponent<InputField>();
             if (input != null) sb.Append(" input=\"").Append(input.text).Append('"');
             var toggle = go.GetComponent<Toggle>();

@@ -239,8 +239,8 @@ public partial class InventoryForm : MonoBehaviour
 				fusion2.GetComponent<ItemSlot>().SetItem(b);
 				ElementGeneration.text = TranslateNMain.T("characteristic_0" + a.school) + TranslateNMain.T("INVENTORY_015") + TranslateNMain.T("characteristic_0" + b.school);
 				fusionNeed.text = m.resultData.consume[0][1].ToString();
-				AfterHypeRateValue.text = b.brill[1].ToString();
-				BeforHypeRateValue.text = m.resultData.merged_brill[1].ToString();
+				AfterHypeRateValue.text = m.resultData.merged_brill[1].ToString();
+				BeforHypeRateValue.text = b.brill[1].ToString();
 				// chance is divided by 100 for display, so 7500 shows as 75%.
 				SuccessRateValue.text = (m.resultData.chance / 100).ToString() + "%";
 				// Each call adds a listener. CloseFusion removes all of them, so the panel has to

@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.TestGame;
+
+namespace Game.Tests
+{
+    public class InventoryTests : WithServer
+    {
+        const string Form = "Canvas/CanvasForm/InventoryForm(Clone)";
+        static string Layout(string school) => $"{Form}/Artifacts/Layout/{school}/Content";
+        static string[] Icons(string path) => Player.Shell.Find(path).GetComponentsInChildren<UnityEngine.UI.Image>().Where(i => i.name == "Icon" && i.sprite != null).Select(i => i.sprite.name).ToArray();
+
+        public InventoryTests()
+        {
+            SignIn();
+            Do("call OriginalUtil.InitUserInfo");
+            Do("call DataMain.InitSocket");
+            Until(() => DataMain.items != null && DataMain.userInfo != null);
+            Do("call OriginalUtil.InventoryFormShow");
+            Until(() => Tree(Form + "/BagSpace").Contains("6/30"));
+        }
+
+        [Fact]
+        public void ItemsAreListedBySchoolWithTheirTooltip()
+        {
+            Assert.Equal(new[] { "item_10002", "item_10001" }, Icons(Layout("Gold")));
+            Assert.Equal(new[] { "item_10003" }, Icons(Layout("Wood")));
+            Assert.Empty(Icons(Layout("Fire")));
+            Assert.Equal(6, Player.Shell.Find(Layout("Fire")).transform.childCount);
+            Do("click TreasureTab");
+            Assert.Equal(new[] { "item_10101", "item_10102" }, Icons(Form + "/Treasure/Scroll/Content"));
+            Assert.Equal(30, Player.Shell.Find(Form + "/Treasure/Scroll/Content").transform.childCount);
+            Do("click ArtifactTab");
+            Do($"click {Layout("Wood")}/Slot(Clone)#0");
+            var tip = Tree(Form + "/Tooltip");
+            Assert.Contains("Name [Text] \"木法器1\"", tip);
+            Assert.Contains("Rarity [Text] \"优秀\"", tip);
+            Assert.Contains("Grade [Text] \"1级\"", tip);
+        }
+
+        [Fact]
+        public void AFusionReplacesBothItemsAndSpendsStars()
+        {
+            // Too few stars: the merge is not sent.
+            DataMain.userInfo.coins.First(c => c[0] == 3)[1] = 5;
+            Do($"drag {Layout("Water")}/Slot(Clone)#0 -150 0 {Layout("Wood")}/Slot(Clone)#0");
+            Do("click FuseBtn");
+            Assert.Contains("星魂不足", Tree("Canvas/Hint"));
+            Do($"click {Form}/Fusion/CloseBtn");
+            DataMain.userInfo.coins.First(c => c[0] == 3)[1] = 50;
+
+            // Water supports Wood: the water artifact goes onto the wood one.
+            Do($"drag {Layout("Water")}/Slot(Clone)#0 -150 0 {Layout("Wood")}/Slot(Clone)#0");
+            Assert.Contains("BeforeHype [Text] \"40\"", Tree(Form + "/Fusion"));
+            Assert.Contains("AfterHype [Text] \"50\"", Tree(Form + "/Fusion"));
+            Do("click FuseBtn");
+            Until(() => Tree("Canvas/Hint").Contains("合成成功"));
+            Until(() => Tree(Layout("Wood")).Contains("\"+1\""));
+            Assert.Empty(Icons(Layout("Water")));
+            Assert.Equal(40, alice.Coins.First(c => c[0] == 3)[1]);
+            Assert.Single(server.State.RequestLog(), r => r == "POST api/items/merge");
+        }
+
+        [Fact]
+        public void ADiscardRemovesTheItemAndTheBagGrows()
+        {
+            Do($"drag {Layout("Gold")}/Slot(Clone)#1 -150 0 {Form}/Recycle");
+            Do("click Canvas/CanvasForm/InventoryForm(Clone)/Discard/ConfirmBtn");
+            Until(() => Tree("Canvas/Hint").Contains("丢弃成功"));
+            Until(() => Icons(Layout("Gold")).Length == 1);
+            Assert.Equal(5, alice.Items.Count);
+
+            Do("click BagSpaceBtn");
+            Assert.Contains("Cost [Text] \"20\"", Tree(Form + "/BagSpaceDialog"));
+            Do("click Canvas/CanvasForm/InventoryForm(Clone)/BagSpaceDialog/ConfirmBtn");
+            Until(() => Tree(Form + "/BagSpace").Contains("5/40"));
+            Assert.Equal(30, alice.Coins.First(c => c[0] == 3)[1]);
+        }
+
+        [Fact]
+        public void AnItemArrivingAfterTheFirstListIsFlaggedNew()
+        {
+            var item = new Dictionary<string, object>(alice.Items[0]) { ["id"] = "1001-9", ["conf"] = 10009, ["school"] = 5 };
+            alice.Items.Add(item);
+            Do("call DataMain.RefreshItems");
+            Until(() => DataMain.newItems.Count == 1);
+            Assert.Equal("1001-9", DataMain.newItems[0].id);
+            Until(() => Tree(Layout("Earth")).Contains("NewDot"));
+            Do($"click {Layout("Earth")}/Slot(Clone)#0");
+            Assert.Empty(DataMain.newItems);
+        }
+    }
+}
