@@ -37,6 +37,12 @@ namespace GameServer
                 r.User.CertBytes = end - start - 4;
                 return null;
             });
+            Route("api/users/follow", r =>
+            {
+                var to = State.Find(r["to_uid"]) ?? throw new ApiError(400, "no such user");
+                lock (r.User.Follows) if (!r.User.Follows.Contains(to.Uid)) r.User.Follows.Add(to.Uid);
+                return UserInfo(to);
+            });
             Route("api/users/consumeCoin", r =>
             {
                 var coin = r.User.Coins.Find(c => c[0] == r.Int("coin_id"));

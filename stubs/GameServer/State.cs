@@ -12,6 +12,8 @@ namespace GameServer
         /// <summary>Tokens of earlier logins: using one means the account signed in elsewhere.</summary>
         public readonly List<string> OldTokens = new List<string>();
         public bool Frozen;
+        /// <summary>The uids this user follows.</summary>
+        public readonly List<string> Follows = new List<string>();
         /// <summary>The real-name certificate upload: the name given, the file's name and size.</summary>
         public string CertName, CertFile;
         public int CertBytes;

@@ -67,7 +67,7 @@ namespace UnityEngine
         public void ReadPixels(Rect source, int destX, int destY) => ReadPixels(source, destX, destY, false);
         public void ReadPixels(Rect source, int destX, int destY, bool mip)
         {
-            var src = RenderTexture.active?.image;
+            var src = RenderTexture.active?.image ?? ScreenCapture.CaptureScreenshotAsTexture();
             for (int j = 0; j < (int)source.height; j++)
                 for (int i = 0; i < (int)source.width; i++)
                     SetPixel(destX + i, destY + j, src != null ? src.GetPixel((int)source.x + i, (int)source.y + j) : Color.black);

@@ -126,15 +126,26 @@ namespace UnityEngine
             if (file != null && File.Exists(file)) t.LoadImage(File.ReadAllBytes(file));
             return t;
         }
-        public void Play() { isPlaying = true; frame = Frame(); width = frame.width; height = frame.height; }
+        /// <summary>The camera that played last: what the screen shows.</summary>
+        internal static WebCamTexture Playing;
+        public void Play() { isPlaying = true; frame = Frame(); width = frame.width; height = frame.height; Playing = this; }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public Color32[] GetPixels32() { if (isPlaying) frame = Frame(); return (frame ?? Frame()).GetPixels32(); }
+        int frameRead = -1;
+        /// <summary>The current frame: read again from the setting once per game frame while playing.</summary>
+        internal Texture2D Image
+        {
+            get
+            {
+                if (frame == null || isPlaying && frameRead != Time.frameCount) { frame = Frame(); frameRead = Time.frameCount; }
+                return frame;
+            }
+        }
+        public Color32[] GetPixels32() => Image.GetPixels32();
         public Color32[] GetPixels32(Color32[] buffer) => GetPixels32();
-        public Color[] GetPixels() { if (isPlaying) frame = Frame(); return (frame ?? Frame()).GetPixels(); }
-        public Color[] GetPixels(int x, int y, int w, int h) => (frame ?? Frame()).GetPixels(x, y, w, h);
-        public Color GetPixel(int x, int y) => (frame ?? Frame()).GetPixel(x, y);
-        internal Texture2D Image => frame ?? Frame();
+        public Color[] GetPixels() => Image.GetPixels();
+        public Color[] GetPixels(int x, int y, int w, int h) => Image.GetPixels(x, y, w, h);
+        public Color GetPixel(int x, int y) => Image.GetPixel(x, y);
     }
 
     public static class Handheld

@@ -120,8 +120,19 @@ namespace UnityEngine
     public static class QualitySettings { public static int antiAliasing { get; set; } public static int vSyncCount { get; set; } }
     public static class ScreenCapture
     {
-        /// <summary>Nothing renders on the stand-in: the capture is a blank screen-sized texture.</summary>
-        public static Texture2D CaptureScreenshotAsTexture() => new Texture2D(Screen.width, Screen.height);
+        /// <summary>Nothing renders on the stand-in: the screen is the frame of the camera playing
+        /// last, stretched over the screen (blank when no camera plays).</summary>
+        public static Texture2D CaptureScreenshotAsTexture()
+        {
+            var shot = new Texture2D(Screen.width, Screen.height);
+            var cam = WebCamTexture.Playing;
+            if (cam == null || !cam.isPlaying) return shot;
+            var frame = cam.Image;
+            for (int y = 0; y < shot.height; y++)
+                for (int x = 0; x < shot.width; x++)
+                    shot.pixels[y * shot.width + x] = frame.pixels[(y * frame.height / shot.height) * frame.width + x * frame.width / shot.width];
+            return shot;
+        }
         public static void CaptureScreenshot(string file) => System.IO.File.WriteAllBytes(file, CaptureScreenshotAsTexture().EncodeToPNG());
     }
     public static class GUI
