@@ -135,6 +135,7 @@ public class NoviceApproachManager : MonoBehaviour
 
     public void Guide(System.Action begin)
     {
+        Process.Add(_Guide(begin));
     }
 
     public void OpenGuide()

@@ -43,6 +43,7 @@ namespace GameServer
                 lock (r.User.Follows) if (!r.User.Follows.Contains(to.Uid)) r.User.Follows.Add(to.Uid);
                 return UserInfo(to);
             });
+            Route("api/users/novice", r => { r.User.NoviceConf = r.Int("novice_conf"); return null; });
             Route("api/users/consumeCoin", r =>
             {
                 var coin = r.User.Coins.Find(c => c[0] == r.Int("coin_id"));

@@ -78,6 +78,8 @@ namespace Spine
             return e;
         }
         public TrackEntry GetCurrent(int track) => tracks.TryGetValue(track, out var t) ? t.entry : null;
+        /// <summary>The name of the animation on track 0, or "" when none plays.</summary>
+        public override string ToString() => GetCurrent(0)?.AnimationName ?? "";
         public void ClearTracks() { tracks.Clear(); queued.Clear(); }
         public void ClearTrack(int t) { tracks.Remove(t); }
         /// <summary>Advances: an animation ends one second after it starts, with its event and Complete.</summary>

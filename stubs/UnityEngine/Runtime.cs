@@ -12,6 +12,8 @@ namespace UnityEngine
     public static class Runtime
     {
         internal static bool buildingAsset;
+        static List<Coroutine> nextFrame = new List<Coroutine>(), endOfFrame = new List<Coroutine>();
+        internal static void Queue(Coroutine co, bool atEndOfFrame) => (atEndOfFrame ? endOfFrame : nextFrame).Add(co);
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
         static readonly List<(float at, Action act)> delayed = new List<(float, Action)>();
@@ -121,10 +123,15 @@ namespace UnityEngine
             }
             var active = Active().ToList();
             foreach (var mb in active) if (!mb.destroyed && mb.isActiveAndEnabled && mb.started) Call(mb, "Update");
-            foreach (var mb in active.ToArray()) foreach (var co in mb.coroutines.ToArray()) if (!co.done && co.waitsFor == Coroutine.Wait.Frame) co.Step();
+            // As in Unity, waiting coroutines resume in the order they last yielded.
+            var frameQueue = nextFrame;
+            nextFrame = new List<Coroutine>();
+            foreach (var co in frameQueue) if (!co.done) co.Step();
             RunStarts();
             foreach (var mb in Active().ToList()) if (!mb.destroyed && mb.isActiveAndEnabled && mb.started) Call(mb, "LateUpdate");
-            foreach (var mb in Active().ToList()) foreach (var co in mb.coroutines.ToArray()) if (!co.done && co.waitsFor == Coroutine.Wait.EndOfFrame) co.Step();
+            var endQueue = endOfFrame;
+            endOfFrame = new List<Coroutine>();
+            foreach (var co in endQueue) if (!co.done) co.Step();
             FlushDestroy();
             SceneManagement.SceneManager.ApplyPendingLoad();
             Time.frameCount++;
@@ -180,7 +187,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var root in SceneManagement.SceneManager.AllRoots().ToArray()) root.DestroyNow();
-            pendingDestroy.Clear(); startQueue.Clear(); delayed.Clear(); timers.Clear();
+            pendingDestroy.Clear(); startQueue.Clear(); delayed.Clear(); timers.Clear(); nextFrame.Clear(); endOfFrame.Clear();
             lock (mainThread) mainThread.Clear();
             SceneManagement.SceneManager.ResetScenes();
             MainThreadId = Thread.CurrentThread.ManagedThreadId;
@@ -258,9 +265,14 @@ namespace UnityEngine
         internal void Step()
         {
             if (done) return;
-            if (Time.time < waitUntil) return;
-            if (waitCondition != null) { if (!waitCondition()) return; waitCondition = null; }
+            if (Time.time < waitUntil || waitCondition != null && !waitCondition()) { Runtime.Queue(this, false); return; }
+            waitCondition = null;
             waitsFor = Wait.Frame;
+            Advance();
+            if (!done) Runtime.Queue(this, waitsFor == Wait.EndOfFrame);
+        }
+        void Advance()
+        {
             while (stack.Count > 0)
             {
                 var top = stack.Peek();

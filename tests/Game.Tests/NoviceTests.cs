@@ -1,0 +1,52 @@
+using Xunit;
+using static Game.Tests.TestGame;
+
+namespace Game.Tests
+{
+    public class NoviceTests : WithServer
+    {
+        public NoviceTests()
+        {
+            SignIn();
+            Do("call NoviceApproachManager.IsNovice true");
+            Do("call NoviceApproachManager.SetGuide 1");
+        }
+
+        static string Plot => Tree("Canvas/Plot");
+
+        void ThroughTheGreeting()
+        {
+            Assert.Contains("养成师，欢迎来到萌兽星球", Plot);
+            Do("click Next");
+            Assert.Contains("这是我们萌兽的家园", Plot);
+            Do("click Next");
+            Assert.Contains("需要我为您介绍萌兽世界嘛", Plot);
+        }
+
+        [Fact]
+        public void AStepWaitsForItsOwnComplete()
+        {
+            ThroughTheGreeting();
+            Do("click Option0");
+            for (int i = 0; i < 5; i++) Do("click Next");
+            Assert.Equal("4", Player.Shell.Execute("call NoviceApproachManager.GuideIndex"));
+            Assert.Contains("ArrowH", Tree("Canvas/Novice"));
+            Do("call NoviceApproachManager.Complete 9");
+            Assert.Equal("4", Player.Shell.Execute("call NoviceApproachManager.GuideIndex"));
+            Do("call NoviceApproachManager.Complete 4");
+            Assert.Equal("5", Player.Shell.Execute("call NoviceApproachManager.GuideIndex"));
+            Assert.Contains("传说“星核”中藏着", Plot);
+        }
+
+        [Fact]
+        public void DecliningTheTourSavesItAsFinished()
+        {
+            ThroughTheGreeting();
+            Do("click Option1");
+            Until(() => Logged("[lua] EventManager.Brocast CHECK_SIGNIN"));
+            Assert.Equal(10000, alice.NoviceConf);
+            Assert.Equal("False", Player.Shell.Execute("call NoviceApproachManager.IsNovice"));
+            Assert.Contains("好吧，那你自己探索喔", Plot);
+        }
+    }
+}
