@@ -57,7 +57,7 @@ namespace Game.Tests
             ServerMain.luaSend(Api + "users/info", "uid=1001&token=tok1", false, "", Lua("function(d) print('second') end"), null);
             Runtime.Frame();
             Assert.True(loading.activeSelf);
-            Assert.True(Runtime.RunUntil(() => Logged("second"), 5));
+            Until(() => Logged("second"));
             Assert.True(Log.IndexOf("first") < Log.IndexOf("second"));
             Runtime.Run(0.2f);
             Assert.False(loading.activeSelf);
