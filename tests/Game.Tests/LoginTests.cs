@@ -51,6 +51,9 @@ namespace Game.Tests
             Do("click EnterBtn");
             Until(() => DataMain.userInfo?.username == "alice");
             Assert.Contains("POST login/users/token", server.State.RequestLog());
+            Do("click LogoutBtn");   // back to the first state, the token gone
+            Assert.Contains("FirstLogin", Tree("Canvas/CanvasPanel"));
+            Assert.False(PlayerPrefs.HasKey("loginToken"));
 
             // A token the server no longer knows: users/token fails, the WeChat sign-in runs.
             Start(port: server.Port);
