@@ -16,7 +16,6 @@ namespace DG.Tweening
         internal TweenCallback onComplete;
         public bool IsActive() => !done;
         internal bool done;
-        public void Kill(bool complete = false) { if (complete && !done) { apply(1); onComplete?.Invoke(); } done = true; }
     }
     public class Tweener : Tween { }
 
@@ -53,7 +52,6 @@ namespace DG.Tweening
                 }
             }
         }
-        public static int KillAll(bool complete = false) { int n = running.Count; foreach (var t in running.ToArray()) t.Kill(complete); running.Clear(); return n; }
     }
 
     public static class ShortcutExtensions

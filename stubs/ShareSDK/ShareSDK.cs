@@ -22,21 +22,17 @@ namespace cn.sharesdk.unity3d
         public void SetText(string t) => fields["text"] = t;
         public void SetTitle(string t) => fields["title"] = t;
         public void SetUrl(string t) => fields["url"] = t;
-        public void SetTitleUrl(string t) => fields["titleUrl"] = t;
         public void SetImageUrl(string t) => fields["imageUrl"] = t;
-        public void SetImagePath(string t) => fields["imagePath"] = t;
         public void SetShareType(int t) => fields["shareType"] = t;
         public void SetShareType(ContentType t) => fields["shareType"] = (int)t;
         public void SetShareContentCustomize(PlatformType type, ShareContent c) => fields["customize_" + (int)type] = c.GetContent();
-        public void SetSite(string t) => fields["site"] = t;
-        public void SetSiteUrl(string t) => fields["siteUrl"] = t;
         public Hashtable GetContent() => (Hashtable)fields.Clone();
     }
 
     public class ShareSDK : MonoBehaviour
     {
         public delegate void EventHandler(int reqID, ResponseState state, PlatformType type, Hashtable data);
-        public EventHandler authHandler, shareHandler, showUserHandler, getFriendsHandler, followFriendHandler;
+        public EventHandler authHandler, shareHandler, showUserHandler;
         /// <summary>Signed-in account per platform; when a platform has none, the setting is read.</summary>
         public static readonly Dictionary<PlatformType, Hashtable> Accounts = new Dictionary<PlatformType, Hashtable>();
         /// <summary>Every share sent, with its platform.</summary>
@@ -65,8 +61,6 @@ namespace cn.sharesdk.unity3d
         }
         public int Authorize(PlatformType type) { Answer(authHandler, type, Account(type) == null ? null : new Hashtable()); return reqId; }
         public int GetUserInfo(PlatformType type) { Answer(showUserHandler, type, Account(type)); return reqId; }
-        public bool IsAuthorized(PlatformType type) => Account(type) != null;
-        public void CancelAuthorize(PlatformType type) { Accounts.Remove(type); }
         public int ShareContent(PlatformType type, ShareContent content)
         {
             var c = content.GetContent();

@@ -21,9 +21,9 @@ namespace Spine
         internal void FireComplete() => Complete?.Invoke(this);
         internal void FireEnd() => End?.Invoke(this);
     }
-    public class Animation { public string Name; public float Duration = 1f; }
+    public class Animation { public string Name; }
     public class AnimationStateData { public float defaultMix; }
-    public class SkeletonData { public Animation FindAnimation(string name) => new Animation { Name = name }; }
+    public class SkeletonData { }
     public class Skin { public string Name; }
     public class SlotData { public string name; }
     public class Attachment { public string Name; }
@@ -31,9 +31,7 @@ namespace Spine
     {
         public object RendererObject;
         public float Width, Height;
-        public float RegionU, RegionV, RegionU2, RegionV2;
-        public float[] UVs, RegionUVs;
-        public void UpdateUVs() { }
+        public float[] UVs;
     }
     public class Slot { public SlotData data = new SlotData(); public Attachment attachment; }
     public class Skeleton
@@ -43,13 +41,9 @@ namespace Spine
         public Skeleton(SkeletonData data) { }
         public Slot FindSlot(string name) => slots.Find(s => s.data.name == name);
         public string SkinName { get; private set; } = "default";
-        public float ScaleX = 1, ScaleY = 1;
         public SkeletonData Data { get; } = new SkeletonData();
         public Skin Skin => new Skin { Name = SkinName };
         public void SetSkin(string name) { SkinName = name; }
-        public void SetSlotsToSetupPose() { }
-        public void SetToSetupPose() { }
-        public void SetAttachment(string slot, string attachment) { }
     }
     public class AnimationState
     {
@@ -80,8 +74,6 @@ namespace Spine
         public TrackEntry GetCurrent(int track) => tracks.TryGetValue(track, out var t) ? t.entry : null;
         /// <summary>The name of the animation on track 0, or "" when none plays.</summary>
         public override string ToString() => GetCurrent(0)?.AnimationName ?? "";
-        public void ClearTracks() { tracks.Clear(); queued.Clear(); }
-        public void ClearTrack(int t) { tracks.Remove(t); }
         /// <summary>Advances: an animation ends one second after it starts, with its event and Complete.</summary>
         public void Update(float now)
         {
@@ -113,10 +105,7 @@ namespace Spine.Unity
     public class SkeletonGraphic : UnityEngine.UI.MaskableGraphic, IAnimationStateComponent, ISkeletonComponent
     {
         public SkeletonDataAsset skeletonDataAsset = new SkeletonDataAsset();
-        public string startingAnimation = "";
-        public bool startingLoop;
         public float timeScale = 1f;
-        public bool freeze;
         AnimationState state;
         Skeleton skeleton;
         public AnimationState AnimationState => state ??= new AnimationState();
@@ -134,7 +123,6 @@ namespace Spine.Unity
         Skeleton skeleton;
         public AnimationState AnimationState => state ??= new AnimationState();
         public Skeleton Skeleton => skeleton ??= new Skeleton();
-        public AnimationState state2 => AnimationState;
         protected virtual void Update() { if (state != null) state.Update(Time.time); }
     }
 }

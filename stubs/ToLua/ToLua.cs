@@ -115,8 +115,6 @@ end
             Check(L.LoadString(chunk, chunkName));
             Check(L.PCall(0, 0, 0));
         }
-        public void DoFile(string file) => DoString(System.IO.File.ReadAllText(file), file);
-        public void Require(string module) => DoString("require '" + module + "'");
 
         /// <summary>The function at a dotted global name ("module.func"), or null.</summary>
         public LuaFunction GetFunction(string name, bool beLogMiss = true)
@@ -179,7 +177,6 @@ end
         public void EndClass() { current = null; }
 
         public void Collect() { L.GarbageCollector(LuaGC.Collect, 0); }
-        public void CheckTop() { }
         public void Dispose() { states.Remove(L.Handle); L.Close(); }
     }
 
@@ -189,7 +186,6 @@ end
         int reference;
         internal LuaFunction(LuaState state, int reference) { this.state = state; this.reference = reference; }
         public string name { get; set; }
-        public bool IsAlive => reference != 0;
 
         public object[] Call(params object[] args)
         {
@@ -233,9 +229,6 @@ end
     {
         public static void lua_pushnumber(IntPtr L, double n) => Lua.FromIntPtr(L).PushNumber(n);
         public static void lua_pushboolean(IntPtr L, bool b) => Lua.FromIntPtr(L).PushBoolean(b);
-        public static void lua_pushstring(IntPtr L, string s) => Lua.FromIntPtr(L).PushString(s);
-        public static void lua_pushnil(IntPtr L) => Lua.FromIntPtr(L).PushNil();
-        public static int lua_gettop(IntPtr L) => Lua.FromIntPtr(L).GetTop();
         public static double luaL_checknumber(IntPtr L, int i)
         {
             var l = Lua.FromIntPtr(L);

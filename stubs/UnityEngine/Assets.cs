@@ -9,8 +9,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
     public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7, DefaultHDR = 9 }
     public enum SpriteMeshType { FullRect, Tight }
 
@@ -26,8 +24,6 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
         public int anisoLevel { get; set; }
     }
 
@@ -43,8 +39,6 @@ namespace UnityEngine
         }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear) : this(width, height, format, mipmap) { }
         internal override Object CloneAsset() { var t = (Texture2D)base.CloneAsset(); t.pixels = (Color32[])pixels.Clone(); return t; }
-        public static Texture2D whiteTexture { get { var t = new Texture2D(4, 4); t.SetPixels32(Enumerable.Repeat(new Color32(255, 255, 255, 255), 16).ToArray()); return t; } }
-        public static Texture2D blackTexture => new Texture2D(4, 4);
 
         public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)];
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
@@ -62,8 +56,6 @@ namespace UnityEngine
         public void Apply() { }
         public void Apply(bool mip) { }
         public void Apply(bool mip, bool nonReadable) { }
-        public bool Resize(int w, int h) { width = w; height = h; pixels = new Color32[w * h]; return true; }
-        public void Reinitialize(int w, int h) => Resize(w, h);
         public void ReadPixels(Rect source, int destX, int destY) => ReadPixels(source, destX, destY, false);
         public void ReadPixels(Rect source, int destX, int destY, bool mip)
         {
@@ -118,12 +110,6 @@ namespace UnityEngine
         }
     }
 
-    public static class ImageConversion
-    {
-        public static bool LoadImage(this Texture2D t, byte[] data, bool markNonReadable) => t.LoadImage(data);
-        public static byte[] EncodeToPNG(Texture2D t) => t.EncodeToPNG();
-        public static byte[] EncodeToJPG(Texture2D t, int q) => t.EncodeToJPG(q);
-    }
 
     public class RenderTexture : Texture
     {
@@ -136,11 +122,7 @@ namespace UnityEngine
         public static RenderTexture GetTemporary(int w, int h) => new RenderTexture(w, h, 0);
         public static RenderTexture GetTemporary(int w, int h, int d) => new RenderTexture(w, h, d);
         public static RenderTexture GetTemporary(int w, int h, int d, RenderTextureFormat f) => new RenderTexture(w, h, d, f);
-        public static void ReleaseTemporary(RenderTexture t) { }
         public bool Create() => true;
-        public void Release() { }
-        public bool IsCreated() => true;
-        public void DiscardContents() { }
         public void MarkRestoreExpected() { }
     }
 
@@ -161,9 +143,6 @@ namespace UnityEngine
         static readonly Dictionary<string, float> globals = new Dictionary<string, float>();
         public static Shader Find(string name) => new Shader { name = name };
         public static void SetGlobalFloat(string name, float v) => globals[name] = v;
-        public static float GetGlobalFloat(string name) => globals.TryGetValue(name, out var v) ? v : 0f;
-        public static int PropertyToID(string name) => name.GetHashCode();
-        public bool isSupported => true;
     }
 
     /// <summary>Keeps the shader and the values set on it.</summary>
@@ -173,7 +152,6 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public int renderQueue { get; set; }
         public Material(Shader s) { shader = s; name = s?.name ?? ""; }
         public Material(Material m) { shader = m.shader; name = m.name; foreach (var p in m.props) props[p.Key] = p.Value; }
         internal override Object CloneAsset() => new Material(this);
@@ -184,19 +162,11 @@ namespace UnityEngine
         public int GetInt(string n) => (int)GetFloat(n);
         public void SetColor(string n, Color c) => props[n] = c;
         public Color GetColor(string n) => props.TryGetValue(n, out var v) && v is Color c ? c : Color.white;
-        public void SetVector(string n, Vector4 v) => props[n] = v;
-        public Vector4 GetVector(string n) => props.TryGetValue(n, out var v) && v is Vector4 c ? c : Vector4.zero;
         public void SetTexture(string n, Texture t) => props[n] = t;
         public void SetTexture(int id, Texture t) => props[id.ToString()] = t;
         public Texture GetTexture(string n) => props.TryGetValue(n, out var v) ? v as Texture : null;
-        public void SetTextureOffset(string n, Vector2 v) => props[n + "_ST_off"] = v;
         public void SetTextureScale(string n, Vector2 v) => props[n + "_ST_scl"] = v;
-        public bool HasProperty(string n) => true;
         public string[] shaderKeywords { get => props.Keys.Where(k => k.StartsWith("kw:")).Select(k => k.Substring(3)).ToArray(); set { foreach (var k in props.Keys.Where(k => k.StartsWith("kw:")).ToList()) props.Remove(k); foreach (var k in value) props["kw:" + k] = true; } }
-        public void EnableKeyword(string k) => props["kw:" + k] = true;
-        public void DisableKeyword(string k) => props.Remove("kw:" + k);
-        public bool IsKeywordEnabled(string k) => props.ContainsKey("kw:" + k);
-        public void SetPass(int pass) { }
     }
 
     /// <summary>Holds vertex data; nothing draws it.</summary>
@@ -205,29 +175,14 @@ namespace UnityEngine
         public Vector3[] vertices { get; set; } = new Vector3[0];
         public int[] triangles { get; set; } = new int[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
-        public Vector2[] uv2 { get; set; } = new Vector2[0];
         public Vector3[] normals { get; set; } = new Vector3[0];
         public Color[] colors { get; set; } = new Color[0];
-        public Color32[] colors32 { get; set; } = new Color32[0];
         public int vertexCount => vertices.Length;
-        public int subMeshCount { get; set; } = 1;
         public Bounds bounds { get; set; }
         public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; normals = new Vector3[0]; colors = new Color[0]; }
-        public void SetVertices(List<Vector3> v) => vertices = v.ToArray();
         public void SetTriangles(int[] t, int sub) => triangles = t;
         public void SetTriangles(List<int> t, int sub) => triangles = t.ToArray();
-        public void SetUVs(int ch, List<Vector2> u) => uv = u.ToArray();
         public void RecalculateNormals() { normals = Enumerable.Repeat(Vector3.up, vertices.Length).ToArray(); }
-        public void RecalculateBounds()
-        {
-            if (vertices.Length == 0) { bounds = new Bounds(); return; }
-            var b = new Bounds(vertices[0], Vector3.zero);
-            foreach (var v in vertices) b.Encapsulate(v);
-            bounds = b;
-        }
-        public void RecalculateTangents() { }
-        public void MarkDynamic() { }
-        public void UploadMeshData(bool markNoLongerReadable) { }
     }
 
     public sealed class MeshFilter : Component
@@ -245,22 +200,14 @@ namespace UnityEngine
         public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         public Bounds bounds => new Bounds(transform.position, Vector3.one);
-        public bool receiveShadows { get; set; }
-        public Rendering.ShadowCastingMode shadowCastingMode { get; set; }
     }
     public sealed class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set; } }
     public sealed class SpriteRenderer : Renderer { public Sprite sprite { get; set; } public Color color { get; set; } = Color.white; public bool flipX { get; set; } }
     public sealed class LineRenderer : Renderer
     {
-        public int positionCount { get; set; }
         readonly Dictionary<int, Vector3> pts = new Dictionary<int, Vector3>();
-        public void SetPosition(int i, Vector3 p) => pts[i] = p;
-        public Vector3 GetPosition(int i) => pts.TryGetValue(i, out var p) ? p : Vector3.zero;
-        public float startWidth { get; set; }
-        public float endWidth { get; set; }
     }
     public sealed class TextMesh : Component
     {
@@ -269,33 +216,21 @@ namespace UnityEngine
         public int fontSize { get; set; }
     }
 
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
 
     /// <summary>A pinhole camera: keeps what is set and converts screen points to rays; renders nothing.</summary>
     public sealed class Camera : Behaviour
     {
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.gameObject.tag == "MainCamera" && c.isActiveAndEnabled);
         public static Camera current => main;
-        public static Camera[] allCameras => Object.FindObjectsOfType<Camera>();
         public float fieldOfView { get; set; } = 60f;
         public float orthographicSize { get; set; } = 5f;
         public bool orthographic { get; set; }
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-        public Color backgroundColor { get; set; }
         public RenderTexture targetTexture { get; set; }
-        public DepthTextureMode depthTextureMode { get; set; }
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-        public bool allowHDR { get; set; }
-        public bool allowMSAA { get; set; }
         public float aspect => (float)pixelWidth / pixelHeight;
         public int pixelWidth => targetTexture?.width ?? Screen.width;
         public int pixelHeight => targetTexture?.height ?? Screen.height;
-        public void Render() { }
         public Ray ScreenPointToRay(Vector3 p)
         {
             if (orthographic)
@@ -317,9 +252,6 @@ namespace UnityEngine
             return new Vector3((l.x / (l.z * t * aspect) + 1f) * 0.5f * pixelWidth, (l.y / (l.z * t) + 1f) * 0.5f * pixelHeight, l.z);
         }
         public Vector3 ScreenToWorldPoint(Vector3 p) { var r = ScreenPointToRay(p); return orthographic ? r.origin + r.direction * p.z : r.GetPoint(p.z); }
-        public Vector3 WorldToViewportPoint(Vector3 w) { var s = WorldToScreenPoint(w); return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
-        public Vector3 ViewportToWorldPoint(Vector3 v) => ScreenToWorldPoint(new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z));
-        public Ray ViewportPointToRay(Vector3 v) => ScreenPointToRay(new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z));
     }
 
     public enum LightType { Spot, Directional, Point }
@@ -341,16 +273,8 @@ namespace UnityEngine
                 for (int x = 0; x < to.width; x++)
                     to.SetPixel(x, y, from.GetPixel(x * from.width / Math.Max(1, to.width), y * from.height / Math.Max(1, to.height)));
         }
-        public static void DrawMesh(Mesh m, Matrix4x4 mat, Material material, int layer) { }
     }
 
-    public static class GL
-    {
-        public static void Clear(bool depth, bool color, Color c) { RenderTexture.active?.image.SetPixels32(Enumerable.Repeat((Color32)c, RenderTexture.active.width * RenderTexture.active.height).ToArray()); }
-        public static void PushMatrix() { }
-        public static void PopMatrix() { }
-        public static void LoadOrtho() { }
-    }
 
     public sealed class Font : Object { public Font() { } public Font(string name) { this.name = name; } }
 
@@ -367,7 +291,6 @@ namespace UnityEngine
         public bool loop { get; set; }
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
         public float time { get; set; }
@@ -377,7 +300,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip c, float v) { Played.Add(c?.name); }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = true; }
         public static void PlayClipAtPoint(AudioClip c, Vector3 p) { Played.Add(c?.name); }
         public static void PlayClipAtPoint(AudioClip c, Vector3 p, float v) { Played.Add(c?.name); }
     }
@@ -386,7 +308,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         internal virtual bool Raycast(Ray ray, out float dist) { dist = 0; return false; }
         public Bounds bounds => new Bounds(transform.position, Vector3.one);
     }
@@ -420,10 +341,6 @@ namespace UnityEngine
     public sealed class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public void AddForce(Vector3 f) { velocity += f; }
-        public void MovePosition(Vector3 p) { transform.position = p; }
     }
 
     public struct RaycastHit
@@ -438,8 +355,6 @@ namespace UnityEngine
         public int value;
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
-        public static int GetMask(params string[] names) => names.Aggregate(0, (a, n) => a | (1 << NameToLayer(n)));
-        public static int NameToLayer(string n) => Math.Abs(n.GetHashCode()) % 31;
     }
     public static class Physics
     {

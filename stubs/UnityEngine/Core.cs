@@ -20,7 +20,6 @@ namespace UnityEngine
         string objName = "";
         public virtual string name { get => objName; set => objName = value; }
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() => id;
 
         static bool IsNull(Object o) => (object)o == null || o.destroyed;
         public static implicit operator bool(Object o) => !IsNull(o);
@@ -266,24 +265,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var root in SceneManagement.SceneManager.AllRoots())
-                foreach (var t in root.GetComponentsInChildren<Transform>(false))
-                    if (t.gameObject.tag == tag) list.Add(t.gameObject);
-            return list.ToArray();
-        }
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            var go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>().mesh = new Mesh();
-            go.AddComponent<MeshRenderer>();
-            go.AddComponent<BoxCollider>();
-            return go;
-        }
 
         internal void DestroyNow()
         {
@@ -361,7 +342,6 @@ namespace UnityEngine
     {
         internal bool awoken, started;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-        public bool useGUILayout { get; set; }
         public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -400,7 +380,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() { foreach (var i in invokes) i.timer.cancelled = true; invokes.Clear(); }
         public void CancelInvoke(string method) { foreach (var i in invokes.Where(i => i.method == method)) i.timer.cancelled = true; invokes.RemoveAll(i => i.method == method); }
-        public bool IsInvoking(string method) => invokes.Any(i => i.method == method && !i.timer.cancelled);
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

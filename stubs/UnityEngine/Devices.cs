@@ -9,14 +9,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
     public enum KeyCode
     {
@@ -30,7 +25,6 @@ namespace UnityEngine
     {
         public float latitude { get; internal set; }
         public float longitude { get; internal set; }
-        public float altitude { get; internal set; }
         public float horizontalAccuracy { get; internal set; }
         public double timestamp { get; internal set; }
     }
@@ -59,11 +53,7 @@ namespace UnityEngine
         Vector3 G => Input.Gravity ?? (LocationService.Parse(Environment.GetEnvironmentVariable("GAME_GYRO")) is float[] f ? new Vector3(f[0], f[1], f[2]) : new Vector3(0, -1, 0));
         public Vector3 gravity => G;
         public Quaternion attitude => Quaternion.FromToRotation(new Vector3(0, 0, -1), G);
-        public Vector3 rotationRate => Vector3.zero;
-        public Vector3 userAcceleration => Vector3.zero;
-        public float updateInterval { get; set; }
     }
-    public class Compass { public bool enabled { get; set; } public float trueHeading => 0; public float magneticHeading => 0; }
 
     public static class Input
     {
@@ -75,25 +65,13 @@ namespace UnityEngine
         public static readonly List<Touch> Touches = new List<Touch>();
         public static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
         public static readonly HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
-        public static Vector3 MousePosition;
         public static LocationService location { get; } = new LocationService();
         public static Gyroscope gyro { get; } = new Gyroscope();
-        public static Compass compass { get; } = new Compass();
         public static Vector3 acceleration => Acceleration ?? (LocationService.Parse(Environment.GetEnvironmentVariable("GAME_ACCEL")) is float[] f ? new Vector3(f[0], f[1], f[2]) : new Vector3(0, 0, -1));
         public static Touch[] touches => Touches.ToArray();
         public static int touchCount => Touches.Count;
-        public static Touch GetTouch(int i) => Touches[i];
-        public static bool touchSupported => true;
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static Vector3 mousePosition => MousePosition;
         public static bool GetKey(KeyCode k) => Keys.Contains(k);
         public static bool GetKeyDown(KeyCode k) => KeysDown.Contains(k);
-        public static bool GetKeyUp(KeyCode k) => false;
-        public static bool GetMouseButton(int b) => Keys.Contains(KeyCode.Mouse0 + b);
-        public static bool GetMouseButtonDown(int b) => KeysDown.Contains(KeyCode.Mouse0 + b);
-        public static bool GetMouseButtonUp(int b) => false;
-        public static float GetAxis(string n) => 0f;
-        public static bool anyKeyDown => KeysDown.Count > 0;
     }
 
     public struct WebCamDevice
@@ -108,10 +86,6 @@ namespace UnityEngine
         public static WebCamDevice[] devices => new[] { new WebCamDevice { name = "back" }, new WebCamDevice { name = "front", isFrontFacing = true } };
         public string deviceName { get; set; }
         public bool isPlaying { get; private set; }
-        public bool didUpdateThisFrame => isPlaying;
-        public int videoRotationAngle => 0;
-        public bool videoVerticallyMirrored => false;
-        public float requestedFPS { get; set; }
         public int requestedWidth { get; set; }
         public int requestedHeight { get; set; }
         Texture2D frame;
@@ -148,11 +122,6 @@ namespace UnityEngine
         public Color GetPixel(int x, int y) => Image.GetPixel(x, y);
     }
 
-    public static class Handheld
-    {
-        public static void Vibrate() { }
-        public static void PlayFullScreenMovie(string path) { }
-    }
 
     /// <summary>Stands in for the Android Java side: static calls go to the handler registered for the class name.</summary>
     public class AndroidJavaObject : IDisposable
@@ -190,14 +159,12 @@ namespace UnityEngine.Video
     {
         public delegate void EventHandler(VideoPlayer source);
         public event EventHandler loopPointReached;
-        public event EventHandler prepareCompleted;
         public VideoSource source { get; set; }
         public VideoClip clip { get; set; }
         public string url { get; set; }
         public bool isLooping { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
-        public bool isPrepared => true;
         public double time { get; set; }
         public RenderTexture targetTexture { get; set; }
         public Texture texture => targetTexture;
@@ -212,7 +179,6 @@ namespace UnityEngine.Video
         }
         public void Pause() { isPlaying = false; }
         public void Stop() { isPlaying = false; time = 0; }
-        public void Prepare() { prepareCompleted?.Invoke(this); }
     }
 }
 
@@ -224,17 +190,12 @@ namespace UnityEngine.Playables
     public interface IPlayableBehaviour { }
     public abstract class PlayableBehaviour : IPlayableBehaviour
     {
-        public virtual void OnGraphStart(Playable playable) { }
-        public virtual void OnBehaviourPlay(Playable playable, FrameData info) { }
-        public virtual void OnBehaviourPause(Playable playable, FrameData info) { }
-        public virtual void ProcessFrame(Playable playable, FrameData info, object playerData) { }
     }
     public struct ScriptPlayable<T> where T : class, IPlayableBehaviour, new()
     {
         T behaviour;
         public static ScriptPlayable<T> Create(PlayableGraph graph, T template) => new ScriptPlayable<T> { behaviour = template ?? new T() };
         public static ScriptPlayable<T> Create(PlayableGraph graph) => new ScriptPlayable<T> { behaviour = new T() };
-        public T GetBehaviour() => behaviour;
         public static implicit operator Playable(ScriptPlayable<T> p) => new Playable();
     }
     public abstract class PlayableAsset : ScriptableObject
@@ -257,7 +218,6 @@ namespace UnityEngine.Rendering
     public enum CompareFunction { Disabled, Never, Less, Equal, LessEqual, Greater, NotEqual, GreaterEqual, Always }
     public enum StencilOp { Keep, Zero, Replace, IncrementSaturate, DecrementSaturate, Invert, IncrementWrap, DecrementWrap }
     [Flags] public enum ColorWriteMask { Alpha = 1, Blue = 2, Green = 4, Red = 8, All = 15 }
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
 }
 
 namespace UnityEngine.Serialization

@@ -13,8 +13,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool isLoaded => true;
-        public bool IsValid() => name != null;
         public GameObject[] GetRootGameObjects() => SceneManager.AllRoots().ToArray();
     }
 
@@ -35,7 +33,6 @@ namespace UnityEngine.SceneManagement
         internal static List<GameObject> AllRoots() => roots.Where(r => !r.destroyed).ToList();
         internal static void ResetScenes() { roots.Clear(); pending = null; active = new Scene { name = "" }; }
         public static Scene GetActiveScene() => active;
-        public static int sceneCount => 1;
 
         public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
         public static void LoadScene(string name, LoadSceneMode mode)
@@ -44,13 +41,6 @@ namespace UnityEngine.SceneManagement
             pending = name;
         }
         public static void LoadScene(int index) => LoadScene(builders.Keys.ElementAt(index));
-        public static AsyncOperation LoadSceneAsync(string name)
-        {
-            LoadScene(name);
-            var op = new AsyncOperation();
-            Runtime.Post(() => op.isDone = true);
-            return op;
-        }
 
         /// <summary>Loads the scene now: the old scene's objects go (but DontDestroyOnLoad ones), the new one is built.</summary>
         public static void LoadNow(string name)
@@ -74,8 +64,6 @@ namespace UnityEngine.SceneManagement
 namespace UnityEngine
 {
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Application
@@ -93,20 +81,11 @@ namespace UnityEngine
                 return p.Replace('\\', '/');
             }
         }
-        public static string temporaryCachePath => persistentDataPath;
         public static bool isEditor => Environment.GetEnvironmentVariable("GAME_EDITOR") == "1";
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
         public static bool isPlaying => true;
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static string identifier { get; set; } = "com.game.client";
         public static string productName { get; set; } = "Game";
-        public static string companyName { get; set; } = "Game";
-        public static string version { get; set; } = "1.0.0";
-        public static string unityVersion => "2019.4.0f1";
-        public static int targetFrameRate { get; set; } = 30;
-        public static bool runInBackground { get; set; }
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.ChineseSimplified;
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         /// <summary>Every URL opened, in order (the stand-in has no browser).</summary>
         public static readonly List<string> OpenedURLs = new List<string>();
         public static void OpenURL(string url) { OpenedURLs.Add(url); Debug.Log("[OpenURL] " + url); }
@@ -117,7 +96,7 @@ namespace UnityEngine
     }
 
     public class UnityException : Exception { public UnityException() { } public UnityException(string m) : base(m) { } }
-    public static class QualitySettings { public static int antiAliasing { get; set; } public static int vSyncCount { get; set; } }
+    public static class QualitySettings { public static int antiAliasing { get; set; } }
     public static class ScreenCapture
     {
         /// <summary>Nothing renders on the stand-in: the screen is the frame of the camera playing
@@ -133,15 +112,12 @@ namespace UnityEngine
                     shot.pixels[y * shot.width + x] = frame.pixels[(y * frame.height / shot.height) * frame.width + x * frame.width / shot.width];
             return shot;
         }
-        public static void CaptureScreenshot(string file) => System.IO.File.WriteAllBytes(file, CaptureScreenshotAsTexture().EncodeToPNG());
     }
     public static class GUI
     {
         public static void Box(Rect r, string text) { }
-        public static void Label(Rect r, string text) { }
         public static bool Button(Rect r, string text) => false;
         public static bool Toggle(Rect r, bool v, string text) => v;
-        public static float HorizontalSlider(Rect r, float v, float min, float max) => v;
     }
     public static class Debug
     {
@@ -172,7 +148,6 @@ namespace UnityEngine
         public static void DrawRay(Vector3 a, Vector3 b) { }
         public static void DrawRay(Vector3 a, Vector3 b, Color c) { }
         public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static bool isDebugBuild => true;
     }
 
     /// <summary>Kept in a JSON file under the persistent data path (or GAME_PREFS_FILE).</summary>
@@ -199,7 +174,6 @@ namespace UnityEngine
         public static void Reload() { store = null; }
         public static bool HasKey(string key) => Store.ContainsKey(key);
         public static void DeleteKey(string key) { Store.Remove(key); Save(); }
-        public static void DeleteAll() { Store.Clear(); Save(); }
         public static void SetString(string key, string v) => Set(key, v);
         public static void SetInt(string key, int v) => Set(key, v);
         public static void SetFloat(string key, float v) => Set(key, v);
@@ -211,33 +185,14 @@ namespace UnityEngine
         public static float GetFloat(string key, float def) => Store.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : def;
     }
 
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
     public static class Screen
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static float dpi => 320;
-        public static Rect safeArea => new Rect(0, 0, width, height);
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static int sleepTimeout { get; set; }
-        public static bool fullScreen { get; set; } = true;
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
     }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
     public static class SystemInfo
     {
-        public static string deviceUniqueIdentifier => "stand-in-device";
-        public static string deviceModel => "stand-in";
         public static string deviceName => "stand-in";
-        public static string operatingSystem => "Android OS 10 / API-29";
-        public static DeviceType deviceType => DeviceType.Handheld;
-        public static int systemMemorySize => 4096;
-        public static bool supportsGyroscope => true;
-        public static bool supportsLocationService => true;
-        public static bool supportsImageEffects => true;
-        public static bool supportsRenderTextures => true;
-        public static string graphicsDeviceName => "stand-in";
     }
 }

@@ -43,12 +43,10 @@ namespace UnityEngine.Networking
         public Result result { get; private set; }
         public bool isNetworkError => result == Result.ConnectionError;
         public bool isHttpError => result == Result.ProtocolError;
-        public float downloadProgress => isDone ? 1f : 0f;
 
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
         public static UnityWebRequest Get(string url) => new UnityWebRequest(url, "GET");
         public static UnityWebRequest Post(string url, WWWForm form) => new UnityWebRequest(url, "POST") { uploadHandler = new UploadHandlerRaw(form.data) { contentType = "application/x-www-form-urlencoded" } };
-        public void SetRequestHeader(string k, string v) => headers[k] = v;
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -97,10 +95,6 @@ namespace UnityEngine.Networking
         public void Dispose() { }
     }
 
-    public static class UnityWebRequestTexture
-    {
-        public static UnityWebRequest GetTexture(string url) => new UnityWebRequest(url, "GET") { downloadHandler = new DownloadHandlerTexture() };
-    }
 }
 
 namespace UnityEngine
@@ -127,6 +121,5 @@ namespace UnityEngine
         public AssetBundle assetBundle => null;
         public float progress => request.isDone ? 1f : 0f;
         public void Dispose() { }
-        public static string EscapeURL(string s) => Uri.EscapeDataString(s);
     }
 }

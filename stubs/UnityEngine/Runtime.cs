@@ -199,12 +199,7 @@ namespace UnityEngine
         static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime => deltaTime;
-        public static float unscaledTime => time;
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float smoothDeltaTime => deltaTime;
-        public static float timeSinceLevelLoad => time;
         public static int frameCount { get; internal set; }
         public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
         internal static void BeginFrame(float dt) { deltaTime = dt * timeScale; time += deltaTime; }
@@ -243,8 +238,6 @@ namespace UnityEngine
         volatile bool done;
         public bool isDone { get => done; internal set { done = value; if (value) Runtime.Post(() => completed?.Invoke(this)); } }
         public virtual float progress => done ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
     }
 
