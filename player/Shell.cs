@@ -222,24 +222,13 @@ namespace Player
             return list;
         }
 
-        static Type FindType(string name)
-        {
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                var t = asm.GetType(name);
-                if (t != null) return t;
-            }
-            return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch { return new Type[0]; } })
-                .FirstOrDefault(t => t.Name == name) ?? throw new ArgumentException("no type " + name);
-        }
-
         static string Call(string rest)
         {
             var args = Tokens(rest);
             var target = args[0];
             args.RemoveAt(0);
             int dot = target.LastIndexOf('.');
-            var type = FindType(target.Substring(0, dot));
+            var type = Layout.FindType(target.Substring(0, dot));
             var member = target.Substring(dot + 1);
             // A component's instance member is called on the scene's instance of it.
             object self = null;

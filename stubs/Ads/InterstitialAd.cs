@@ -9,12 +9,8 @@ namespace AdStandIn
 {
     public static class InterstitialAd
     {
-        /// <summary>Every ad unit shown, in order.</summary>
-        public static readonly List<string> Shown = new List<string>();
-
         public static void Show(string unitId)
         {
-            Shown.Add(unitId);
             Send("onInterstitialAdShow", unitId);
             Send("onInterstitialAdStartPlayingVideo", unitId);
             Send("onInterstitialAdEndPlayingVideo", unitId);

@@ -41,16 +41,14 @@ namespace GameServer
             return sb.ToString();
         }
 
-        /// <summary>The image a path names: a stored one, or for any "*.png" an 8x8 picture of one
-        /// colour computed from the name (the avatars handed out in user data); else null.</summary>
+        /// <summary>For any "*.png" an 8x8 picture of one colour computed from the name (the
+        /// avatars handed out in user data); else null.</summary>
         public byte[] Image(string name)
         {
-            if (Images.TryGetValue(name, out var png)) return png;
             if (!name.EndsWith(".png")) return null;
             int h = name.GetHashCode();
             return Png(8, 8, (byte)h, (byte)(h >> 8), (byte)(h >> 16));
         }
-        public readonly Dictionary<string, byte[]> Images = new Dictionary<string, byte[]>();
 
         static byte[] Png(int w, int h, byte r, byte g, byte b)
         {

@@ -95,14 +95,13 @@ namespace Spine
 namespace Spine.Unity
 {
     public interface IAnimationStateComponent { AnimationState AnimationState { get; } }
-    public interface ISkeletonComponent { Skeleton Skeleton { get; } }
     public class SkeletonDataAsset : ScriptableObject
     {
         readonly AnimationStateData data = new AnimationStateData();
         public AnimationStateData GetAnimationStateData() => data;
         public SkeletonData GetSkeletonData(bool quiet) => new SkeletonData();
     }
-    public class SkeletonGraphic : UnityEngine.UI.MaskableGraphic, IAnimationStateComponent, ISkeletonComponent
+    public class SkeletonGraphic : UnityEngine.UI.MaskableGraphic, IAnimationStateComponent
     {
         public SkeletonDataAsset skeletonDataAsset = new SkeletonDataAsset();
         public float timeScale = 1f;
@@ -111,18 +110,6 @@ namespace Spine.Unity
         public AnimationState AnimationState => state ??= new AnimationState();
         public Skeleton Skeleton => skeleton ??= new Skeleton();
         public void Initialize(bool overwrite) { }
-        protected virtual void Update() { if (state != null) state.Update(Time.time); }
-    }
-    public class SkeletonAnimation : MonoBehaviour, IAnimationStateComponent, ISkeletonComponent
-    {
-        public SkeletonDataAsset skeletonDataAsset = new SkeletonDataAsset();
-        public string AnimationName;
-        public bool loop;
-        public float timeScale = 1f;
-        AnimationState state;
-        Skeleton skeleton;
-        public AnimationState AnimationState => state ??= new AnimationState();
-        public Skeleton Skeleton => skeleton ??= new Skeleton();
         protected virtual void Update() { if (state != null) state.Update(Time.time); }
     }
 }

@@ -188,7 +188,6 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         public Mesh mesh { get; set; }
-        public Mesh sharedMesh { get => mesh; set => mesh = value; }
     }
 
     public class Renderer : Component
@@ -203,12 +202,6 @@ namespace UnityEngine
         public Bounds bounds => new Bounds(transform.position, Vector3.one);
     }
     public sealed class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set; } }
-    public sealed class SpriteRenderer : Renderer { public Sprite sprite { get; set; } public Color color { get; set; } = Color.white; public bool flipX { get; set; } }
-    public sealed class LineRenderer : Renderer
-    {
-        readonly Dictionary<int, Vector3> pts = new Dictionary<int, Vector3>();
-    }
     public sealed class TextMesh : Component
     {
         public string text { get; set; } = "";
@@ -254,8 +247,6 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 p) { var r = ScreenPointToRay(p); return orthographic ? r.origin + r.direction * p.z : r.GetPoint(p.z); }
     }
 
-    public enum LightType { Spot, Directional, Point }
-    public sealed class Light : Behaviour { public Color color { get; set; } = Color.white; public float intensity { get; set; } = 1; public LightType type { get; set; } }
 
     public static class Graphics
     {
@@ -276,7 +267,6 @@ namespace UnityEngine
     }
 
 
-    public sealed class Font : Object { public Font() { } public Font(string name) { this.name = name; } }
 
     public sealed class AudioClip : Object
     {
@@ -290,20 +280,10 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
-        public float time { get; set; }
-        public static readonly List<string> Played = new List<string>();
-        public void Play() { isPlaying = true; Played.Add(clip?.name); }
-        public void PlayOneShot(AudioClip c) { Played.Add(c?.name); }
-        public void PlayOneShot(AudioClip c, float v) { Played.Add(c?.name); }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 p) { Played.Add(c?.name); }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 p, float v) { Played.Add(c?.name); }
+        public void Play() { isPlaying = true; }
+        public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
     }
-    public sealed class AudioListener : Behaviour { public static float volume { get; set; } = 1f; public static bool pause { get; set; } }
 
     public class Collider : Component
     {
@@ -335,12 +315,6 @@ namespace UnityEngine
             dist = (transform.TransformPoint(o + center + d * dist) - ray.origin).magnitude;
             return true;
         }
-    }
-    public sealed class SphereCollider : Collider { public float radius { get; set; } = 0.5f; }
-    public sealed class MeshCollider : Collider { public Mesh sharedMesh { get; set; } }
-    public sealed class Rigidbody : Component
-    {
-        public Vector3 velocity { get; set; }
     }
 
     public struct RaycastHit

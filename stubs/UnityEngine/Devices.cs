@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (not Unity's code): input and devices. They keep what is set and
 // give what a setting supplies: a GPS fix (GAME_GPS="lat,lng"), gyro/acceleration (GAME_GYRO,
-// GAME_ACCEL as "x,y,z"), a camera frame from an image file (GAME_CAMERA_IMAGE), touches and keys
-// set by the player. AndroidJavaClass hands static calls to a handler the start registers.
+// GAME_ACCEL as "x,y,z") and a camera frame from an image file (GAME_CAMERA_IMAGE); no touches or
+// keys. AndroidJavaClass hands static calls to the app's MainActivity stand-in.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -50,7 +50,7 @@ namespace UnityEngine
     public class Gyroscope
     {
         public bool enabled { get; set; }
-        Vector3 G => Input.Gravity ?? (LocationService.Parse(Environment.GetEnvironmentVariable("GAME_GYRO")) is float[] f ? new Vector3(f[0], f[1], f[2]) : new Vector3(0, -1, 0));
+        Vector3 G => (LocationService.Parse(Environment.GetEnvironmentVariable("GAME_GYRO")) is float[] f ? new Vector3(f[0], f[1], f[2]) : new Vector3(0, -1, 0));
         public Vector3 gravity => G;
         public Quaternion attitude => Quaternion.FromToRotation(new Vector3(0, 0, -1), G);
     }
@@ -59,19 +59,14 @@ namespace UnityEngine
     {
         /// <summary>The fix the GPS reports, [lat, lng]; the GAME_GPS setting when null.</summary>
         public static float[] GpsFix;
-        /// <summary>Gravity as the gyro reports it; GAME_GYRO when null.</summary>
-        public static Vector3? Gravity;
-        public static Vector3? Acceleration;
-        public static readonly List<Touch> Touches = new List<Touch>();
-        public static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>();
-        public static readonly HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
         public static LocationService location { get; } = new LocationService();
         public static Gyroscope gyro { get; } = new Gyroscope();
-        public static Vector3 acceleration => Acceleration ?? (LocationService.Parse(Environment.GetEnvironmentVariable("GAME_ACCEL")) is float[] f ? new Vector3(f[0], f[1], f[2]) : new Vector3(0, 0, -1));
-        public static Touch[] touches => Touches.ToArray();
-        public static int touchCount => Touches.Count;
-        public static bool GetKey(KeyCode k) => Keys.Contains(k);
-        public static bool GetKeyDown(KeyCode k) => KeysDown.Contains(k);
+        public static Vector3 acceleration => (LocationService.Parse(Environment.GetEnvironmentVariable("GAME_ACCEL")) is float[] f ? new Vector3(f[0], f[1], f[2]) : new Vector3(0, 0, -1));
+        /// <summary>No finger on the screen and no keyboard: the player's commands send pointer events instead.</summary>
+        public static Touch[] touches => new Touch[0];
+        public static int touchCount => 0;
+        public static bool GetKey(KeyCode k) => false;
+        public static bool GetKeyDown(KeyCode k) => false;
     }
 
     public struct WebCamDevice
@@ -123,30 +118,17 @@ namespace UnityEngine
     }
 
 
-    /// <summary>Stands in for the Android Java side: static calls go to the handler registered for the class name.</summary>
-    public class AndroidJavaObject : IDisposable
+    /// <summary>Stands in for the Android Java side: the app's MainActivity answers its static calls.</summary>
+    public class AndroidJavaClass
     {
-        public static readonly Dictionary<string, Func<string, object[], object>> Handlers = new Dictionary<string, Func<string, object[], object>>();
-        /// <summary>Every call made, "Class.method(args)".</summary>
-        public static readonly List<string> Calls = new List<string>();
-        protected readonly string className;
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
-        object Dispatch(string m, object[] args)
+        readonly string className;
+        public AndroidJavaClass(string className) { this.className = className; }
+        public void CallStatic(string m, params object[] args)
         {
-            Calls.Add(className + "." + m + "(" + string.Join(",", args.Select(a => a?.ToString())) + ")");
             Debug.Log("[android] " + className + "." + m);
-            if (Handlers.TryGetValue(className, out var h)) return h(m, args);
-            return className.EndsWith(".MainActivity") ? MainActivity.Call(m, args) : null;
+            if (className.EndsWith(".MainActivity")) MainActivity.Call(m, args);
         }
-        public void CallStatic(string m, params object[] args) => Dispatch(m, args);
-        public T CallStatic<T>(string m, params object[] args) => Dispatch(m, args) is T t ? t : default;
-        public void Call(string m, params object[] args) => Dispatch(m, args);
-        public T Call<T>(string m, params object[] args) => Dispatch(m, args) is T t ? t : default;
-        public T GetStatic<T>(string f) => Dispatch("get_" + f, new object[0]) is T t ? t : default;
-        public T Get<T>(string f) => Dispatch("get_" + f, new object[0]) is T t ? t : default;
-        public void Dispose() { }
     }
-    public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
 }
 
 namespace UnityEngine.Video
@@ -186,7 +168,6 @@ namespace UnityEngine.Playables
 {
     public struct PlayableGraph { }
     public struct Playable { public static Playable Null => new Playable(); }
-    public struct FrameData { public float deltaTime; public float effectiveWeight; }
     public interface IPlayableBehaviour { }
     public abstract class PlayableBehaviour : IPlayableBehaviour
     {
@@ -203,14 +184,12 @@ namespace UnityEngine.Playables
         public abstract Playable CreatePlayable(PlayableGraph graph, GameObject owner);
         public virtual double duration => 1;
     }
-    public class PlayableDirector : Behaviour { public void Play() { } public void Stop() { } public double time { get; set; } }
 }
 
 namespace UnityEngine.Timeline
 {
     [Flags] public enum ClipCaps { None = 0, Looping = 1, Extrapolation = 2, ClipIn = 4, SpeedMultiplier = 8, Blending = 16, All = 31 }
     public interface ITimelineClipAsset { ClipCaps clipCaps { get; } }
-    public class TrackAsset : Playables.PlayableAsset { public override Playables.Playable CreatePlayable(Playables.PlayableGraph g, GameObject o) => new Playables.Playable(); }
 }
 
 namespace UnityEngine.Rendering

@@ -12,7 +12,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
         public GameObject[] GetRootGameObjects() => SceneManager.AllRoots().ToArray();
     }
 
@@ -47,7 +46,7 @@ namespace UnityEngine.SceneManagement
         {
             if (active.name != "") sceneUnloading?.Invoke(active);
             foreach (var root in AllRoots().Where(r => !r.dontDestroy)) root.DestroyNow();
-            active = new Scene { name = name, buildIndex = builders.Keys.ToList().IndexOf(name) };
+            active = new Scene { name = name };
             builders[name]();
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }

@@ -263,21 +263,6 @@ namespace UnityEngine
         public override string ToString() => $"({x:F1}, {y:F1}, {z:F1}, {w:F1})";
     }
 
-    public struct Matrix4x4
-    {
-        public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
-        public static Matrix4x4 identity => new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 };
-        public static Matrix4x4 TRS(Vector3 p, Quaternion q, Vector3 s)
-        {
-            var r = identity;
-            var cx = q * new Vector3(s.x, 0, 0); var cy = q * new Vector3(0, s.y, 0); var cz = q * new Vector3(0, 0, s.z);
-            r.m00 = cx.x; r.m10 = cx.y; r.m20 = cx.z;
-            r.m01 = cy.x; r.m11 = cy.y; r.m21 = cy.z;
-            r.m02 = cz.x; r.m12 = cz.y; r.m22 = cz.z;
-            r.m03 = p.x; r.m13 = p.y; r.m23 = p.z;
-            return r;
-        }
-    }
 
     public struct Color : IEquatable<Color>
     {
@@ -344,7 +329,6 @@ namespace UnityEngine
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
         public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
-        public void Encapsulate(Vector3 p) { var mn = Vector3.Min(min, p); var mx = Vector3.Max(max, p); center = (mn + mx) * 0.5f; extents = (mx - mn) * 0.5f; }
     }
 
     public struct Ray

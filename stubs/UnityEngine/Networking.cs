@@ -15,15 +15,6 @@ namespace UnityEngine.Networking
         public bool isDone { get; internal set; }
     }
     public class DownloadHandlerBuffer : DownloadHandler { }
-    public class DownloadHandlerTexture : DownloadHandler
-    {
-        public DownloadHandlerTexture() { }
-        public DownloadHandlerTexture(bool readable) { }
-        public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(data); return t; } }
-        public static Texture2D GetContent(UnityWebRequest r) => ((DownloadHandlerTexture)r.downloadHandler).texture;
-    }
-    public class UploadHandler { public byte[] data { get; internal set; } public string contentType { get; set; } }
-    public class UploadHandlerRaw : UploadHandler { public UploadHandlerRaw(byte[] d) { data = d; } }
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { public UnityWebRequest webRequest { get; internal set; } }
 
@@ -31,11 +22,9 @@ namespace UnityEngine.Networking
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
         static readonly HttpClient client = new HttpClient();
-        readonly Dictionary<string, string> headers = new Dictionary<string, string>();
         public string url { get; set; }
         public string method { get; set; } = "GET";
         public DownloadHandler downloadHandler { get; set; } = new DownloadHandlerBuffer();
-        public UploadHandler uploadHandler { get; set; }
         public int timeout { get; set; }
         public long responseCode { get; private set; }
         public string error { get; private set; }
@@ -46,7 +35,6 @@ namespace UnityEngine.Networking
 
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
         public static UnityWebRequest Get(string url) => new UnityWebRequest(url, "GET");
-        public static UnityWebRequest Post(string url, WWWForm form) => new UnityWebRequest(url, "POST") { uploadHandler = new UploadHandlerRaw(form.data) { contentType = "application/x-www-form-urlencoded" } };
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -58,12 +46,6 @@ namespace UnityEngine.Networking
                     if (url.StartsWith("http://") || url.StartsWith("https://"))
                     {
                         using var msg = new HttpRequestMessage(new HttpMethod(method), url);
-                        if (uploadHandler != null)
-                        {
-                            msg.Content = new ByteArrayContent(uploadHandler.data);
-                            if (uploadHandler.contentType != null) msg.Content.Headers.TryAddWithoutValidation("Content-Type", uploadHandler.contentType);
-                        }
-                        foreach (var h in headers) msg.Headers.TryAddWithoutValidation(h.Key, h.Value);
                         using var cts = new System.Threading.CancellationTokenSource(timeout > 0 ? timeout * 1000 : 100000);
                         using var resp = await client.SendAsync(msg, cts.Token);
                         responseCode = (long)resp.StatusCode;
@@ -99,13 +81,6 @@ namespace UnityEngine.Networking
 
 namespace UnityEngine
 {
-    public class WWWForm
-    {
-        readonly List<string> parts = new List<string>();
-        public void AddField(string k, string v) => parts.Add(Uri.EscapeDataString(k) + "=" + Uri.EscapeDataString(v ?? ""));
-        public void AddField(string k, int v) => AddField(k, v.ToString());
-        public byte[] data => System.Text.Encoding.UTF8.GetBytes(string.Join("&", parts));
-    }
 
     public class WWW : CustomYieldInstruction, IDisposable
     {
@@ -118,7 +93,6 @@ namespace UnityEngine
         public string text => request.downloadHandler.text;
         public string url => request.url;
         public Texture2D texture { get { var t = new Texture2D(2, 2); if (bytes != null) t.LoadImage(bytes); return t; } }
-        public AssetBundle assetBundle => null;
         public float progress => request.isDone ? 1f : 0f;
         public void Dispose() { }
     }

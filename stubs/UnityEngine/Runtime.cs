@@ -25,8 +25,6 @@ namespace UnityEngine
         public static float FrameTime = 1f / 30f;
         /// <summary>Real seconds slept per game second (1 = real time, 0 = as fast as possible).</summary>
         public static float RealTimeScale = 1f;
-        /// <summary>Raised for every exception a script throws during a frame.</summary>
-        public static event Action<Exception> OnScriptException;
 
         public static void Post(Action a) { lock (mainThread) mainThread.Enqueue(a); }
         internal static void Delay(float t, Action a) => delayed.Add((Time.time + t, a));
@@ -51,7 +49,6 @@ namespace UnityEngine
         internal static void Report(Exception e)
         {
             Debug.LogException(e);
-            OnScriptException?.Invoke(e);
         }
 
         /// <summary>Awake and OnEnable of one component on an active object.</summary>
@@ -207,7 +204,6 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -215,22 +211,6 @@ namespace UnityEngine
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public void Reset() { }
-    }
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float t) { until = Time.realtimeSinceStartup + t; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < until;
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> p; public WaitUntil(Func<bool> p) { this.p = p; }
-        public override bool keepWaiting => !p();
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> p; public WaitWhile(Func<bool> p) { this.p = p; }
-        public override bool keepWaiting => p();
     }
 
     public class AsyncOperation : YieldInstruction

@@ -78,11 +78,6 @@ namespace UnityEngine
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
     }
-    public sealed class CanvasRenderer : Component
-    {
-        public Color GetColor() => Color.white;
-        public void SetColor(Color c) { }
-    }
     public struct UIVertex
     {
         public Vector3 position; public Color32 color; public Vector2 uv0;
@@ -185,8 +180,6 @@ namespace UnityEngine.UI
         [SerializeField] string m_Text = "";
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
         public int fontSize = 14;
-        public float preferredWidth => text.Length * fontSize * 0.6f;
-        public float preferredHeight => (text.Count(c => c == '\n') + 1) * fontSize * 1.2f;
     }
     public class Image : MaskableGraphic
     {
@@ -205,9 +198,6 @@ namespace UnityEngine.UI
         public override void SetNativeSize() { if (texture != null && rectTransform != null) rectTransform.sizeDelta = new Vector2(texture.width, texture.height); }
     }
     public class Mask : UIBehaviour { public virtual bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) => true; public virtual Material GetModifiedMaterial(Material baseMaterial) => baseMaterial; }
-    public class RectMask2D : UIBehaviour { }
-    public class Outline : Shadow { }
-    public class Shadow : BaseMeshEffect { public override void ModifyMesh(VertexHelper vh) { } public Color effectColor { get; set; } = Color.black; public Vector2 effectDistance { get; set; } = new Vector2(1, -1); }
     public abstract class BaseMeshEffect : UIBehaviour, IMeshModifier
     {
         protected Graphic graphic => GetComponent<Graphic>();
@@ -281,7 +271,6 @@ namespace UnityEngine.UI
         public Text textComponent;
         public Graphic placeholder;
         public int characterLimit;
-        public ContentType contentType { get; set; }
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
         public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
         public string text
@@ -299,34 +288,6 @@ namespace UnityEngine.UI
         }
         /// <summary>What typing into the field does: set the text, then end the edit.</summary>
         public void Type(string s) { text = s; onEndEdit.Invoke(text); }
-    }
-    public class Slider : Selectable
-    {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
-        [SerializeField] float m_Value;
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1f;
-        public bool wholeNumbers { get; set; }
-        public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-        public float value { get => m_Value; set { var v = Mathf.Clamp(wholeNumbers ? Mathf.Round(value) : value, minValue, maxValue); if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); } }
-    }
-    public class Scrollbar : Selectable
-    {
-        [Serializable] public class ScrollEvent : UnityEvent<float> { }
-        public float value { get; set; }
-        public float size { get; set; }
-        public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
-    }
-    public class Dropdown : Selectable
-    {
-        [Serializable] public class OptionData { public string text; public Sprite image; public OptionData() { } public OptionData(string t) { text = t; } }
-        [Serializable] public class DropdownEvent : UnityEvent<int> { }
-        public List<OptionData> options { get; set; } = new List<OptionData>();
-        public Text captionText;
-        [SerializeField] int m_Value;
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
-        public int value { get => m_Value; set { if (m_Value == value) return; m_Value = value; RefreshShownValue(); onValueChanged.Invoke(value); } }
-        public void RefreshShownValue() { if (captionText != null && m_Value < options.Count) captionText.text = options[m_Value].text; }
     }
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler
     {
@@ -387,26 +348,11 @@ namespace UnityEngine.UI
         public float spacing;
     }
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class GridLayoutGroup : LayoutGroup
-    {
-        public Vector2 spacing;
-    }
-    public class ContentSizeFitter : UIBehaviour
-    {
-    }
     public class AspectRatioFitter : UIBehaviour
     {
         public enum AspectMode { None, WidthControlsHeight, HeightControlsWidth, FitInParent, EnvelopeParent }
         public AspectMode aspectMode { get; set; }
         public float aspectRatio { get; set; } = 1f;
-    }
-    public class LayoutElement : UIBehaviour
-    {
-        public float minWidth, minHeight, preferredWidth = -1, preferredHeight = -1, flexibleWidth, flexibleHeight;
-    }
-    public class CanvasScaler : UIBehaviour
-    {
     }
     public static class MaskUtilities
     {
@@ -442,7 +388,6 @@ namespace UnityEngine.UI
         }
         public static void Remove(Material m) { }
     }
-    public class GraphicRaycaster : UIBehaviour { }
 }
 
 namespace UnityEngine
