@@ -25,7 +25,7 @@ public class AdMain : MonoBehaviour
     public static void ShowVideo(System.Action action)
     {
         PlayCompleted = action;
-        AdStandIn.InterstitialAd.Show(adkey);
+        Ads.InterstitialAd.Show(adkey);
     }
     public void onInterstitialAdClick(string unitId)
     {

@@ -83,6 +83,10 @@ public class LoginPanel : MonoBehaviour
         {
             Logout();
         });
+        guestOkBtn.onClick.AddListener(() =>
+        {
+            ServerMain.Send<GenLoginResponse>(new GuestLoginRequest { randomId = guestInp.text }, OnLogin);
+        });
         BulletinBtn.onClick.AddListener(()=>{
             Util.CallMethod("EventManager","Brocast","UI_ACTIVE","bulletin");
         });

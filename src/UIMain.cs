@@ -113,8 +113,8 @@ public static UIMain instance;
     {
         CloseAllForms();
         Destroy(go);
-        // Destroy is deferred to frame end, so go still counts as a child here.
-        if (go.transform.parent.childCount == 0)
+        // Destroy is deferred to frame end, so go still counts as a child here: the last panel leaves 1.
+        if (go.transform.parent.childCount == 1)
         {
             OriginalUtil.MainMenuPanelShow();
         }

@@ -5,7 +5,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace AdStandIn
+namespace Ads
 {
     public static class InterstitialAd
     {

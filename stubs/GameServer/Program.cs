@@ -1,5 +1,5 @@
 // Stand-in for the game's servers (not their code), on 127.0.0.1 only. Usage:
-//   GameServer [--port N] [--user uid,token,key[,username[,wx:openid|fb:id]]]...
+//   GameServer [--port N] [--weixin-closed] [--user uid,token,key[,username[,wx:openid|fb:id|guest:name]]]...
 using System;
 using System.Threading;
 
@@ -15,6 +15,7 @@ namespace GameServer
             {
                 if (args[i] == "--port") port = int.Parse(args[++i]);
                 else if (args[i] == "--user") server.State.AddUser(args[++i]);
+                else if (args[i] == "--weixin-closed") server.WeixinLoginOpen = false;
                 else { Console.Error.WriteLine("unknown argument " + args[i]); return 2; }
             }
             server.Start(port);

@@ -1,5 +1,5 @@
-// Stand-in for the game's servers (not their code): sign-in. The first sign-in of a WeChat openid
-// or a Facebook id creates a user with no username (a new player).
+// Stand-in for the game's servers (not their code): sign-in. The first sign-in of a WeChat openid,
+// a Facebook id or a guest's randomId creates a user with no username (a new player).
 using System;
 using System.Collections.Generic;
 
@@ -39,6 +39,7 @@ namespace GameServer
             Route("api/system/checkWeixinLoginOpen", r => WeixinLoginOpen, true);
             Route("login/weixinLoginForShareSDK", r => Auth(SignIn("wx:" + (r["openid"] ?? throw new ApiError(400, "no openid")), r["headimgurl"])), true);
             Route("login/facebookLoginForShareSDK", r => Auth(SignIn("fb:" + (r["facebookid"] ?? throw new ApiError(400, "no facebookid")), r["headimgurl"])), true);
+            Route("login/guestLogin", r => Auth(SignIn("guest:" + (string.IsNullOrEmpty(r["randomId"]) ? throw new ApiError(400, "no randomId") : r["randomId"]), null)), true);
             Route("login/users/token", r =>
             {
                 var u = State.Find(r["uid"]);

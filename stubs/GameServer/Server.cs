@@ -121,7 +121,10 @@ namespace GameServer
             }
             catch (ApiError e) { status = e.Status; message = e.Message; }
             catch (Exception e) { status = 500; message = e.Message; }
-            var body = JsonSerializer.Serialize(new Dictionary<string, object> { ["success"] = status == 200, ["statusCode"] = status, ["message"] = message, ["resultData"] = result },
+            // An answer with no data leaves resultData out, as the game's servers do.
+            var answer = new Dictionary<string, object> { ["success"] = status == 200, ["statusCode"] = status, ["message"] = message };
+            if (result != null) answer["resultData"] = result;
+            var body = JsonSerializer.Serialize(answer,
                 new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
             Write(ctx.Response, "application/json", Encoding.UTF8.GetBytes(body));
         }

@@ -36,10 +36,10 @@ namespace GameServer
         /// <summary>Every request seen, "METHOD path", in order.</summary>
         public readonly List<string> Requests = new List<string>();
 
-        /// <summary>Sign-in accounts ("wx:openid", "fb:id") to uids.</summary>
+        /// <summary>Sign-in accounts ("wx:openid", "fb:id", "guest:name") to uids.</summary>
         public readonly Dictionary<string, string> Accounts = new Dictionary<string, string>();
 
-        /// <summary>Adds a user from "uid,token,key[,username[,account]]"; the account is "wx:openid" or "fb:id".</summary>
+        /// <summary>Adds a user from "uid,token,key[,username[,account]]"; the account is "wx:openid", "fb:id" or "guest:name".</summary>
         public User AddUser(string spec)
         {
             var p = spec.Split(',');

@@ -47,5 +47,14 @@ namespace Game.Tests
             Until(() => Tree("Canvas/CanvasPanel").Contains("NoStarLocation"));
             Assert.DoesNotContain("LadderPanelItem", Tree("Canvas/CanvasPanel"));
         }
+
+        [Fact]
+        public void ClosingTheLastPanelGoesBackToTheMainMenu()
+        {
+            Do("call OriginalUtil.LadderPanelShow");
+            Do("click CloseBtn");
+            Assert.True(Logged("[lua] EventManager.Brocast UI_ACTIVE mainMenu"));
+            Assert.DoesNotContain("LadderPanel", Tree("Canvas/CanvasPanel"));
+        }
     }
 }

@@ -67,6 +67,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGuestSignsInWithTheTypedName()
+        {
+            server.WeixinLoginOpen = false;
+            server.State.AddUser("1002,tok2,key2,carol,guest:carol");
+            Do("call OriginalUtil.LoginShow");
+            Until(() => Tree("Canvas/CanvasPanel").Contains("Guest"));
+            Do("type Canvas/CanvasPanel/LoginPanel(Clone)/Guest/Input carol");
+            Do("click Canvas/CanvasPanel/LoginPanel(Clone)/Guest/OkBtn");
+            Until(() => DataMain.userInfo?.username == "carol");
+            Assert.Equal("1002", PlayerPrefs.GetString("uid"));
+            Assert.Contains("POST login/guestLogin", server.State.RequestLog());
+        }
+
+        [Fact]
         public void TheAgreementIsCheckedAndKept()
         {
             Do("call OriginalUtil.LoginShow");
