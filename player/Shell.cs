@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Text;
 using LuaInterface;
@@ -23,6 +24,9 @@ namespace Player
   click PATH              a tap on the object
   type PATH TEXT          types into an InputField
   drag PATH DX DY [DROP]  drags the object by DX,DY (over DROP, where it is dropped)
+  pinch FROM TO [SECONDS] two fingers whose distance goes from FROM to TO pixels
+  key NAME [SECONDS]      holds a key (a KeyCode name) for that long
+  show PATH [off]         switches an object on (or off)
   wait SECONDS            runs frames
   call Type.Member ARGS   calls a static method, or sets (shows) a static field
                           (a component's instance member: on the scene's instance)
@@ -46,6 +50,9 @@ namespace Player
                     case "click": output = Click(rest); break;
                     case "type": output = TypeText(rest); break;
                     case "drag": output = Drag(rest); break;
+                    case "pinch": output = Pinch(rest); break;
+                    case "key": output = Key(rest); break;
+                    case "show": output = ShowObject(rest); break;
                     case "wait": Runtime.Run(float.Parse(rest, CultureInfo.InvariantCulture)); return "";
                     case "call": output = Call(rest); break;
                     case "lua": output = Lua(rest); break;
@@ -181,6 +188,41 @@ namespace Player
             return "";
         }
 
+        /// <summary>Two fingers about the screen's centre, one frame a step, then lifted.</summary>
+        static string Pinch(string rest)
+        {
+            var a = Tokens(rest).Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+            int frames = Math.Max(2, (int)Math.Round((a.Length > 2 ? a[2] : 0.5f) / Runtime.FrameTime));
+            var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            for (int i = 0; i < frames; i++)
+            {
+                float d = a[0] + (a[1] - a[0]) * i / (frames - 1);
+                Input.touches = new[] { new Touch { position = centre - new Vector2(d / 2, 0) }, new Touch { position = centre + new Vector2(d / 2, 0) } };
+                Runtime.Frame();
+            }
+            Input.touches = new Touch[0];
+            return "";
+        }
+
+        /// <summary>Holds the key for the frames of SECONDS (one frame when none is given).</summary>
+        static string Key(string rest)
+        {
+            var a = Tokens(rest);
+            var key = (KeyCode)Enum.Parse(typeof(KeyCode), a[0]);
+            Input.Keys[key] = Time.frameCount;
+            try { Runtime.Run(a.Count > 1 ? float.Parse(a[1], CultureInfo.InvariantCulture) : Runtime.FrameTime); }
+            finally { Input.Keys.Remove(key); }
+            return "";
+        }
+
+        static string ShowObject(string rest)
+        {
+            var a = Tokens(rest);
+            var go = Find(a[0], true) ?? throw new ArgumentException("no object at " + a[0]);
+            go.SetActive(!(a.Count > 1 && a[1] == "off"));
+            return "";
+        }
+
         static string Lua(string chunk)
         {
             var state = LuaClient.GetMainState() ?? throw new InvalidOperationException("the Lua state is not started (the Game scene starts it)");
@@ -236,7 +278,7 @@ namespace Player
             if (typeof(Component).IsAssignableFrom(type) && type.GetMember(member, flags).Length == 0)
             {
                 self = UnityEngine.Object.FindObjectOfType(type) ?? throw new ArgumentException("no " + type.Name + " in the scene");
-                flags = BindingFlags.Instance | BindingFlags.Public;
+                flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             }
             var field = type.GetField(member, flags);
             if (field != null)
@@ -251,7 +293,7 @@ namespace Player
                 return Show(prop.GetValue(self));
             }
             var method = type.GetMethods(flags).Where(m => m.Name == member && !m.IsGenericMethodDefinition)
-                .Where(m => m.GetParameters().Length >= args.Count && m.GetParameters().Count(p => !p.IsOptional && !p.IsDefined(typeof(ParamArrayAttribute))) <= args.Count)
+                .Where(m => (m.GetParameters().Length >= args.Count || m.GetParameters().LastOrDefault()?.IsDefined(typeof(ParamArrayAttribute)) == true) && m.GetParameters().Count(p => !p.IsOptional && !p.IsDefined(typeof(ParamArrayAttribute))) <= args.Count)
                 .OrderBy(m => m.GetParameters().Length).FirstOrDefault()
                 ?? throw new ArgumentException($"no {type.Name}.{member} taking {args.Count} arguments");
             var ps = method.GetParameters();
@@ -279,7 +321,8 @@ namespace Player
             if (o is string s) return s;
             if (o is System.Collections.IEnumerable e) return "[" + string.Join(", ", e.Cast<object>().Select(Show)) + "]";
             var t = o.GetType();
-            if (t.IsPrimitive || t.IsEnum || o is UnityEngine.Object) return o.ToString();
+            // A Unity value type (Vector3, Color, ...) shows as its own text.
+            if (t.IsPrimitive || t.IsEnum || o is UnityEngine.Object || t.IsValueType && t.Namespace == "UnityEngine") return o.ToString();
             return LitJson.JsonMapper.ToJson(o);
         }
 
@@ -289,6 +332,8 @@ namespace Player
             state.DoString("__player_arg = " + source, "call");
             return state.GetFunction("__player_arg") ?? throw new ArgumentException("not a Lua function: " + source);
         }
+
+        static object Result(object v, Type t) => v == null ? (t.IsValueType ? Activator.CreateInstance(t) : null) : t.IsInstanceOfType(v) ? v : System.Convert.ChangeType(v, t, CultureInfo.InvariantCulture);
 
         /// <summary>Converts a typed argument by the parameter's type.</summary>
         public static object Convert(string a, Type t)
@@ -302,14 +347,21 @@ namespace Player
             if (t == typeof(bool)) return bool.Parse(a);
             if (t.IsEnum) return Enum.Parse(t, a);
             if (t == typeof(LuaFunction)) return LuaFunc(a);
-            if (t == typeof(GameObject)) return Need(a);
-            if (t == typeof(Transform)) return Need(a).transform;
+            // An object handed over may be switched off, as a template is.
+            if (t == typeof(GameObject)) return Find(a, true) ?? throw new ArgumentException("no object at " + a);
+            if (t == typeof(Transform)) return (Find(a, true) ?? throw new ArgumentException("no object at " + a)).transform;
             if (typeof(Component).IsAssignableFrom(t)) return Need(a).GetComponent(t) ?? throw new ArgumentException(a + " has no " + t.Name);
-            if (t == typeof(Action) || t == typeof(UnityEngine.Events.UnityAction))
+            if (typeof(Delegate).IsAssignableFrom(t))
             {
+                // Any delegate: its arguments go to the Lua function, its first result comes back.
                 var f = LuaFunc(a);
-                Action act = () => f.Call();
-                return t == typeof(Action) ? act : (object)new UnityEngine.Events.UnityAction(act);
+                var invoke = t.GetMethod("Invoke");
+                var ps = invoke.GetParameters().Select(p => Expression.Parameter(p.ParameterType, p.Name)).ToArray();
+                Func<object[], object> call = xs => f.Call(xs).FirstOrDefault();
+                Expression body = Expression.Invoke(Expression.Constant(call), Expression.NewArrayInit(typeof(object), ps.Select(p => Expression.Convert(p, typeof(object)))));
+                if (invoke.ReturnType != typeof(void))
+                    body = Expression.Convert(Expression.Call(typeof(Shell).GetMethod(nameof(Result), BindingFlags.Static | BindingFlags.NonPublic), body, Expression.Constant(invoke.ReturnType)), invoke.ReturnType);
+                return Expression.Lambda(t, body, ps).Compile();
             }
             if (t == typeof(object)) return a;
             if (t.IsClass && a.StartsWith("{")) return LitJson.JsonMapper.ToObject(a, t);

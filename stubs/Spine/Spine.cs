@@ -1,5 +1,6 @@
 // Stand-in for the Spine runtime (not its code): a skeleton records the animation set on each track
-// and its skin; an animation lasts one second of frames, then fires its events and Complete.
+// and its skin; an animation lasts one second of frames, then fires its events and Complete; an
+// added animation follows the one before it on its track.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -53,12 +54,13 @@ namespace Spine
         public event TrackEntryEventDelegate Event;
         public AnimationStateData Data { get; } = new AnimationStateData();
         readonly Dictionary<int, (TrackEntry entry, float started)> tracks = new Dictionary<int, (TrackEntry, float)>();
-        readonly List<(TrackEntry entry, float at)> queued = new List<(TrackEntry, float)>();
+        readonly List<TrackEntry> queued = new List<TrackEntry>();
         /// <summary>Every animation set, "track:name", in order.</summary>
         public readonly List<string> History = new List<string>();
         public TrackEntry SetAnimation(int track, string name, bool loop)
         {
             var e = new TrackEntry { AnimationName = name, Loop = loop, TrackIndex = track };
+            queued.RemoveAll(q => q.TrackIndex == track);
             tracks[track] = (e, Time.time);
             History.Add(track + ":" + name);
             e.FireStart(); Start?.Invoke(e);
@@ -68,25 +70,37 @@ namespace Spine
         public TrackEntry AddAnimation(int track, string name, bool loop, float delay)
         {
             var e = new TrackEntry { AnimationName = name, Loop = loop, Delay = delay, TrackIndex = track };
-            queued.Add((e, Time.time + delay));
+            queued.Add(e);
             return e;
         }
         public TrackEntry GetCurrent(int track) => tracks.TryGetValue(track, out var t) ? t.entry : null;
         /// <summary>The name of the animation on track 0, or "" when none plays.</summary>
         public override string ToString() => GetCurrent(0)?.AnimationName ?? "";
-        /// <summary>Advances: an animation ends one second after it starts, with its event and Complete.</summary>
+        /// <summary>Advances: an animation ends one second after it starts, with its event and Complete;
+        /// the first added animation of a track then starts (delay 0: once the clip before it has
+        /// played through; a delay: that many seconds after the clip before it started).</summary>
         public void Update(float now)
         {
-            foreach (var q in queued.ToArray())
-                if (q.at <= now) { queued.Remove(q); tracks[q.entry.TrackIndex] = (q.entry, now); History.Add(q.entry.TrackIndex + ":" + q.entry.AnimationName); q.entry.FireStart(); Start?.Invoke(q.entry); }
+            var played = new List<int>();
             foreach (var kv in new List<KeyValuePair<int, (TrackEntry entry, float started)>>(tracks))
             {
                 if (now - kv.Value.started < 1f) continue;
                 var e = kv.Value.entry;
                 Event?.Invoke(e, new Spine.Event(e.AnimationName));
                 e.FireComplete(); Complete?.Invoke(e);
+                played.Add(kv.Key);
                 if (e.Loop) tracks[kv.Key] = (e, now);
                 else { tracks.Remove(kv.Key); e.FireEnd(); End?.Invoke(e); }
+            }
+            foreach (var q in queued.ToArray())
+            {
+                if (queued.Find(o => o.TrackIndex == q.TrackIndex) != q) continue;
+                if (tracks.TryGetValue(q.TrackIndex, out var cur) && (q.Delay > 0 ? now - cur.started < q.Delay : !played.Contains(q.TrackIndex))) continue;
+                queued.Remove(q);
+                played.Remove(q.TrackIndex);
+                tracks[q.TrackIndex] = (q, now);
+                History.Add(q.TrackIndex + ":" + q.AnimationName);
+                q.FireStart(); Start?.Invoke(q);
             }
         }
     }

@@ -191,6 +191,9 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type t, bool includeInactive)
         {
             var list = new List<Component>();
+            // Without includeInactive nothing under an inactive parent is found, as in Unity.
+            for (var p = transform.parent; p != null && !includeInactive; p = p.parent)
+                if (!p.gameObject.activeSelfFlag) return list.ToArray();
             Collect(this, t, includeInactive, list);
             return list.ToArray();
         }

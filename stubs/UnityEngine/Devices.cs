@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (not Unity's code): input and devices. They keep what is set and
 // give what a setting supplies: a GPS fix (GAME_GPS="lat,lng"), gyro/acceleration (GAME_GYRO,
-// GAME_ACCEL as "x,y,z") and a camera frame from an image file (GAME_CAMERA_IMAGE); no touches or
-// keys. AndroidJavaClass hands static calls to the app's MainActivity stand-in.
+// GAME_ACCEL as "x,y,z") and a camera frame from an image file (GAME_CAMERA_IMAGE); the touches
+// and keys the player sets. AndroidJavaClass hands static calls to the app's MainActivity stand-in.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -62,11 +62,13 @@ namespace UnityEngine
         public static LocationService location { get; } = new LocationService();
         public static Gyroscope gyro { get; } = new Gyroscope();
         public static Vector3 acceleration => (LocationService.Parse(Environment.GetEnvironmentVariable("GAME_ACCEL")) is float[] f ? new Vector3(f[0], f[1], f[2]) : new Vector3(0, 0, -1));
-        /// <summary>No finger on the screen and no keyboard: the player's commands send pointer events instead.</summary>
-        public static Touch[] touches => new Touch[0];
-        public static int touchCount => 0;
-        public static bool GetKey(KeyCode k) => false;
-        public static bool GetKeyDown(KeyCode k) => false;
+        /// <summary>The fingers on the screen, as the player's pinch sets them.</summary>
+        public static Touch[] touches = new Touch[0];
+        public static int touchCount => touches.Length;
+        /// <summary>The keys held, each with the frame it went down on, as the player's key command sets them.</summary>
+        public static readonly Dictionary<KeyCode, int> Keys = new Dictionary<KeyCode, int>();
+        public static bool GetKey(KeyCode k) => Keys.ContainsKey(k);
+        public static bool GetKeyDown(KeyCode k) => Keys.TryGetValue(k, out var frame) && frame == Time.frameCount;
     }
 
     public struct WebCamDevice

@@ -86,7 +86,14 @@ namespace UnityEngine
     {
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screen, Camera cam, out Vector2 local)
         {
-            var world = cam == null ? (Vector3)screen : cam.ScreenToWorldPoint(new Vector3(screen.x, screen.y, rect.position.z));
+            Vector3 world = screen;
+            if (cam != null)
+            {
+                // The camera's ray through the point meets the rect's plane, as in Unity.
+                var ray = cam.ScreenPointToRay(screen);
+                if (!new Plane(rect.rotation * Vector3.back, rect.position).Raycast(ray, out var enter)) { local = Vector2.zero; return false; }
+                world = ray.GetPoint(enter);
+            }
             local = rect.InverseTransformPoint(world);
             return true;
         }

@@ -60,6 +60,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PinchingZoomsTheMap()
+        {
+            StartMap(22.5431f, 114.0579f);
+            float CameraD() => float.Parse(Do("call MapMain.cameraD"), System.Globalization.CultureInfo.InvariantCulture);
+            Do("pinch 400 200 1");   // fingers closing: 200 pixels move the camera out by 0.2
+            Assert.Equal(0.2f, CameraD(), 3);
+            Do("pinch 200 300");
+            Assert.Equal(0.1f, CameraD(), 3);
+        }
+
+        [Fact]
         public void TheStarrySkyRoundTrip()
         {
             Player.Shell.Find("MapMain/Room", true).SetActive(true);

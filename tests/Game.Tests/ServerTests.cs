@@ -53,12 +53,13 @@ namespace Game.Tests
         public void QueuedRequestsAnswerInOrderBehindTheLoadingIndicator()
         {
             var loading = Player.Shell.Find("Canvas/Hint/Loading", true);
-            ServerMain.luaSend(Api + "users/info", "uid=1001&token=tok1", false, "", Lua("function(d) print('first') end"), null);
+            // users/novice answers with no resultData: Lua gets "" and the queue goes on.
+            ServerMain.luaSend(Api + "users/novice", "uid=1001&token=tok1&novice_conf=5", false, "", Lua("function(d) print('first[' .. d .. ']') end"), null);
             ServerMain.luaSend(Api + "users/info", "uid=1001&token=tok1", false, "", Lua("function(d) print('second') end"), null);
             Runtime.Frame();
             Assert.True(loading.activeSelf);
             Until(() => Logged("second"));
-            Assert.True(Log.IndexOf("first") < Log.IndexOf("second"));
+            Assert.True(Log.IndexOf("first[]") < Log.IndexOf("second"));
             Runtime.Run(0.2f);
             Assert.False(loading.activeSelf);
         }
