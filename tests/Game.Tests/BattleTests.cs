@@ -26,7 +26,7 @@ namespace Game.Tests
             Do("call StarLocReadyForm.Show " + Site);
             Until(() => Tree("Canvas/CanvasForm").Contains("Slot(Clone)"));
             // School 1 has two artifacts: the better one (10002) is taken; schools 4 and 5 have none.
-            Assert.Equal("item_10002,item_10003,item_10005", Icons("Canvas/CanvasForm/StarLocReadyForm(Clone)/Rewards"));
+            Assert.Equal("item_10002,item_10003,item_10005", Icons("Canvas/CanvasForm/StarLocReadyForm(Clone)/Window/Body/Rewards"));
             Do("click RewardBtn");
             Assert.True(Logged("[lua] EventManager.Brocast STARLOC_JOIN s4403-3 1001-2,1001-3,1001-4,"));
         }

@@ -60,7 +60,7 @@ namespace Game.Tests
         {
             MainActivity.Permission = false;
             Do("call OriginalUtil.ScanPanelShow 1");
-            Until(() => Tree("Canvas/Hint").Contains("将二维码放入框内"));
+            Until(() => Tree("Canvas/Hint").Contains("请允许使用相机以扫描二维码"));
             Assert.DoesNotContain("ScanPanel", Tree("Canvas/CanvasPanel"));
         }
 

@@ -9,7 +9,7 @@ namespace Game.Tests
     public class InventoryTests : WithServer
     {
         const string Form = "Canvas/CanvasForm/InventoryForm(Clone)";
-        static string Layout(string school) => $"{Form}/Artifacts/Layout/{school}/Content";
+        static string Layout(string school) => $"{Form}/Main/Artifacts/Layout/{school}/Content";
         static string[] Icons(string path) => Player.Shell.Find(path).GetComponentsInChildren<UnityEngine.UI.Image>().Where(i => i.name == "Icon" && i.sprite != null).Select(i => i.sprite.name).ToArray();
 
         public InventoryTests()
@@ -19,7 +19,7 @@ namespace Game.Tests
             Do("call DataMain.InitSocket");
             Until(() => DataMain.items != null && DataMain.userInfo != null);
             Do("call OriginalUtil.InventoryFormShow");
-            Until(() => Tree(Form + "/BagSpace").Contains("6/30"));
+            Until(() => Tree(Form + "/Main/BagSpace").Contains("6/30"));
         }
 
         [Fact]
@@ -30,13 +30,13 @@ namespace Game.Tests
             Assert.Empty(Icons(Layout("Fire")));
             Assert.Equal(6, Player.Shell.Find(Layout("Fire")).transform.childCount);
             Do("click TreasureTab");
-            Assert.Equal(new[] { "item_10101", "item_10102" }, Icons(Form + "/Treasure/Scroll/Content"));
-            Assert.Equal(30, Player.Shell.Find(Form + "/Treasure/Scroll/Content").transform.childCount);
+            Assert.Equal(new[] { "item_10101", "item_10102" }, Icons(Form + "/Main/Treasure/Scroll/Content"));
+            Assert.Equal(30, Player.Shell.Find(Form + "/Main/Treasure/Scroll/Content").transform.childCount);
             Do("click ArtifactTab");
             Do($"click {Layout("Wood")}/Slot(Clone)#0");
             var tip = Tree(Form + "/Tooltip");
             Assert.Contains("Name [Text] \"木法器1\"", tip);
-            Assert.Contains("Rarity [Text] \"优秀\"", tip);
+            Assert.Contains("Rarity [Text] \"精良\"", tip);
             Assert.Contains("Grade [Text] \"1级\"", tip);
         }
 
@@ -48,7 +48,7 @@ namespace Game.Tests
             Do($"drag {Layout("Water")}/Slot(Clone)#0 -150 0 {Layout("Wood")}/Slot(Clone)#0");
             Do("click FuseBtn");
             Assert.Contains("星魂不足", Tree("Canvas/Hint"));
-            Do($"click {Form}/Fusion/CloseBtn");
+            Do($"click {Form}/Fusion/Dialog/CloseBtn");
             DataMain.userInfo.coins.First(c => c[0] == 3)[1] = 50;
 
             // Water supports Wood: the water artifact goes onto the wood one.
@@ -66,16 +66,16 @@ namespace Game.Tests
         [Fact]
         public void ADiscardRemovesTheItemAndTheBagGrows()
         {
-            Do($"drag {Layout("Gold")}/Slot(Clone)#1 -150 0 {Form}/Recycle");
-            Do("click Canvas/CanvasForm/InventoryForm(Clone)/Discard/ConfirmBtn");
+            Do($"drag {Layout("Gold")}/Slot(Clone)#1 -150 0 {Form}/Main/Recycle");
+            Do($"click {Form}/Main/Discard/ConfirmBtn");
             Until(() => Tree("Canvas/Hint").Contains("丢弃成功"));
             Until(() => Icons(Layout("Gold")).Length == 1);
             Assert.Equal(5, alice.Items.Count);
 
             Do("click BagSpaceBtn");
-            Assert.Contains("Cost [Text] \"20\"", Tree(Form + "/BagSpaceDialog"));
-            Do("click Canvas/CanvasForm/InventoryForm(Clone)/BagSpaceDialog/ConfirmBtn");
-            Until(() => Tree(Form + "/BagSpace").Contains("5/40"));
+            Assert.Contains("Cost [Text] \"20\"", Tree(Form + "/Main/BagSpaceDialog"));
+            Do($"click {Form}/Main/BagSpaceDialog/ConfirmBtn");
+            Until(() => Tree(Form + "/Main/BagSpace").Contains("5/40"));
             Assert.Equal(30, alice.Coins.First(c => c[0] == 3)[1]);
         }
 

@@ -51,7 +51,7 @@ namespace Game.Tests
             MainActivity.Permission = false;
             MainActivity.AlbumImage = Picture();
             Do("call CommonUtil.OpenAlbums");
-            Until(() => Tree("Canvas/Hint").Contains("请先允许所需的权限"));
+            Until(() => Tree("Canvas/Hint").Contains("请先允许访问相册"));
             Assert.Equal("False", Player.Shell.Execute("call CommonUtil.IsSelectIDImg"));
         }
 
