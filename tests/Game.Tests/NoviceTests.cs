@@ -9,13 +9,13 @@ namespace Game.Tests
         {
             SignIn();
             Do("call NoviceApproachManager.IsNovice true");
-            Do("call NoviceApproachManager.SetGuide 1");
         }
 
         static string Plot => Tree("Canvas/Plot");
 
         void ThroughTheGreeting()
         {
+            Do("call NoviceApproachManager.SetGuide 1");
             Assert.Contains("养成师，欢迎来到萌兽星球", Plot);
             Do("click Next");
             Assert.Contains("这是我们萌兽的家园", Plot);
@@ -36,6 +36,22 @@ namespace Game.Tests
             Do("call NoviceApproachManager.Complete 4");
             Assert.Equal("5", Player.Shell.Execute("call NoviceApproachManager.GuideIndex"));
             Assert.Contains("传说“星核”中藏着", Plot);
+        }
+
+        [Fact]
+        public void TheLadderStepMasksTheFightButton()
+        {
+            Do("call OriginalUtil.InitUserInfo");
+            Until(() => DataMain.userInfo != null);
+            Do("call NoviceApproachManager.SetGuide 23");
+            Do("call OriginalUtil.LadderPanelShow");
+            Do("click Next");
+            Do("click Next");
+            Until(() => Tree("Canvas/Novice").Contains("sprite=210"));
+            Do("wait 0.2");
+            // Step 24's child path leads through the ladder's first site to its fight button.
+            var hole = Player.Shell.Find("Canvas/Novice/Hole").transform.position;
+            Assert.True(UnityEngine.Vector3.Distance(Player.Shell.Find("FightBtn").transform.position, hole) < 0.01f, "the hole is at " + hole);
         }
 
         [Fact]

@@ -25,7 +25,7 @@ namespace Game.Tests
             Do($"click {Panel}/Map/Stone(Clone)#{n}");
         }
 
-        static string Text(string name) => Player.Shell.Find(Panel + "/" + name).GetComponentInChildren<UnityEngine.UI.Text>().text;
+        static string Text(string name) => Player.Shell.Find(Panel + "/Top/" + name).GetComponentInChildren<UnityEngine.UI.Text>().text;
 
         [Fact]
         public void MovesOnAKnownBoardWinTheTierTheScoreReached()
