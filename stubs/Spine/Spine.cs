@@ -77,8 +77,7 @@ namespace Spine
         /// <summary>The name of the animation on track 0, or "" when none plays.</summary>
         public override string ToString() => GetCurrent(0)?.AnimationName ?? "";
         /// <summary>Advances: an animation ends one second after it starts, with its event and Complete;
-        /// the first added animation of a track then starts (delay 0: once the clip before it has
-        /// played through; a delay: that many seconds after the clip before it started).</summary>
+        /// the first added animation of a track starts once the clip before it has played through.</summary>
         public void Update(float now)
         {
             var played = new List<int>();
@@ -95,7 +94,7 @@ namespace Spine
             foreach (var q in queued.ToArray())
             {
                 if (queued.Find(o => o.TrackIndex == q.TrackIndex) != q) continue;
-                if (tracks.TryGetValue(q.TrackIndex, out var cur) && (q.Delay > 0 ? now - cur.started < q.Delay : !played.Contains(q.TrackIndex))) continue;
+                if (tracks.ContainsKey(q.TrackIndex) && !played.Contains(q.TrackIndex)) continue;
                 queued.Remove(q);
                 played.Remove(q.TrackIndex);
                 tracks[q.TrackIndex] = (q, now);
