@@ -12,7 +12,6 @@ namespace Spine
     {
         public string AnimationName;
         public bool Loop;
-        public float Delay;
         public int TrackIndex;
         public delegate void TrackEntryDelegate(TrackEntry entry);
         public event TrackEntryDelegate Start, Complete, End;
@@ -69,7 +68,7 @@ namespace Spine
         public TrackEntry SetAnimation(int track, Animation a, bool loop) => SetAnimation(track, a.Name, loop);
         public TrackEntry AddAnimation(int track, string name, bool loop, float delay)
         {
-            var e = new TrackEntry { AnimationName = name, Loop = loop, Delay = delay, TrackIndex = track };
+            var e = new TrackEntry { AnimationName = name, Loop = loop, TrackIndex = track };
             queued.Add(e);
             return e;
         }

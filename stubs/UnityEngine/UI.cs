@@ -86,20 +86,18 @@ namespace UnityEngine
     {
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screen, Camera cam, out Vector2 local)
         {
-            Vector3 world = screen;
-            if (cam != null)
-            {
-                // The camera's ray through the point meets the rect's plane, as in Unity.
-                var ray = cam.ScreenPointToRay(screen);
-                if (!new Plane(rect.rotation * Vector3.back, rect.position).Raycast(ray, out var enter)) { local = Vector2.zero; return false; }
-                world = ray.GetPoint(enter);
-            }
-            local = rect.InverseTransformPoint(world);
-            return true;
+            bool hit = ScreenPointToWorldPointInRectangle(rect, screen, cam, out var world);
+            local = hit ? (Vector2)rect.InverseTransformPoint(world) : Vector2.zero;
+            return hit;
         }
         public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screen, Camera cam, out Vector3 world)
         {
-            world = cam == null ? new Vector3(screen.x, screen.y, rect.position.z) : cam.ScreenToWorldPoint(new Vector3(screen.x, screen.y, rect.position.z));
+            world = new Vector3(screen.x, screen.y, rect.position.z);
+            if (cam == null) return true;
+            // The camera's ray through the point meets the rect's plane, as in Unity.
+            var ray = cam.ScreenPointToRay(screen);
+            if (!new Plane(rect.rotation * Vector3.back, rect.position).Raycast(ray, out var enter)) { world = Vector3.zero; return false; }
+            world = ray.GetPoint(enter);
             return true;
         }
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screen) => RectangleContainsScreenPoint(rect, screen, null);
