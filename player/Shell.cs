@@ -95,13 +95,13 @@ namespace Player
             var name = parts[i];
             int nth = -1, hash = name.LastIndexOf('#');
             if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth)) name = name.Substring(0, hash);
-            int seen = 0;
-            foreach (Transform c in t)
-                if (c.name == name && (nth < 0 || seen++ == nth))
-                {
-                    var hit = Walk(c, parts, i + 1, includeInactive);
-                    if (hit != null) return hit;
-                }
+            var same = t.Cast<Transform>().Where(c => c.name == name).ToList();
+            if (nth >= 0) same = same.Skip(nth).Take(1).ToList();
+            foreach (var c in same.OrderBy(c => c.gameObject.activeSelf ? 0 : 1))
+            {
+                var hit = Walk(c, parts, i + 1, includeInactive);
+                if (hit != null) return hit;
+            }
             return null;
         }
         static GameObject Need(string path) => Find(path) ?? throw new ArgumentException("no active object at " + path);
@@ -319,10 +319,10 @@ namespace Player
         {
             if (o == null) return "null";
             if (o is string s) return s;
-            if (o is System.Collections.IEnumerable e) return "[" + string.Join(", ", e.Cast<object>().Select(Show)) + "]";
             var t = o.GetType();
-            // A Unity value type (Vector3, Color, ...) shows as its own text.
-            if (t.IsPrimitive || t.IsEnum || o is UnityEngine.Object || t.IsValueType && t.Namespace == "UnityEngine") return o.ToString();
+            // A Unity object or value type (Vector3, Color, ...) and a delegate show as their own text.
+            if (t.IsPrimitive || t.IsEnum || o is UnityEngine.Object || o is Delegate || t.IsValueType && t.Namespace == "UnityEngine") return o.ToString();
+            if (o is System.Collections.IEnumerable e) return "[" + string.Join(", ", e.Cast<object>().Select(Show)) + "]";
             return LitJson.JsonMapper.ToJson(o);
         }
 

@@ -65,6 +65,7 @@ public class QRForm : MonoBehaviour
         shareCycle.onClick.AddListener(ShareWxCircle);
         shareFriend.onClick.AddListener(ShareWxFriend);
         saveBtn.onClick.AddListener(SaveToAlbum);
+        skipshareBtn.onClick.AddListener(skipshare);
         backBtn.onClick.AddListener(() =>
         {
             UIMain.CloseForm(gameObject);

@@ -56,6 +56,15 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SkippingTheShareAfterABattleClosesTheCode()
+        {
+            Do("call QRForm.Show 4 1001 {\"rank\":12}");
+            Assert.Contains("QRForm", Tree("Canvas/CanvasForm"));
+            Do("click SkipShare");
+            Assert.DoesNotContain("QRForm", Tree("Canvas/CanvasForm"));
+        }
+
+        [Fact]
         public void ARefusedCameraKeepsThePanelShut()
         {
             MainActivity.Permission = false;

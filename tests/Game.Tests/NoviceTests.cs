@@ -55,6 +55,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheBagStepMasksTheFirstFireSlotBeforeTheItemsAnswer()
+        {
+            Do("call OriginalUtil.InitUserInfo");
+            Do("call DataMain.InitSocket");
+            Until(() => DataMain.items != null);
+            Do("call PanelManager.CreatePanel MainMenu null");
+            Do("call NoviceApproachManager.SetGuide 31");
+            Do("wait 0.5");
+            // Unthrottled frames: the form's first frames pass before items/query answers.
+            Do("call Runtime.RealTimeScale 0");
+            Do("call OriginalUtil.InventoryFormShow");
+            Do("call Runtime.RealTimeScale 1");
+            Until(() => Logged("artifact:"));
+            Assert.False(Logged("ArgumentOutOfRangeException"));
+            var hole = Player.Shell.Find("Canvas/Novice/Hole").transform;
+            var slot = Player.Shell.Find("Canvas/CanvasForm/InventoryForm(Clone)/Main/Artifacts/Layout/Fire/Content").transform.GetChild(0).position;
+            var expected = slot + hole.parent.TransformPoint(15, -100, 0) - hole.parent.position;
+            Assert.True(UnityEngine.Vector3.Distance(expected, hole.position) < 0.01f, "the hole is at " + hole.position + ", the slot at " + slot);
+        }
+
+        [Fact]
         public void DecliningTheTourSavesItAsFinished()
         {
             ThroughTheGreeting();
