@@ -45,6 +45,7 @@ namespace Game.Tests
             Until(() => DataMain.userInfo != null);
             Do("call NoviceApproachManager.SetGuide 23");
             Do("call OriginalUtil.LadderPanelShow");
+            Until(() => Player.Shell.Find("FightBtn") != null);   // the ladder has answered, as a reader's pace allows
             Do("click Next");
             Do("click Next");
             Until(() => Tree("Canvas/Novice").Contains("sprite=210"));
