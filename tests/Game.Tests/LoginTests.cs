@@ -25,7 +25,7 @@ namespace Game.Tests
             Assert.Equal("1001", PlayerPrefs.GetString("uid"));
             Assert.True(Logged("[lua] EventManager.Brocast ON_LOGIN"));
             Until(() => SocketMain.CanSend("chat"));
-            Assert.Contains("GET api/items/query", server.State.RequestLog());
+            Until(() => System.Array.IndexOf(server.State.RequestLog(), "GET api/items/query") >= 0);
         }
 
         [Fact]
