@@ -104,14 +104,15 @@ namespace Player
             }
             return null;
         }
-        static GameObject Need(string path) => Find(path) ?? throw new ArgumentException("no active object at " + path);
+        static GameObject Need(string path, bool includeInactive = false) =>
+            Find(path, includeInactive) ?? throw new ArgumentException((includeInactive ? "no object at " : "no active object at ") + path);
 
         public static string Tree(string path)
         {
             var sb = new StringBuilder();
             if (path == "")
                 foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects()) Print(root, 0, sb);
-            else Print(Find(path, true) ?? throw new ArgumentException("no object at " + path), 0, sb);
+            else Print(Need(path, true), 0, sb);
             return sb.ToString().TrimEnd();
         }
         static void Print(GameObject go, int depth, StringBuilder sb)
@@ -218,7 +219,7 @@ namespace Player
         static string ShowObject(string rest)
         {
             var a = Tokens(rest);
-            var go = Find(a[0], true) ?? throw new ArgumentException("no object at " + a[0]);
+            var go = Need(a[0], true);
             go.SetActive(!(a.Count > 1 && a[1] == "off"));
             return "";
         }
@@ -348,8 +349,8 @@ namespace Player
             if (t.IsEnum) return Enum.Parse(t, a);
             if (t == typeof(LuaFunction)) return LuaFunc(a);
             // An object handed over may be switched off, as a template is.
-            if (t == typeof(GameObject)) return Find(a, true) ?? throw new ArgumentException("no object at " + a);
-            if (t == typeof(Transform)) return (Find(a, true) ?? throw new ArgumentException("no object at " + a)).transform;
+            if (t == typeof(GameObject)) return Need(a, true);
+            if (t == typeof(Transform)) return Need(a, true).transform;
             if (typeof(Component).IsAssignableFrom(t)) return Need(a).GetComponent(t) ?? throw new ArgumentException(a + " has no " + t.Name);
             if (typeof(Delegate).IsAssignableFrom(t))
             {
