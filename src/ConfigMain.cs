@@ -33,7 +33,7 @@ public class ConfigMain : MonoBehaviour
 
     IEnumerator Load(FieldInfo field)
     {
-        var request = UnityWebRequest.Get("file://" + Util.DataPath + "config/" + field.Name + ".json");
+        using var request = UnityWebRequest.Get("file://" + Util.DataPath + "config/" + field.Name + ".json");
         yield return request.SendWebRequest();
         // On a request error the field keeps its previous value, null at first.
         if (request.isNetworkError || request.isHttpError) yield break;

@@ -187,7 +187,6 @@ public class MapMain : MonoBehaviour
             if (!Input.location.isEnabledByUser)
             {
                 Input.location.Start(10f, 10f);
-                    isOpenGPSHint = false;
                 if (!isOpenGPSHint)
                 {
                     isOpenGPSHint = true;
@@ -350,7 +349,7 @@ public class MapMain : MonoBehaviour
         foreach (Vector2Int b in location.GetRangePoint(6))
         {
             if (!blocks.ContainsKey(b))
-                blocks.Add(b, new Block(b));
+                lock (blocks) blocks.Add(b, new Block(b));
             else
             {
                 blocks[b].tr.gameObject.SetActive(true);
@@ -404,7 +403,11 @@ public class MapMain : MonoBehaviour
             }
             catch (Exception e)
             {
-              
+                // The blocks that got nothing are marked unrequested again, so a later frame
+                // requests them anew.
+                lock (this.blocks)
+                    foreach (Vector2Int l in loads)
+                        if (this.blocks[l].data.Count == 0) this.blocks[l].data = null;
                 LogManager.DebugLogError(e);
             }
 
@@ -419,13 +422,13 @@ public class MapMain : MonoBehaviour
     {
         HttpWebRequest request = WebRequest.Create(path) as HttpWebRequest;
         request.Method = "GET";
-        StreamReader stream = new StreamReader(request.GetResponse().GetResponseStream());
-        // The response length is compared with the decoded text length; on mismatch the request is
-        // retried recursively with no limit on attempts.
+        using StreamReader stream = new StreamReader(request.GetResponse().GetResponseStream());
+        // The response length in bytes is compared with the byte length of the decoded text; on
+        // mismatch the request is retried recursively with no limit on attempts.
         long length = request.GetResponse().ContentLength;
         string strdata = stream.ReadToEnd();
         LogManager.DebugLogError("strdata" + strdata.Length);
-        if (length != strdata.Length)
+        if (length != stream.CurrentEncoding.GetByteCount(strdata))
         {
             request.GetResponse().Close();
             stream.Close();
@@ -450,8 +453,8 @@ public class MapMain : MonoBehaviour
                 int y = int.Parse(strs[2]);
                 Vector2Int block = new Vector2Int(x, y);
                 // This runs on the worker thread while the main thread reads the same queues in
-                // RefreshBlocks.
-                blocks[block].data.Enqueue(s1);
+                // RefreshBlocks, so both hold the blocks lock.
+                lock (blocks) blocks[block].data.Enqueue(s1);
             }
         }
         request.GetResponse().Close();
@@ -463,6 +466,7 @@ public class MapMain : MonoBehaviour
         // Time budget of one thirtieth of a second per frame; once it is spent, no further block
         // is started this frame, though a block already decoding finishes all its queued records.
         float endTime = Time.realtimeSinceStartup + 1 / 30f;
+        lock (blocks)
         foreach (Block b in blocks.Values)
         {
             if (b.data != null && b.data.Count > 0 && Time.realtimeSinceStartup < endTime)

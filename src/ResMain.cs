@@ -170,12 +170,15 @@ public class ResMain : MonoBehaviour
                     continue;
                 }
                 Spine.Attachment mid = tempSk.FindSlot(dest.data.name).attachment;
-                // For mesh attachments the renderer, size and UVs are copied in place; anything
-                // else, or a missing source attachment, replaces the attachment outright, which
-                // can clear it.
+                // For mesh attachments the renderer, size and UVs are copied onto the slot's copy;
+                // anything else, or a missing source attachment, replaces the attachment outright,
+                // which can clear it.
                 if (mid != null && dest.attachment is Spine.MeshAttachment)
                 {
-                    Spine.MeshAttachment mAtt = dest.attachment as Spine.MeshAttachment;
+                    // The skeleton data's attachment is shared by every skeleton made from it, so
+                    // this skeleton's slot gets its own copy.
+                    Spine.MeshAttachment mAtt = dest.attachment.Copy() as Spine.MeshAttachment;
+                    dest.attachment = mAtt;
                     Spine.MeshAttachment tempAtt = mid as Spine.MeshAttachment;
                     mAtt.RendererObject = tempAtt.RendererObject;
                     mAtt.Height = tempAtt.Height;
@@ -583,13 +586,14 @@ public class ResMain : MonoBehaviour
         Texture2D texture;
 
         // A URL already requested waits until its texture is in the list; if that first download
-        // failed, the list stays empty and this loop never ends.
+        // failed, the URL is gone from the pool and this request shows nothing.
         if (DownloadImagePool.ContainsKey(path))
         {
-            while (DownloadImagePool[path].Count == 0)
+            while (DownloadImagePool.ContainsKey(path) && DownloadImagePool[path].Count == 0)
             {
                 yield return 0;
             }
+            if (!DownloadImagePool.ContainsKey(path)) yield break;
             texture = DownloadImagePool[path][0] as Texture2D;
         }
         else
@@ -597,17 +601,21 @@ public class ResMain : MonoBehaviour
             // The entry is added before downloading so that concurrent requests for the same URL
             // wait rather than download again.
             DownloadImagePool.Add(path, new List<UnityEngine.Object>());
-            WWW www = new WWW(path);
+            using WWW www = new WWW(path);
             yield return www;
-            // A destroyed flag compares equal to null here, so its result is dropped.
-            if (!string.IsNullOrEmpty(www.error) || flag == null)
+            // A failed download frees the URL, so a later request downloads it again.
+            if (!string.IsNullOrEmpty(www.error))
             {
+                DownloadImagePool.Remove(path);
                 yield break;
             }
             texture = www.texture;
             texture.name = path;
             DownloadImagePool[path].Add(texture);
         }
+        // A destroyed flag or image compares equal to null here; the texture stays for the URL's
+        // other requests.
+        if (flag == null || image == null) yield break;
         // Pivot (0,0) is the bottom-left corner.
         Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
         image.sprite = sprite;

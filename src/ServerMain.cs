@@ -141,13 +141,20 @@ public class ServerMain : MonoBehaviour {
             yield return 0;
 
         HttpError error = null;
-        if (work.err == null) {
-            // Assumes every reply has statusCode, message and success. A missing key or a non-JSON
-            // body throws here. That ends the coroutine without releasing the loading counter.
-            JsonData objs = JsonMapper.ToObject (work.text);
+        JsonData objs = null;
+        bool success = false;
+        // A non-JSON body or a reply without statusCode, message or success counts as a failed
+        // request, like a network error.
+        if (work.err == null) try {
+            objs = JsonMapper.ToObject (work.text);
             statusCode = int.Parse (objs ["statusCode"].ToString ());
             message = objs ["message"].ToString ();
-            if (bool.Parse (objs ["success"].ToString ())) {
+            success = bool.Parse (objs ["success"].ToString ());
+        } catch (Exception e) {
+            work.err = e.Message;
+        }
+        if (work.err == null) {
+            if (success) {
                 if (sucessfulLuaFunc != null) {
                     if (objs.ContainsKey ("resultData")) {
                         sucessfulLuaFunc.Call (objs ["resultData"].ToJson ());
@@ -220,10 +227,15 @@ public class ServerMain : MonoBehaviour {
             yield return 0;
 
         HttpError error = null;
+        T res = null;
+        // Deserialises straight into T. Missing fields keep their defaults, so success is false
+        // unless the server sets it; a non-JSON body counts as a failed request.
+        if (work.err == null) try {
+            res = JsonMapper.ToObject<T> (work.text);
+        } catch (Exception e) {
+            work.err = e.Message;
+        }
         if (work.err == null) {
-            // Deserialises straight into T. Missing fields keep their defaults, so success is
-            // false unless the server sets it.
-            T res = JsonMapper.ToObject<T> (work.text);
             if (res.success) {
                 if (callBack != null)
                     callBack (res);
@@ -264,8 +276,13 @@ public class ServerMain : MonoBehaviour {
             yield return 0;
         HttpError error = null;
         int statusCode = 0;
+        T res = null;
+        if (work.err == null) try {
+            res = JsonMapper.ToObject<T> (work.text);
+        } catch (Exception e) {
+            work.err = e.Message;
+        }
         if (work.err == null) {
-            T res = JsonMapper.ToObject<T> (work.text);
             statusCode = res.statusCode;
             if (res.success) {
                 if (callBack != null)
@@ -322,7 +339,7 @@ public class ServerMain : MonoBehaviour {
 
     string lang = "";
     /// <summary>
-    /// Serialises the public fields as key=value pairs with no URL encoding. A null value becomes
+    /// Serialises the public fields as key=value pairs, each value URL-encoded. A null value becomes
     /// "key=". Fields whose names end in _json and are not strings are sent as JSON.
     /// </summary>
     string GetParams (object req) {
@@ -358,7 +375,7 @@ public class ServerMain : MonoBehaviour {
         }
         List<string> list = new List<string> (dict.Count);
         foreach (string k in dict.Keys) {
-            list.Add (string.Format ("{0}={1}", k, dict [k]));
+            list.Add (string.Format ("{0}={1}", k, Uri.EscapeDataString (dict [k] ?? "")));
         }
         return string.Join ("&", list.ToArray ());
     }
@@ -584,8 +601,7 @@ public class HttpError {
     }
 
     /// <summary>
-    /// A status of 200 with success false matches no branch. isDone stays false, and the caller
-    /// waits for good.
+    /// A status of 200 with success false ends the request with no retry.
     /// </summary>
     public HttpError (int statusCode, string message, int retryTime, Action closeCall) {
         this.M_RetryTime = retryTime;
@@ -614,8 +630,8 @@ public class HttpError {
                 LuaFramework.Util.CallMethod ("EventManager", "Brocast", "LOGOUT");
             }, null);
         } else if (statusCode != 200) {
-            // The box's first button sets retry but not isDone, so the caller keeps waiting. Only
-            // the second button releases it, and then it does not retry.
+            // The box's first button sets retry; closing the box either way then releases the
+            // caller, which retries only after the first button.
             if (M_RetryTime-- <= 0) {
                 isDone = false;
                 retry = false;
@@ -628,6 +644,8 @@ public class HttpError {
                 isDone = true;
                 retry = true;
             }
+        } else {
+            isDone = true;
         }
     }
 }

@@ -29,7 +29,12 @@ public class SocketMain : MonoBehaviour
     /// through reflection.
     /// </summary>
     static Dictionary<Type, List<object>> calls = new Dictionary<Type, List<object>>();
+    /// <summary>
+    /// Added to on the connect thread (login) and cleared on the read thread (reconnect), so every
+    /// use holds its lock.
+    /// </summary>
     private static List<Callback> callbacks = new List<Callback>();
+    private static System.Random ids = new System.Random();
 
     public static T Unpack<T>(ImMsg msg) where T : Google.Protobuf.IMessage, new()
     {
@@ -97,13 +102,13 @@ public class SocketMain : MonoBehaviour
         {
             Msg = Google.Protobuf.WellKnownTypes.Any.Pack(obj)
         };
-        // The id pairs a reply with its callback; it is a random int, so two pending requests can
-        // rarely share an id and the first match wins.
-        msg.Id = new System.Random().Next();
+        // The id pairs a reply with its callback; it is a random int from one shared generator, so
+        // two pending requests can rarely share an id and the first match wins.
+        lock (ids) msg.Id = ids.Next();
         client.SendMessage(msg);
         if (callback != null)
         {
-            callbacks.Add(new Callback()
+            lock (callbacks) callbacks.Add(new Callback()
             {
                 id = msg.Id,
                 callback = callback,
@@ -145,11 +150,12 @@ public class SocketMain : MonoBehaviour
                     }
 
                     //invoke callback
-                    var cb = callbacks.Find(m => m.id == msg.Id);
+                    Callback cb;
+                    lock (callbacks) cb = callbacks.Find(m => m.id == msg.Id);
                     if (cb != null)
                     {
                         cb.callback((Google.Protobuf.IMessage)obj);
-                        callbacks.Remove(cb);
+                        lock (callbacks) callbacks.Remove(cb);
                     }
 
                 }
@@ -157,6 +163,7 @@ public class SocketMain : MonoBehaviour
         }
 
         //callback timeout
+        lock (callbacks)
         for (int i = 0; i < callbacks.Count; i++)
         {
             if (callbacks[i].overTime < DateTime.Now)
@@ -242,10 +249,14 @@ public class SocketMain : MonoBehaviour
         }
 
         /// <summary>
-        /// Used as the lock object, yet Buf2Data and TakeData replace the array, so later callers
-        /// lock a different instance.
+        /// Buf2Data and TakeData replace the array, so its users lock dataLock instead.
         /// </summary>
         byte[] data = new byte[0];
+        readonly object dataLock = new object();
+        /// <summary>
+        /// Set by DisConnect; a closed client connects no more.
+        /// </summary>
+        volatile bool closed;
 
         public Client(string ip, int port)
         {
@@ -259,6 +270,7 @@ public class SocketMain : MonoBehaviour
         /// </summary>
         public void Connect()
         {
+            if (closed) return;
             logged = false;
             var tcp = client = new TcpClient();
 
@@ -300,6 +312,7 @@ public class SocketMain : MonoBehaviour
 
         public void DisConnect()
         {
+            closed = true;
             client.Dispose();
         }
 
@@ -348,7 +361,7 @@ public class SocketMain : MonoBehaviour
                 SendMessage(new ImMsg());
             }
             
-            lock (data)
+            lock (dataLock)
             {
                 var cis = new Google.Protobuf.CodedInputStream(data);
                 try
@@ -401,7 +414,7 @@ public class SocketMain : MonoBehaviour
             try
             {
                 client.Close();
-                callbacks.RemoveAll(m => m.client == this);
+                lock (callbacks) callbacks.RemoveAll(m => m.client == this);
                 Connect();
             }
             catch
@@ -415,7 +428,7 @@ public class SocketMain : MonoBehaviour
         /// </summary>
         private void Buf2Data(int length)
         {
-            lock (data)
+            lock (dataLock)
             {
                 var newBytes = data;
                 data = new byte[length + newBytes.Length];
@@ -429,7 +442,7 @@ public class SocketMain : MonoBehaviour
         /// </summary>
         private byte[] TakeData(int length)
         {
-            lock (data)
+            lock (dataLock)
             {
                 var newBytes = data;
                 data = new byte[newBytes.Length - length];

@@ -96,7 +96,7 @@ public class UpdateProgress : MonoBehaviour
     {
         string url = Application.streamingAssetsPath + "/config/serverpaths.txt";
         LogManager.DebugLog(".....loadFromServerPaths path:" + url);
-        UnityWebRequest request = UnityWebRequest.Get(url);
+        using UnityWebRequest request = UnityWebRequest.Get(url);
         yield return request.SendWebRequest();
         if (request.isNetworkError || request.isHttpError)
         {
@@ -105,8 +105,8 @@ public class UpdateProgress : MonoBehaviour
         string[] str = request.downloadHandler.text.Split('\n');
         // Line 3 of the file must be an integer language id, otherwise int.Parse throws.
         m_Language = int.Parse(str[2]);
-        // Only the oldest queued message is replayed. Any later queued ones are dropped.
-        if (m_Tasks.Count > 0)
+        // The queued messages are replayed in order, so the latest one stays shown.
+        while (m_Tasks.Count > 0)
         {
             FuncInfo<int> _task;
             _task = m_Tasks.Dequeue();

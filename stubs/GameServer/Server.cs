@@ -165,7 +165,7 @@ namespace GameServer
         /// <summary>Answers that are not API JSON: map tiles and image files.</summary>
         bool ServeFile(Request req, HttpListenerResponse resp)
         {
-            if (req.Path == "tiles") { Write(resp, "text/plain", Encoding.ASCII.GetBytes(Tiles(req["t"] ?? ""))); return true; }
+            if (req.Path == "tiles") { Write(resp, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes(Tiles(req["t"] ?? ""))); return true; }
             if (req.Path.StartsWith("img/")) { var png = Image(req.Path.Substring(4)); Write(resp, "image/png", png ?? new byte[0], png == null ? 404 : 200); return true; }
             return false;
         }

@@ -1,5 +1,5 @@
 // Stand-in for the map tile server (not its code): for each requested "17,a,b" tile pair, records
-// in the format the client decodes, computed from the tile: a green region, a road and a building.
+// in the format the client decodes (UTF-8), computed from the tile: a named green region, a road and a building.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -33,8 +33,8 @@ namespace GameServer
                 // The client interleaves the high bits of one block coordinate with the low bits of the other.
                 int x = (a & 130560) | (b & 511), y = (b & 130560) | (a & 511);
                 string key = "17-" + x + "-" + y + "-";
-                // A concave green region, a road across the tile and a building whose height grows with x.
-                sb.Append("|[\"").Append(key).Append("region\",[[\"").Append(Shape(16, 16, 240, 16, 240, 240, 128, 128, 16, 240)).Append("\"],0,0,\"regions:green\"]]");
+                // A concave green region with its name, a road across the tile and a building whose height grows with x.
+                sb.Append("|[\"").Append(key).Append("region\",[[\"").Append(Shape(16, 16, 240, 16, 240, 240, 128, 128, 16, 240)).Append("\"],0,0,\"regions:green\",\"绿地\"]]");
                 sb.Append("|[\"").Append(key).Append("road\",[[\"").Append(Shape(0, 128, 128, 140, 256, 128)).Append("\"],0,0,\"roads:secondaryRoad\"]]");
                 sb.Append("|[\"").Append(key).Append("building\",[[\"").Append(Shape(40, 40, 90, 40, 90, 90, 40, 90)).Append("\"],0,0,").Append(20 + x % 7 * 10).Append("]]");
             }

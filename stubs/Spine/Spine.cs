@@ -26,7 +26,7 @@ namespace Spine
     public class SkeletonData { }
     public class Skin { public string Name; }
     public class SlotData { public string name; }
-    public class Attachment { public string Name; }
+    public class Attachment { public string Name; public Attachment Copy() => (Attachment)MemberwiseClone(); }
     public class MeshAttachment : Attachment
     {
         public object RendererObject;

@@ -104,6 +104,15 @@ namespace Game.Tests
             Until(() => !SocketMain.clients["chat"].Connected);
             server.StartIm();
             Until(() => SocketMain.CanSend("chat") && Array.IndexOf(server.ImLoggedIn(), "1001") >= 0);
+
+            // Once SocketMain is destroyed, its closed connection is not opened again.
+            int logins() => Array.FindAll(server.State.RequestLog(), r => r == "IM login 1001").Length;
+            int before = logins();
+            UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<SocketMain>());
+            Do("wait 2");
+            Thread.Sleep(1000);
+            Assert.Equal(before, logins());
+            Assert.Empty(server.ImLoggedIn());
         }
     }
 }

@@ -70,10 +70,11 @@ namespace Game.Tests
         public void AGuestSignsInWithTheTypedName()
         {
             server.WeixinLoginOpen = false;
-            server.State.AddUser("1002,tok2,key2,carol,guest:carol");
+            // The typed name goes out whole, '&' and spaces included.
+            server.State.AddUser("1002,tok2,key2,carol,guest:carol & co");
             Do("call OriginalUtil.LoginShow");
             Until(() => Tree("Canvas/CanvasPanel").Contains("Guest"));
-            Do("type Canvas/CanvasPanel/LoginPanel(Clone)/Guest/Input carol");
+            Do("type Canvas/CanvasPanel/LoginPanel(Clone)/Guest/Input carol & co");
             Do("click Canvas/CanvasPanel/LoginPanel(Clone)/Guest/OkBtn");
             Until(() => DataMain.userInfo?.username == "carol");
             Assert.Equal("1002", PlayerPrefs.GetString("uid"));

@@ -47,6 +47,9 @@ namespace Game.Tests
             Assert.Equal(0, Blocks);
             Do("call CommonUtil.GetGPS_Lua \"function(lat, lng) print('fix', lat, lng) end\"");
             Until(() => Logged("fix\t22.54"));
+            // The server back: the blocks that failed are requested again.
+            server.Start(server.Port);
+            Until(() => Blocks > 0);
         }
 
         [Fact]

@@ -56,6 +56,14 @@ namespace Game.Tests
             Assert.Equal(8, a.sprite.texture.width);
             Assert.Single(server.State.RequestLog(), r => r == "GET img/avatar_9.png");
 
+            // The first request's image is gone before the download ends: the other one still shows it.
+            var gone = NewImage("Gone");
+            var d = NewImage("D");
+            ResMain.DownloadImage(gone, url + "?2");
+            ResMain.DownloadImage(d, url + "?2");
+            UnityEngine.Object.Destroy(gone.gameObject);
+            Until(() => d.sprite != null);
+
             var c = NewImage("C");
             ResMain.DownloadImage(c, "");
             Assert.Equal("unknown", c.sprite.name);

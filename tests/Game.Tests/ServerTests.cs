@@ -64,6 +64,43 @@ namespace Game.Tests
             Assert.False(loading.activeSelf);
         }
 
+        /// <summary>A port that answers its first HTTP request with this body.</summary>
+        static int Answering(string body)
+        {
+            var l = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            l.Start();
+            new System.Threading.Thread(() =>
+            {
+                using var c = l.AcceptTcpClient();
+                var s = c.GetStream();
+                s.Read(new byte[8192]);
+                var b = System.Text.Encoding.UTF8.GetBytes(body);
+                s.Write(System.Text.Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\nContent-Length: {b.Length}\r\nConnection: close\r\n\r\n"));
+                s.Write(b);
+                l.Stop();
+            }) { IsBackground = true }.Start();
+            return ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
+        }
+
+        [Fact]
+        public void ABadReplyEndsItsRequestAndTheQueueGoesOn()
+        {
+            // 200 with success false: no retry, the fail callback hears the status.
+            int port = Answering("{\"success\":false,\"statusCode\":200,\"message\":\"no\"}");
+            ServerMain.luaSend($"http://127.0.0.1:{port}/api/x", "", false, "", Lua("function(d) print('answered') end"), null, true, null, Lua("function(c) print('failed ' .. c) end"));
+            Until(() => Logged("failed 200"));
+
+            // A body that is not JSON: silent retries, then LOGIN_04; the queued request after it goes out.
+            ServerMain.luaSend(Api.Replace("api/", "img/a.png"), "", false, "", Lua("function(d) print('first') end"), null);
+            ServerMain.luaSend(Api + "users/info", "uid=1001&token=tok1", false, "", Lua("function(d) print('second') end"), null);
+            Until(() => Tree("Canvas/Hint").Contains("网络连接失败，请检查网络"));
+            Do("click " + Ok);
+            Until(() => Logged("second"));
+            Assert.False(Logged("answered") || Logged("first"));
+            Runtime.Run(0.2f);
+            Assert.False(Player.Shell.Find("Canvas/Hint/Loading", true).activeSelf);
+        }
+
         [Fact]
         public void ErrorBranches()
         {
