@@ -73,8 +73,8 @@ public class DataMain : MonoBehaviour
 
     public static void SetCoins(List<int[]> coins)
     {
-        // Nothing is set until the profile already holds a coin list.
-        if (userInfo.coins == null)
+        // A reply without a coin list leaves the stored coins as they are.
+        if (coins == null)
         {
             return;
         }
@@ -113,11 +113,11 @@ public class DataMain : MonoBehaviour
         ServerMain.Send<Users_InfoResponse>(new Users_InfoRequest { token = ServerMain.auth.token, uid = ServerMain.auth.uid }, (m) =>
         {
             SetCoins(m.resultData.coins);
+            if (action != null)
+            {
+                action();
+            }
         });
-        if (action != null)
-        {
-            action();
-        }
     }
 
     public static void RefreshBagspace()

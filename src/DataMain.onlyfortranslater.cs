@@ -383,24 +383,24 @@ public partial class InventoryForm : MonoBehaviour
 		int en = 0;
 		LogManager.DebugLog(element);
 
-		// Maps the item's school to the scroll index; the scrolls are ordered differently from the
-		// schools. Any unlisted value leaves en at 0, the same as school 5.
+		// Maps the item's school to the scroll index, as RefreshCurrentList fills them: school 1
+		// in scroll 0. Any unlisted value leaves en at 0, the same as school 1.
 		switch (element)
 		{
 			case 1:
-				en = 2;
+				en = 0;
 				break;
 			case 2:
-				en = 3;
-				break;
-			case 3:
 				en = 1;
 				break;
+			case 3:
+				en = 2;
+				break;
 			case 4:
-				en = 4;
+				en = 3;
 				break;
 			case 5:
-				en = 0;
+				en = 4;
 				break;
 			default:
 				break;

@@ -5,6 +5,7 @@ using UnityEngine.Events;
 /// <summary>
 /// Subclassed so the Vector2 event can be serialized and set in the inspector.
 /// </summary>
+[System.Serializable]
 public class DragEvent : UnityEvent<Vector2> { }
 
 public class Dragger : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragHandler {

@@ -33,7 +33,7 @@ public class Hole : Mask
         int Y = Mathf.FloorToInt (rect.y + (rect.height * size.y));
 
         // 不在点击区域
-        if (X < rect.x || X > rect.xMax || Y < rect.y || Y > rect.yMax)
+        if (X < rect.x || X >= rect.xMax || Y < rect.y || Y >= rect.yMax)
         {
             return true;
         }
@@ -46,7 +46,7 @@ public class Hole : Mask
             // An unreadable texture makes the whole enabled rect block.
             LogManager.DebugLogError("Mask texture not readable, set your sprite to Texture Type 'Advanced' and check 'Read/Write Enabled'");
             // not readable, fall back to default
-            return !isActiveAndEnabled || !RectTransformUtility.RectangleContainsScreenPoint(rt, sp, eventCamera);
+            return !isActiveAndEnabled || RectTransformUtility.RectangleContainsScreenPoint(rt, sp, eventCamera);
         }
     }
 }

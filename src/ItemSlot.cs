@@ -46,12 +46,12 @@ public class ItemSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     {
         if (!readyInv)
         {
-            PersonalLog.Eric(eventData.pointerEnter.transform);
+            PersonalLog.Eric(eventData.pointerEnter?.transform);
             PersonalLog.Eric(DragDistance);
             // A tap shows the tooltip only if released over the same object it was pressed on.
             // DragDistance is reset on press and grows only by the first drag delta, so any drag
             // suppresses it.
-            if (clicked1 != null && eventData.pointerEnter.transform == clicked1.transform && DragDistance < 1f)
+            if (clicked1 != null && eventData.pointerEnter != null && eventData.pointerEnter.transform == clicked1.transform && DragDistance < 1f)
             {
                 InventoryForm.instance.ShowTooltip(clicked1.GetComponent<ItemSlot>().CurrentItem);
 
@@ -165,7 +165,7 @@ public class ItemSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                 qualitybackground.color = new
                         Color(qualitybackground.color.r, qualitybackground.color.g, qualitybackground.color.b, 0.2f);
                 itemIcon.color = new
-                    Color(qualitybackground.color.r, qualitybackground.color.g, qualitybackground.color.b, 0.2f);
+                    Color(itemIcon.color.r, itemIcon.color.g, itemIcon.color.b, 0.2f);
                 draggedOut = true;
 
                 if (InventoryForm.instance != null) InventoryForm.instance.SomethingDragged(true);
@@ -225,9 +225,14 @@ public class ItemSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         {
             Destroy(m_DraggingIcon);
         }
-        // Fusion needs the target item's school, mapped through GetSupportElements, to equal this
+        // Only a lifted item is dropped, and only over a UI object; a scroll drops nothing.
+        if (!draggedOut || eventData.pointerEnter == null)
+        {
+        }
+        // Fusion needs a target item whose school, mapped through GetSupportElements, equals this
         // item's school.
-        if (eventData.pointerEnter.transform.tag == "ItemSlot" && eventData.pointerEnter.GetComponent<ItemSlot>() != null &&
+        else if (eventData.pointerEnter.transform.tag == "ItemSlot" && eventData.pointerEnter.GetComponent<ItemSlot>() != null &&
+    eventData.pointerEnter.GetComponent<ItemSlot>().CurrentItem != null &&
     currentItem.school == (int)((School)eventData.pointerEnter.GetComponent<ItemSlot>().CurrentItem.school).GetSupportElements())
         {
             LogManager.DebugLog(currentItem.id + "    " + eventData.pointerEnter.GetComponent<ItemSlot>().CurrentItem.id);
@@ -273,8 +278,8 @@ public class ItemSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         qualitybackground.color = new
             Color(qualitybackground.color.r, qualitybackground.color.g, qualitybackground.color.b, 1f);
         itemIcon.color = new
-            Color(qualitybackground.color.r, qualitybackground.color.g, qualitybackground.color.b, 1f);
-        LogManager.DebugLog(eventData.pointerEnter.transform.name);
+            Color(itemIcon.color.r, itemIcon.color.g, itemIcon.color.b, 1f);
+        LogManager.DebugLog(eventData.pointerEnter?.name);
 
         if (onEqup)
         {

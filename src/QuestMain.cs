@@ -40,7 +40,6 @@ public class QuestMain : MonoBehaviour
     //数量，参数
     public static void Do(QuestTarget target, int num, int param = 0)
     {
-        // Only the target id is broadcast; num and param never reach the script side.
-        Util.CallMethod("EventManager", "Brocast", "DO_TASK_BY_TARGET", (int)target);
+        Util.CallMethod("EventManager", "Brocast", "DO_TASK_BY_TARGET", (int)target, num, param);
     }
 }

@@ -47,10 +47,11 @@ public class TranslateNMain
     {      
         Init();
 
-        // A missing key is logged but the indexer below still throws.
+        // A missing key is logged and the key itself returned, as TranslateMain.T does.
         if (!m_dic.ContainsKey(key))
         {
             LogManager.DebugLogError(" not find TranslateNMain key:" + key);
+            return key;
         }
 
         // Converts the 1-based language to a list index.

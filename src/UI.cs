@@ -136,16 +136,18 @@ public class ScrollPool : MonoBehaviour
          };
 
         if (autoRefresh)
-            Refresh(Vector2.one);
+            Refresh(sr.normalizedPosition);
     }
 
     public void Locate(int idx)
     {
         // Uses size rather than unitHeight, e.g. idx 3, size 100, content 2000, view 1000 gives 1
-        // - 300/1000 = 0.7; the cross component becomes 0.
+        // - 300/1000 = 0.7 vertically (1 is the top) and 0.3 horizontally (0 is the left); the
+        // cross component becomes 0.
+        float t = idx * size[h] / (contentHeight - viewHeight);
         sr.normalizedPosition = new Vector2
         {
-            [h] = 1 - idx * size[h] / (contentHeight - viewHeight)
+            [h] = axis == Axis.Vertical ? 1 - t : t
         };
     }
 

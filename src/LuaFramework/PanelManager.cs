@@ -115,6 +115,7 @@ namespace LuaFramework
         public void ClosePanel(string name)
         {
             string panelName = name + "Panel";
+            if (Parent == null) return;
             var panel = Parent.Find(panelName);
             if (panel == null) return;
             Destroy(panel.gameObject);
@@ -124,14 +125,14 @@ namespace LuaFramework
         public void CloseView(string viewName, Transform parent = null)
         {
             Transform tempTransform = parent;
-            // A Form or Panel name ignores the given parent and searches its fixed layer.
+            // Without a parent, a Form or Panel name searches its fixed layer, as CreateView puts it.
             if (viewName.EndsWith("Form"))
             {
-                tempTransform = FormParent;
+                tempTransform = parent ? parent : FormParent;
             }
             else if(viewName.EndsWith("Panel"))
             {
-                tempTransform = Parent;
+                tempTransform = parent ? parent : Parent;
             }
             if (tempTransform == null)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -71,6 +72,30 @@ namespace Game.Tests
             var stream = new List<UIVertex>();
             vh.GetUIVertexStream(stream);
             Assert.Equal(6, stream.Count);
+        }
+
+        [Fact]
+        public void AHorizontalScrollPoolStartsAndLocatesFromTheLeft()
+        {
+            var go = New("Pool");
+            go.SetActive(false);
+            var rt = go.AddComponent<RectTransform>();
+            rt.sizeDelta = new Vector2(300, 100);
+            var content = New("Content").AddComponent<RectTransform>();
+            content.SetParent(rt, false);
+            go.AddComponent<ScrollRect>().content = content;
+            var pool = go.AddComponent<ScrollPool>();
+            pool.axis = ScrollPool.Axis.Horizontal; pool.size = new Vector2(100, 100); pool.colNum = 1;
+            go.SetActive(true);
+            var template = New("Cell");
+            template.AddComponent<RectTransform>();
+            pool.Init(20, template, (cell, i) => { });
+            bool Shown(string name) => content.Cast<Transform>().Any(c => c.name == name && c.gameObject.activeSelf);
+            Assert.True(Shown("0/0"));
+            Assert.False(Shown("0/19"));
+            pool.Locate(10);   // cell 10 at the view's left edge
+            Assert.Equal(-1000f, content.anchoredPosition.x, 1);
+            Assert.True(Shown("0/10"));
         }
 
         [Fact]

@@ -64,6 +64,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnlyALiftedItemIsDroppedOnWhatIsUnderIt()
+        {
+            // Dragged up and down, the list scrolls: nothing is discarded.
+            Do($"drag {Layout("Water")}/Slot(Clone)#0 0 -150 {Form}/Main/Recycle");
+            Assert.False(Player.Shell.Find(Form + "/Main/Discard", true).activeSelf);
+            // Lifted onto an empty slot: the drag ends.
+            Do($"drag {Layout("Water")}/Slot(Clone)#0 -150 0 {Layout("Fire")}/Slot(Clone)#0");
+            Assert.False(InventoryForm.instance.isdrag);
+
+            // While lifted, the water artifacts flash and the other schools darken; let go over
+            // nothing, the item is whole again.
+            var slot = Player.Shell.Find($"{Layout("Water")}/Slot(Clone)#0");
+            var e = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { pointerEnter = slot, position = new Vector2(500, 500) };
+            UnityEngine.EventSystems.ExecuteEvents.Execute(slot, e, UnityEngine.EventSystems.ExecuteEvents.beginDragHandler);
+            e.position -= new Vector2(150, 0);
+            UnityEngine.EventSystems.ExecuteEvents.Execute(slot, e, UnityEngine.EventSystems.ExecuteEvents.dragHandler);
+            Assert.Contains("Flash [Image]", Tree(Layout("Water")));
+            Assert.Contains("Dark [Image]", Tree(Layout("Wood")));
+            Assert.DoesNotContain("Flash [Image]", Tree(Layout("Wood")));
+            e.pointerEnter = null;
+            UnityEngine.EventSystems.ExecuteEvents.Execute(slot, e, UnityEngine.EventSystems.ExecuteEvents.endDragHandler);
+            Assert.False(InventoryForm.instance.isdrag);
+            Assert.Equal(1f, slot.GetComponent<ItemSlot>().itemIcon.color.a);
+        }
+
+        [Fact]
         public void ADiscardRemovesTheItemAndTheBagGrows()
         {
             Do($"drag {Layout("Gold")}/Slot(Clone)#1 -150 0 {Form}/Main/Recycle");

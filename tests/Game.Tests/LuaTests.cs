@@ -35,6 +35,8 @@ namespace Game.Tests
             Do("lua EventManager = {Brocast = function(...) print('heard', ...) end}");
             Do("call QuestMain.Do Merge 1");
             Assert.True(Logged("heard\tDO_TASK_BY_TARGET\t1016"));
+            Do("call QuestMain.Do CostGold 30 2");
+            Assert.True(Logged("heard\tDO_TASK_BY_TARGET\t1003\t30\t2"));
         }
 
         [Fact]

@@ -78,6 +78,11 @@ namespace Game.Tests
             Assert.True(Logged("made MainMenuPanel (UnityEngine.GameObject)"));
             Do("call PanelManager.CloseView MainMenuPanel");
             Assert.DoesNotContain("MainMenuPanel", Tree("Canvas/CanvasPanel"));
+            // A view made under a given parent is closed under it.
+            Do("call PanelManager.CreateView MainMenuPanel null Canvas/CanvasForm");
+            Assert.Contains("MainMenuPanel", Tree("Canvas/CanvasForm"));
+            Do("call PanelManager.CloseView MainMenuPanel Canvas/CanvasForm");
+            Assert.DoesNotContain("MainMenuPanel", Tree("Canvas/CanvasForm"));
         }
     }
 }

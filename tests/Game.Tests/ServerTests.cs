@@ -39,6 +39,13 @@ namespace Game.Tests
             Until(() => Logged("paid"));
             Assert.Equal(990, DataMain.GetCoin(CoinType.Gold));
             Assert.Contains("POST api/users/consumeCoin", server.State.RequestLog());
+
+            // A profile without coins: a refresh stores them before its callback runs.
+            DataMain.userInfo.coins = null;
+            int gold = 0;
+            DataMain.RefreshUsersInfo(() => gold = DataMain.GetCoin(CoinType.Gold));
+            Until(() => gold != 0);
+            Assert.Equal(990, gold);
         }
 
         [Fact]

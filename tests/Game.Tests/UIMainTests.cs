@@ -44,6 +44,8 @@ namespace Game.Tests
             var hint = Tree("Canvas/Hint");
             Assert.Contains("\"hi\"", hint);
             Assert.Contains("星星 +3", hint);
+            // A key missing from the table shows as itself.
+            Assert.Equal("NO_SUCH_KEY", Do("call TranslateNMain.T NO_SUCH_KEY"));
             Do("wait 2.5");
             Assert.DoesNotContain("Message", Tree("Canvas/Hint"));
         }
