@@ -39,6 +39,7 @@ public class CameraChanageEffect : MonoBehaviour
     void OnDisable()
     {
         DestroyImmediate(_accumulationTexture);
+        DestroyImmediate(_motionBlurMaterial);
     }
 
     void OnRenderImage(RenderTexture src, RenderTexture dest)
@@ -51,7 +52,8 @@ public class CameraChanageEffect : MonoBehaviour
             {
                 DestroyImmediate(_accumulationTexture);
                 _accumulationTexture = new RenderTexture(src.width, src.height, 0);
-                // Hidden and unsaved textures must be destroyed manually, which OnDisable does.
+                // Hidden and unsaved textures must be destroyed manually, which OnDisable does, as
+                // it does the material.
                 _accumulationTexture.hideFlags = HideFlags.HideAndDontSave;
                 Graphics.Blit(src, _accumulationTexture);
             }

@@ -167,11 +167,11 @@ public class LadderPanel : MonoBehaviour
 
                 rank = 1;
 
-                // The novice view shows only the first site and its top player, so the totals are
-                // fixed at 1.
-                pets.Add(0, response.resultData.rank[0]);
+                // The novice view shows only the first site and its top player, where there are
+                // any, so the totals are fixed at 1.
+                if (response.resultData.rank.Count > 0) pets.Add(0, response.resultData.rank[0]);
 
-                locations.Add(1, new LocationData { data = response.resultData.star_sites[0] });
+                if (response.resultData.star_sites.Count > 0) locations.Add(1, new LocationData { data = response.resultData.star_sites[0] });
 
                 scroll.Init(0, itemTemplate, RefreshItem, false);
                 Expand(-1);
@@ -359,7 +359,7 @@ public class LadderPanel : MonoBehaviour
             UIMain.ShowMessage(TranslateNMain.T("LADDERPANELH_02"));
             return;
         }
-        if (locations[id + 1].data.winner.user.uid == DataMain.userInfo.uid)
+        if (locations[id + 1].data.winner?.user?.uid == DataMain.userInfo.uid)
         {
             UIMain.ShowMessage(TranslateNMain.T("LADDERPANELH_03"));
             return;
@@ -393,10 +393,11 @@ public class LadderPanel : MonoBehaviour
                     locations[response.resultData.star_sites[i].rank].data = response.resultData.star_sites[i];
                 }
                 // Pooled rows may have been reused by the time the reply arrives; only those whose
-                // name still matches the one recorded at bind time are filled.
+                // name still matches the one recorded at bind time are filled, and only when the
+                // page held the site.
                 foreach (var go in locations[idx + 1].bind.Keys)
                 {
-                    if (go != null && go.name == locations[idx + 1].bind[go])
+                    if (go != null && go.name == locations[idx + 1].bind[go] && locations[idx + 1].data != null)
                     {
                         go.SetStar(locations[idx + 1].data, () =>
                         {
@@ -412,7 +413,7 @@ public class LadderPanel : MonoBehaviour
             }, false);
         }
 
-        locations[page].bind.Add(item, item.name);
+        locations[page].bind[item] = item.name;
     }
 
 

@@ -103,7 +103,8 @@ public class LadderPanelItem : MonoBehaviour
 
 		
 
-        if (star.winner.user.avatar !=null)
+        // A site with no holder has no winner or no user; its head shows the placeholder.
+        if (star.winner?.user?.avatar !=null)
         {
 			print("===" + star.winner.user.avatar);
 			ResMain.DownloadImage(StarheadImgA, star.winner.user.avatar);
@@ -111,10 +112,10 @@ public class LadderPanelItem : MonoBehaviour
 		}
         else
         {
-			print("nut=" + star.winner.user.avatar);
+			print("nut=" + star.winner?.user?.avatar);
 		}
 
-		ResMain.DownloadImage(StarheadImgA, star.winner.user.avatar);
+		ResMain.DownloadImage(StarheadImgA, star.winner?.user?.avatar);
 		StartCoroutine(GameCoroutine());
 	}
 
@@ -124,7 +125,7 @@ public class LadderPanelItem : MonoBehaviour
 	System.Collections.IEnumerator GameCoroutine()
 	{
 		yield return new WaitForSeconds(0.01f);
-		ResMain.DownloadImage(StarheadImgA, star.winner.user.avatar);
+		ResMain.DownloadImage(StarheadImgA, star.winner?.user?.avatar);
 
 		print("===" + star.site_name);
 	}
@@ -138,7 +139,7 @@ public class LadderPanelItem : MonoBehaviour
 		var t = go.transform;
         try
         {
-			go.SetActive(data.user != null);
+			go.SetActive(data != null && data.user != null);
 		}
 		catch
         {

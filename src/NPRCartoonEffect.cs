@@ -145,4 +145,14 @@ public class NPRCartoonEffect : MonoBehaviour
 		for (int i = 0; i < m_Mats.Length; ++i)
 			m_Mats[i].SetTexture(name, t);
 	}
+
+	/// <summary>
+	/// The material instances Initialize took are this object's own.
+	/// </summary>
+	void OnDestroy()
+	{
+		if (m_Mats != null)
+			foreach (Material m in m_Mats)
+				Destroy(m);
+	}
 }

@@ -49,9 +49,8 @@ public class PlayerController : MonoBehaviour
         dis.Add(distance);
         totalDis += distance;
         walked += distance;
-        // Stores half the running total, yet Start reads it back as the whole total, so the saved
-        // value is halved on every launch.
-        savewalk(walked*0.5f);
+        // Stores the running total, which Start reads back.
+        savewalk(walked);
         if (dis.Count > 60)
         {
             totalDis -= dis[0];

@@ -13,4 +13,9 @@ public class SpineEffect :MonoBehaviour
         GetComponentInChildren<Camera>().targetTexture = rt;
         rawImage.texture = rt;
     }
+
+    private void OnDestroy()
+    {
+        Destroy(GetComponent<RawImage>().texture);
+    }
 }

@@ -333,6 +333,8 @@ public partial class StarCoreGamePanel : MonoBehaviour
 
     private void OnDestroy()
     {
+        // The step queue is static: what this board queued must not run on the next one.
+        Process.Clear();
     }
 
 
@@ -856,6 +858,8 @@ public partial class StarCoreGamePanel : MonoBehaviour
     {
         foreach (var kvp in mapGoDir)
         {
+            // Opened cells take no touch, as after the first placement.
+            if (kvp.Value.block < 1) continue;
             kvp.Value.go.GetComponent<Button>().onClick.AddListener(() => { StartCoroutine(Touch(kvp.Key)); });
         }
     }
@@ -972,6 +976,8 @@ public partial class StarCoreGamePanel : MonoBehaviour
         }
 
         yield return new WaitForSeconds(1);
+        // The placed items change the fragment counts the stones around them show.
+        ResetStone();
     }
 
 
@@ -1003,6 +1009,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
         }
 
         PersonalLog.Eric("TakeOutElement2" + Elementid);
+        ResetStone();
         yield return 0;
     }
 

@@ -87,6 +87,8 @@ public class StarLocationPlayer : MonoBehaviour
 
     public IEnumerator Fight(bool win, bool lose)
     {
+        // The pet model that runs the fight is the one loaded into the slot.
+        anim = slot.GetComponentInChildren<Animator>();
         fightSke.AnimationState.SetAnimation(0, "run", false);
         if (readySke.gameObject.activeInHierarchy)
         {

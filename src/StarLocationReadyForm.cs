@@ -235,6 +235,8 @@ public class StarLocationReadyForm : MonoBehaviour {
     /// the element lists and up to two treasure slots.
     /// </summary>
     IEnumerator Quick() {
+        // Nothing to fill until the inventory has answered.
+        if (artifact == null) yield break;
         quickable = true;
 
         for (int i = 0; i < 5; i++) {
@@ -255,29 +257,26 @@ public class StarLocationReadyForm : MonoBehaviour {
         int ArtifactNum = 3;
         if (artifact.Count < ArtifactNum) ArtifactNum = currentList.Count;
         for (int i = 0; i < artNum; i++) {
-            // n walks across the element scrolls. The chain of checks skips empty scrolls so that
-            // each artifact slot takes the first item from the next element that has one.
-            if (slotBtns[i].transform.parent.childCount == 2 && n < 4) {
+            // n walks across the element scrolls, wrapping back to the first after the last. The
+            // chain of checks skips empty scrolls so that each artifact slot takes the first item
+            // from the next element that has one.
+            if (slotBtns[i].transform.parent.childCount == 2) {
 
-                if (elementScrolls[n].content.childCount == 0 && n < 3) {
-                    n += 1;
+                if (elementScrolls[n].content.childCount == 0) {
+                    n = (n + 1) % 5;
                     PersonalLog.ZALLETIX(n + "---" + artNum);
                 }
-                if (elementScrolls[n].content.childCount == 0 && n < 3) {
-                    n += 1;
+                if (elementScrolls[n].content.childCount == 0) {
+                    n = (n + 1) % 5;
                     PersonalLog.ZALLETIX(n + "---" + artNum);
                 }
-                if (elementScrolls[n].content.childCount == 0 && n < 3) {
-                    n += 1;
+                if (elementScrolls[n].content.childCount == 0) {
+                    n = (n + 1) % 5;
                     PersonalLog.ZALLETIX(n + "---" + artNum);
                 }
-                if (elementScrolls[n].content.childCount == 0 && n < 4) {
-                    n += 1;
+                if (elementScrolls[n].content.childCount == 0) {
+                    n = (n + 1) % 5;
                     PersonalLog.ZALLETIX(n + "---" + artNum);
-                }
-                // Wraps back to the first element once n runs past the last index.
-                if (n == 5) {
-                    n = 0;
                 }
                 if (elementScrolls[n].content.childCount > 0) {
                     selectedItem[i] = elementScrolls[n].content.GetChild(0).GetComponent<ItemSlot>().CurrentItem;
@@ -294,7 +293,7 @@ public class StarLocationReadyForm : MonoBehaviour {
                     // pass returns the next item.
                     DestroyImmediate(elementScrolls[n].content.GetChild(0).gameObject);
                     itemNum += 1;
-                    n += 1;
+                    n = (n + 1) % 5;
                     addArtitem += 1;
                 }
             }
@@ -314,13 +313,13 @@ public class StarLocationReadyForm : MonoBehaviour {
 
         for (var i = 0; i < tn; i++) {
             if (treasure[i] != null) {
-                selectedItem[i + 3] = treasure[i];
-                treadditem.Add(treasure[i]);
+                // The slot takes the first remaining item in the treasure scroll, which can differ
+                // from treasure[i] once slots have been filled or cleared by hand.
+                selectedItem[i + 3] = treasureScroll.content.GetChild(0).GetComponent<ItemSlot>().CurrentItem;
+                treadditem.Add(selectedItem[i + 3]);
                 var item = Instantiate(slotP, slotBtns[i + 3].transform.parent.transform);
                 item.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, 0);
-                // The slot shows the first remaining item in the treasure scroll, which can differ
-                // from treasure[i] once slots have been filled or cleared by hand.
-                item.SetItem(treasureScroll.content.GetChild(0).GetComponent<ItemSlot>().CurrentItem);
+                item.SetItem(selectedItem[i + 3]);
                 item.cuId = i + 3;
                 item.OnAddtre += setAddItem;
                 item.onEqup = true;

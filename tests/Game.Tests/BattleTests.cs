@@ -53,5 +53,26 @@ namespace Game.Tests
             Until(() => DataMain.items.Count == 1);
             Assert.Equal("1001-1", DataMain.items[0].id);
         }
+
+        [Fact]
+        public void QuickFillTakesWhatTheSlotsShow()
+        {
+            // Only gold artifacts, and a third treasure.
+            alice.Items.RemoveAll(i => (int)i["conf"] == 10003 || (int)i["conf"] == 10005);
+            alice.Items.Add(new System.Collections.Generic.Dictionary<string, object>(alice.Items.Last()) { ["id"] = "1001-7", ["conf"] = 10103 });
+            Do("call StarLocationReadyForm.Show " + Site);
+            Until(() => Tree(Form).Contains("Treasures"));
+            Do("wait 0.5");
+            Do("click QuickBtn");
+            Assert.Equal("item_10002,item_10001,item_10101,item_10102", Icons(Form + "/Slots"));
+
+            // The second treasure taken back by hand goes behind the third; a quick fill takes the scroll's order.
+            Do($"click {Form}/Slots/Slot4/SlotP(Clone)");
+            Do("click QuickBtn");
+            Assert.EndsWith("item_10103,item_10102", Icons(Form + "/Slots"));
+            Do("click FightBtn");
+            Until(() => server.Joins.Count == 1);
+            Assert.Equal(new[] { "1001-1", "1001-2", "1001-6", "1001-7" }, server.Joins[0].items.OrderBy(i => i));
+        }
     }
 }

@@ -99,6 +99,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheWalkedDistanceIsKeptWholeAcrossStarts()
+        {
+            var pet = New("Pet");
+            pet.AddComponent<Animator>();
+            var walker = New("Walker").AddComponent<PlayerController>();
+            walker.SetTarget(pet);
+            Do("wait 0.1");
+            walker.transform.localPosition += new Vector3(0.5f, 0, 0);
+            Do("wait 0.1");
+            Assert.Equal(50f, walker.walked, 1);
+            var next = New("Walker2").AddComponent<PlayerController>();
+            Do("wait 0.1");
+            Assert.Equal(50f, next.walked, 1);
+        }
+
+        [Fact]
+        public void AStarLocationPlayerRunsItsPetThroughTheFight()
+        {
+            var player = New("StarLocationPlayer").AddComponent<StarLocationPlayer>();
+            player.frontGroup = player.gameObject.AddComponent<Canvas>();
+            player.lineGroup = player.gameObject.AddComponent<CanvasGroup>();
+            player.readySke = New("Ready").AddComponent<Spine.Unity.SkeletonGraphic>();
+            player.fightSke = New("Fight").AddComponent<Spine.Unity.SkeletonGraphic>();
+            player.slot = New("Slot");
+            player.slotfx = New("Fx");
+            var pet = New("Pet").AddComponent<Animator>();
+            pet.transform.SetParent(player.slot.transform, false);
+            Do("wait 0.1");
+            player.StartCoroutine(player.Fight(true, false));
+            Do("wait 2.7");
+            Assert.Equal("win", pet.CurrentState);
+            Do("wait 3");
+            Assert.Equal("idle", pet.CurrentState);
+            Assert.Equal(Vector3.zero, player.slot.transform.localPosition);
+        }
+
+        [Fact]
         public void AHoleLetsTapsThroughOpaquePixelsOnly()
         {
             var go = New("Hole");

@@ -49,6 +49,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnEmptyNoviceLadderAndASiteWithNoHolderStillShow()
+        {
+            // A novice in a region where nobody is ranked: no error, the hint shows.
+            NoviceApproachManager.IsNovice = true;
+            Do("call LadderPanel.Show 4401 广州");
+            Until(() => Tree("Canvas/CanvasPanel").Contains("NoStarLocation"));
+            Do("wait 0.5");
+            Assert.False(Logged("Exception"));
+            NoviceApproachManager.IsNovice = false;
+
+            // A site with no holder: its row shows the site and hides the holder's card.
+            Do("call OriginalUtil.LadderPanelShow");
+            Until(() => Tree("Canvas/CanvasPanel").Contains("SiteName [Text] \"星址3\""));
+            var row = Player.Shell.Find("Canvas/CanvasPanel").GetComponentsInChildren<LadderPanelItem>().First(r => r.starGo.activeSelf);
+            row.SetStar(new StarLocationInfo { name = "空星址", status = 1 }, null, null);
+            Do("wait 0.1");
+            Assert.Equal("空星址", row.starNameTxt.text);
+            Assert.False(row.winnerGo.activeSelf);
+        }
+
+        [Fact]
         public void ClosingTheLastPanelGoesBackToTheMainMenu()
         {
             Do("call OriginalUtil.LadderPanelShow");

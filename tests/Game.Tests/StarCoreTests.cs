@@ -43,6 +43,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABoardReplacedMidStepLeavesNoStepBehind()
+        {
+            ShowBoard(2);
+            TapClosedStone();
+            Until(() => StarCoreGamePanel.Process.Count > 0);
+            lock (Log) Log.Clear();
+            ShowBoard(3);
+            // The new board counts its own turns only (they time its NPCs).
+            Assert.Equal("0", Do("call StarCoreGamePanel.turns"));
+            TapClosedStone();
+            Until(() => Text("Score") == "1/2");
+            Until(() => Do("call StarCoreGamePanel.turns") == "1");
+        }
+
+        [Fact]
         public void RunningOutOfStepsLosesAndRespawnGivesThree()
         {
             ShowBoard(4);
@@ -63,6 +78,34 @@ namespace Game.Tests
             Do($"click {Panel}/Map/Stone(Clone)#{map.Cast<Transform>().Where(t => t.name == "Stone(Clone)").ToList().FindIndex(t => t.localPosition.y < 0)}");
             Until(() => corner.localPosition == new Vector3(-330, 385));
             Assert.Contains("BeltRight(Clone) [SkeletonGraphic] skin=default anim=0:run2", Tree(Panel + "/Map"));
+        }
+
+        [Fact]
+        public void AnOpenedStoneTakesNoStepAfterTheBeltsMove()
+        {
+            ShowBoard(2);
+            TapClosedStone();
+            Until(() => Do("call StarCoreGamePanel.turns") == "1");
+            var steps = Text("Step");
+            var stones = Player.Shell.Find(Panel + "/Map").transform.Cast<Transform>().Where(t => t.name == "Stone(Clone)").ToList();
+            Do($"click {Panel}/Map/Stone(Clone)#{stones.FindIndex(t => t.GetComponent<SkeletonGraphic>().Skeleton.SkinName.EndsWith("_g"))}");
+            Do("wait 1");
+            Assert.Equal(steps, Text("Step"));
+        }
+
+        [Fact]
+        public void TheStonesCountTheFragmentsAnNpcDrops()
+        {
+            ConfigMain.StarCoreNpc[1].placeId = 2;   // the board's NPC drops a fragment
+            ShowBoard(1, 20);
+            TapClosedStone();
+            Until(() => Do("call StarCoreGamePanel.turns") == "1");
+            Do("wait 1.5");
+            string Skins() => string.Join(",", Player.Shell.Find(Panel + "/Map").transform.Cast<Transform>().Where(t => t.name == "Stone(Clone)")
+                .OrderBy(t => t.localPosition.x).ThenBy(t => t.localPosition.y).Select(t => t.GetComponent<SkeletonGraphic>().Skeleton.SkinName));
+            var shown = Skins();
+            Do("call StarCoreGamePanel.ResetStone");   // every skin from the board as it is now
+            Assert.Equal(shown, Skins());
         }
 
         [Fact]
