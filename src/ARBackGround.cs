@@ -1,5 +1,6 @@
  using UnityEngine;
 using UnityEngine.UI;
+using System.Collections;
 
 
 public class ARBackGround : MonoBehaviour {
@@ -10,7 +11,7 @@ public class ARBackGround : MonoBehaviour {
     public RawImage background;
     public AspectRatioFitter fit;
 
-    private void Start()
+    private IEnumerator Start()
     {
             WebCamDevice[] devices = WebCamTexture.devices;
         // With no camera the panel reports it and returns to the main menu, so cam stays null and
@@ -19,7 +20,7 @@ public class ARBackGround : MonoBehaviour {
         {
                 UIMain.ShowMessage(TranslateNMain.T("ARPANEL_02"));
                 OriginalUtil.MainMenuPanelShow();
-            return;
+            yield break;
         }
         //获取摄像头的画面
         defaultBackground = background.texture;
@@ -28,8 +29,9 @@ public class ARBackGround : MonoBehaviour {
         cam.Play();
         background.texture = cam;
 
-        // Read right after Play, so the size may still be the texture's placeholder until frames
-        // arrive.
+        // The texture reports a width of 16 until the camera delivers frames, so sizing waits for
+        // the real width.
+        while (cam.width == 16) yield return 0;
         float ratio = (float)cam.width / (float)cam.height;
         fit.aspectRatio = ratio;
         float p_scaleY = gameObject.GetComponent<RectTransform>().rect.size.x / gameObject.GetComponent<RectTransform>().rect.size.y;

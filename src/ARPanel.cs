@@ -44,7 +44,7 @@ public class ARPanel : MonoBehaviour
     }
 
 
-    void Start()
+    IEnumerator Start()
     {
         changeCamera.onClick.AddListener(ChangeCamera);
         captureBtn.onClick.AddListener(() => { StartCoroutine(CaptureIt()); });
@@ -55,7 +55,7 @@ public class ARPanel : MonoBehaviour
         {
             UIMain.ShowMessage(TranslateNMain.T("ARPANEL_02"));
             OriginalUtil.MainMenuPanelShow();
-            return;
+            yield break;
         }
         closeBtn.onClick.AddListener(() =>
         {
@@ -66,6 +66,9 @@ public class ARPanel : MonoBehaviour
         cam = new WebCamTexture(devices[0].name);
         cam.Play();
         background.texture = cam;
+        // The texture reports a width of 16 until the camera delivers frames, so sizing waits for
+        // the real width.
+        while (cam.width == 16) yield return 0;
         float cd16 = (float)cam.width / cam.height; //相机宽高比
         fit.aspectRatio = cd16; //与相机画面保持一致
         float pd = gameObject.GetComponent<RectTransform>().rect.size.x / gameObject.GetComponent<RectTransform>().rect.size.y; //屏幕宽高比
@@ -155,6 +158,9 @@ public class ARPanel : MonoBehaviour
     /// </summary>
     public void ChangeCamera()
     {
+        // The camera playing now is released before the other one opens.
+        if (cam)
+            cam.Stop();
         WebCamDevice[] devices;
         if(frontface)
         {

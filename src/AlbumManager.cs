@@ -47,7 +47,11 @@ public class AlbumManager : MonoBehaviour
     /// </summary>
     public void OpenAlbums()
     {
+#if UNITY_IPHONE
+        _iosOpenAlbums();
+#else
         jc.CallStatic("openAlbum");
+#endif
     }
 
     private string ImageConvertString(string imagepath)
@@ -184,8 +188,13 @@ public class AlbumManager : MonoBehaviour
                 string base64 = Convert.ToBase64String(bytes);
                 LogManager.DebugLogError("base64base64:" + base64.Length);
 
-                // The PNG crosses to Java as a base64 string, together with the product name.
+                // The PNG crosses to Java (or to iOS) as a base64 string, together with the product
+                // name.
+#if UNITY_IPHONE
+                _iosSaveImage(base64);
+#else
                 jc.CallStatic("saveImage", base64, Application.productName);
+#endif
             }
             else
             {

@@ -16,6 +16,7 @@ public class AnimalCharityForm : MonoBehaviour
     public Text heartNum;
     public VideoPlayer videoPlayer;
     VideoSource videoSource;
+    bool musicWasOn;
 
     public static void Show()
     {
@@ -33,7 +34,9 @@ public class AnimalCharityForm : MonoBehaviour
             Application.OpenURL("http://www.charity-portal.example/?page_id=20628");
         });
         replay.onClick.AddListener(Replay);
-        // Background music is turned off so it does not play over the video's sound.
+        // Background music is turned off so it does not play over the video's sound, and back on
+        // when the form closes if it was playing.
+        musicWasOn = SoundMain.instance.IsOpenBgMusic;
         SoundMain.instance.IsOpenBgMusic = false;
         ServerMain.Send(new System_CharityRequest(), (System_CharityResponse response) => {
             // The response data is shown as text through ToString.
@@ -43,7 +46,7 @@ public class AnimalCharityForm : MonoBehaviour
 
     private void OnDestroy()
     {
-
+        if (musicWasOn) SoundMain.instance.IsOpenBgMusic = true;
     }
     // Update is called once per frame
     void Update()

@@ -237,8 +237,8 @@ public class LoginPanel : MonoBehaviour
 
     void onPlatformLogin(ResponseState state, System.Collections.Hashtable data)
     {
-        // Only cancel and fail re-enable the button; any other state is treated as a result
-        // carrying data.
+        // Cancel and fail re-enable the button, as does a failed server login; any other state is
+        // treated as a result carrying data.
         if (state == ResponseState.Cancel || state == ResponseState.Fail)
         {
             loginBtn.interactable = true;
@@ -252,7 +252,7 @@ public class LoginPanel : MonoBehaviour
                 unionid = (string)data["unionid"],
                 last_login_device = getLoginDevice(),
                 headimgurl = (string)data["headimgurl"],
-            }, OnLogin);
+            }, OnLogin, true, null, () => loginBtn.interactable = true);
         }
         else if (m_curLoginPlatformType == PlatformType.Facebook)
         {
@@ -271,7 +271,7 @@ public class LoginPanel : MonoBehaviour
 					facebookid = id,
 					last_login_device = getLoginDevice(),
 					headimgurl = url
-				}, OnLogin);
+				}, OnLogin, true, null, () => loginBtn.interactable = true);
 			}
 			else
 				LogManager.DebugLog("转Json失败");
@@ -327,8 +327,9 @@ public class LoginPanel : MonoBehaviour
 
     void refreshOpeningGo()
     {
-        // A new copy of the intro is made on every login and placed last so it draws above the
-        // panel.
+        // A new copy of the intro is made on every login, in place of the previous one, and
+        // placed last so it draws above the panel.
+        if (openingGo) Destroy(openingGo);
         openingGo = (Resources.Load("UI/SubUI/Opening") as GameObject).Copy(transform);
         if (openingGo != null)
         {

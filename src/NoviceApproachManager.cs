@@ -274,6 +274,7 @@ public class NoviceApproachManager : MonoBehaviour
     /// <summary>
     /// Waits for end of frame so the camera has rendered before the pixels are read.
     /// </summary>
+    Sprite captured;
     IEnumerator _ToSprite(HoleImage image)
     {
         yield return EndOfFrame;
@@ -290,6 +291,9 @@ public class NoviceApproachManager : MonoBehaviour
         tex.ReadPixels(rect, 0, 0);
         tex.Apply();
         Sprite sprite = Sprite.Create(tex, rect , new Vector2(0, 0), 100, 0, SpriteMeshType.FullRect);
+        // The previous capture is no longer shown; its texture and sprite are released.
+        if (captured != null) { Destroy(captured.texture); Destroy(captured); }
+        captured = sprite;
         image.sprite = sprite;
         image.SetNativeSize();
         // This is the screen aspect relative to the texture aspect, clamped to at least 1 so the
@@ -541,6 +545,7 @@ public class NoviceApproachManager : MonoBehaviour
             PersonalLog.Eric("引导16", null);
             ResMain.LoadApproachMask("236", HoleImage);
             GetMaskRectPos(UIMain.instance.formCanvas.transform, new int[] { 0, 1, 4 }, 0, 0);
+            HoleImage.rectTransform.localScale = Vector3.one;
             SetNativeSize(HoleImage);
             ArrowV(new Vector2(0, 30));
         });
@@ -698,9 +703,10 @@ public class NoviceApproachManager : MonoBehaviour
         Guides.Add(() =>
         {
             PersonalLog.Eric("引导35", null);
-            SaveNovice(10000);
             CloseGuide();
-            PlotManager.instance.ShowConversation(new string[] { " 我们要找到更多“法器”和“法宝”才能获得“星位挑战”的胜利", "养成师，你要努力喔" }, (state) => { Complete(state); });
+            // Saved once the farewell closes: the save's answer ends novice mode, after which
+            // Complete has no effect.
+            PlotManager.instance.ShowConversation(new string[] { " 我们要找到更多“法器”和“法宝”才能获得“星位挑战”的胜利", "养成师，你要努力喔" }, (state) => { Complete(state); SaveNovice(10000); });
         });
 
     }

@@ -77,8 +77,9 @@ public class PlotManager : MonoBehaviour
             optionTexts[i].text = options[i];
         }
 
-        // Option ids passed to ChooseId are 1-based. These listeners are never removed, so each
-        // later prompt adds another set and earlier callbacks fire as well.
+        // Option ids passed to ChooseId are 1-based. An earlier prompt's listeners are removed
+        // first, so only this prompt's callback fires.
+        foreach (Button b in optionBtns) b.onClick.RemoveAllListeners();
         optionBtns[0].onClick.AddListener(delegate ()
         {
             ToBeContinue();

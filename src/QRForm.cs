@@ -222,6 +222,14 @@ public class QRForm : MonoBehaviour
         m_QRCode.texture = text2d;
     }
 
+    /// <summary>
+    /// The code's texture is this form's own.
+    /// </summary>
+    private void OnDestroy()
+    {
+        Destroy(m_QRCode.texture);
+    }
+
     private string title = "";
     private string des = "";
     static StarLocationInfo starloc;

@@ -135,8 +135,8 @@ public class ScanPanel : MonoBehaviour
                     LogManager.DebugLog("Not App Code:" + result.Text);
                     continue;
                 }
-                // The uid is the decoded text with "AddFollower" removed. Scanning continues until
-                // the response closes the panel.
+                // The uid is the decoded text with "AddFollower" removed. Scanning stops once the
+                // follow is sent; the response closes the panel.
                 if (text.StartsWith("AddFollower"))
                 {
                     ServerMain.Send<Users_FollowResponse>(new Users_FollowRequest() {to_uid  = text.Replace("AddFollower",""), uid = ServerMain.auth.uid}, response =>
@@ -145,6 +145,7 @@ public class ScanPanel : MonoBehaviour
                         Cancel();
                         
                     });
+                    yield break;
                 }
             }
         }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Single scene instance; the effect and music toggles are write-only.
+/// Single scene instance; the effect toggle is write-only, the music one tells whether music plays.
 /// </summary>
 public class SoundMain : MonoBehaviour
 {
@@ -13,6 +13,7 @@ public static SoundMain instance;
     private AudioSource backMusic;
     public bool IsOpenBgMusic
     {
+        get { return backMusic; }
         // Turning music on creates a looping source only when none exists, so repeated sets do not
         // stack tracks.
         set

@@ -99,7 +99,8 @@ namespace UnityEngine
         }
         /// <summary>The camera that played last: what the screen shows.</summary>
         internal static WebCamTexture Playing;
-        public void Play() { isPlaying = true; frame = Frame(); width = frame.width; height = frame.height; Playing = this; }
+        /// <summary>As on a device, the texture is 16x16 until the first frame arrives, a game frame later.</summary>
+        public void Play() { isPlaying = true; width = height = 16; Playing = this; Runtime.Post(() => { frame = Frame(); width = frame.width; height = frame.height; }); }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
         int frameRead = -1;

@@ -53,6 +53,9 @@ namespace Game.Tests
             Until(() => alice.Follows.Contains("1002"));
             Until(() => Tree("Canvas/Hint").Contains("关注成功"));
             Until(() => !Tree("Canvas/CanvasPanel").Contains("ScanPanel"));
+            // The code stayed in front of the camera while the follow was answered: it went out once.
+            Do("wait 0.5");
+            Assert.Single(server.State.RequestLog(), r => r.EndsWith("users/follow"));
         }
 
         [Fact]
@@ -79,6 +82,13 @@ namespace Game.Tests
             Do("call ARPanel.Show");
             Until(() => Tree("Canvas/CanvasPanel").Contains("ARPanel"));
             const string P = "Canvas/CanvasPanel/ARPanel(Clone)";
+            // The feed keeps the camera's shape, read once frames arrive; a switch closes the camera it leaves.
+            var background = Player.Shell.Find(P + "/Background");
+            Assert.Equal(640f / 480, background.GetComponent<AspectRatioFitter>().aspectRatio, 3);
+            var back = (WebCamTexture)background.GetComponent<RawImage>().texture;
+            Do($"click {P}/Hide/ChangeCamera");
+            Assert.False(back.isPlaying);
+            Assert.True(((WebCamTexture)background.GetComponent<RawImage>().texture).isPlaying);
             Do($"click {P}/Hide/Stickers/Item0");
             Do($"click {P}/Hide/Stickers/Item1");
             var stickers = Player.Shell.Find(P).transform.Cast<Transform>().Where(t => t.name == "Sticker(Clone)").ToList();

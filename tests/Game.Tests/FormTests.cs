@@ -10,6 +10,8 @@ namespace Game.Tests
         public void TheCharityFormShowsTheCountAndReplaysTheVideo()
         {
             SignIn();
+            SoundMain.instance.IsOpenBgMusic = true;
+            static bool Music() => Object.FindObjectsOfType<AudioSource>().Length > 0;
             Do("call AnimalCharityForm.Show");
             Until(() => Tree("Canvas/CanvasForm").Contains("\"1314\""));
             Assert.DoesNotContain("Replay", Tree("Canvas/CanvasForm"));
@@ -19,8 +21,10 @@ namespace Game.Tests
             Assert.DoesNotContain("Replay", Tree("Canvas/CanvasForm"));
             Do("click OpenURL");
             Assert.EndsWith("page_id=20628", Application.OpenedURLs[Application.OpenedURLs.Count - 1]);
+            Assert.False(Music());   // the video plays alone
             Do("click CloseBtn");
             Assert.DoesNotContain("AnimalCharityForm", Tree("Canvas/CanvasForm"));
+            Assert.True(Music());
         }
 
         [Fact]

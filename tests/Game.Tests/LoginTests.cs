@@ -91,6 +91,14 @@ namespace Game.Tests
             Do("click LoginBtn");
             Until(() => Logged("取消授权"));  // no account set: Cancel enables the button again
             Assert.DoesNotContain("(disabled)", Tree("LoginBtn"));
+            // Signed in on WeChat, but the game's server is down for maintenance: the button comes back too.
+            SignInAs("wx001");
+            server.State.Maintenance = "维护中";
+            Do("click LoginBtn");
+            Until(() => Tree("Canvas/Hint").Contains("维护中"));
+            Do("click Canvas/Hint/MessageBox/Box/Buttons/OkBtn");
+            Assert.DoesNotContain("(disabled)", Tree("LoginBtn"));
+            server.State.Maintenance = null;
 
             Start(port: server.Port, keepData: true);
             server.WeixinLoginOpen = false;

@@ -77,6 +77,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASecondChoiceAnswersOnlyItsOwnPrompt()
+        {
+            var answers = new System.Collections.Generic.List<string>();
+            PlotManager.instance.ShowChooseConversation("first?", new[] { "yes", "no" }, id => answers.Add("first " + id));
+            Do("click Option1");
+            PlotManager.instance.ShowChooseConversation("second?", new[] { "yes", "no" }, id => answers.Add("second " + id));
+            Do("click Option0");
+            Assert.Equal(new[] { "first 2", "second 1" }, answers);
+        }
+
+        [Fact]
         public void DecliningTheTourSavesItAsFinished()
         {
             ThroughTheGreeting();
