@@ -403,8 +403,9 @@ public class MapMain : MonoBehaviour
             }
             catch (Exception e)
             {
-                // The blocks that got nothing are marked unrequested again, so a later frame
-                // requests them anew.
+                // After a pause, the blocks that got nothing are marked unrequested again, so a
+                // later frame requests them anew.
+                Thread.Sleep(1000);
                 lock (this.blocks)
                     foreach (Vector2Int l in loads)
                         if (this.blocks[l].data.Count == 0) this.blocks[l].data = null;
