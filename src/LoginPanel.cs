@@ -264,8 +264,8 @@ public class LoginPanel : MonoBehaviour
 				string id = test.id;
 				// Throws if the response has no picture data; only a null object from the mapper
 				// is handled.
+				// The request's values are URL-encoded when it is sent, so the url goes as it is.
 				string url = test.picture.data.url;
-				url = UrlEncode(url);
 				ServerMain.Send<GenLoginResponse>(new FacebookLoginForShareSDKRequest
 				                {
 					facebookid = id,

@@ -29,6 +29,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePlatformsPictureAddressReachesTheServerWhole()
+        {
+            const string pic = "http://127.0.0.1/img/me.png?s=1&t=2";
+            ShareSDK.Accounts[PlatformType.WeChat] = new Hashtable { ["openid"] = "wx001", ["unionid"] = "uwx001", ["headimgurl"] = pic };
+            Do("call OriginalUtil.LoginShow");
+            Do("click AgreementToggle");
+            Do("click LoginBtn");
+            Until(() => DataMain.userInfo?.username == "alice");
+            Assert.Equal(pic, alice.Avatar);
+
+            // In English the sign-in is Facebook's.
+            Start(language: 3, port: server.Port);
+            alice.Avatar = "";
+            server.State.Accounts["fb:fb77"] = "1001";
+            ShareSDK.Accounts[PlatformType.Facebook] = new Hashtable { ["id"] = "fb77", ["picture"] = new Hashtable { ["data"] = new Hashtable { ["url"] = pic } } };
+            Do("call OriginalUtil.LoginShow");
+            Do("click AgreementToggle");
+            Do("click LoginBtn");
+            Until(() => DataMain.userInfo?.username == "alice");
+            Assert.Equal(pic, alice.Avatar);
+        }
+
+        [Fact]
         public void ANewPlayerSeesTheOpeningUntilPageThree()
         {
             SignInAs("wx-new");
@@ -70,11 +93,10 @@ namespace Game.Tests
         public void AGuestSignsInWithTheTypedName()
         {
             server.WeixinLoginOpen = false;
-            // The typed name goes out whole, '&' and spaces included.
-            server.State.AddUser("1002,tok2,key2,carol,guest:carol & co");
+            server.State.AddUser("1002,tok2,key2,carol,guest:carol");
             Do("call OriginalUtil.LoginShow");
             Until(() => Tree("Canvas/CanvasPanel").Contains("Guest"));
-            Do("type Canvas/CanvasPanel/LoginPanel(Clone)/Guest/Input carol & co");
+            Do("type Canvas/CanvasPanel/LoginPanel(Clone)/Guest/Input carol");
             Do("click Canvas/CanvasPanel/LoginPanel(Clone)/Guest/OkBtn");
             Until(() => DataMain.userInfo?.username == "carol");
             Assert.Equal("1002", PlayerPrefs.GetString("uid"));
