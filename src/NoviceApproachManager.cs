@@ -271,10 +271,10 @@ public class NoviceApproachManager : MonoBehaviour
         ApproachCamera.fieldOfView = Camera.main.fieldOfView;
         StartCoroutine(_ToSprite(image));
     }
+    Sprite captured;
     /// <summary>
     /// Waits for end of frame so the camera has rendered before the pixels are read.
     /// </summary>
-    Sprite captured;
     IEnumerator _ToSprite(HoleImage image)
     {
         yield return EndOfFrame;
