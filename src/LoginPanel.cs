@@ -277,21 +277,6 @@ public class LoginPanel : MonoBehaviour
 				LogManager.DebugLog("转Json失败");
         }
     }
-    /// <summary>
-    /// Percent-encodes every UTF-8 byte, including plain letters. Bytes under 16 give one hex
-    /// digit, so 10 becomes "%a", not "%0a".
-    /// </summary>
-    private string UrlEncode(string str)
-    {
-        System.Text.StringBuilder sb = new System.Text.StringBuilder();
-        byte[] byStr = System.Text.Encoding.UTF8.GetBytes(str);
-        for (int i = 0; i < byStr.Length; i++)
-        {
-            sb.Append(@"%" + System.Convert.ToString(byStr[i], 16));
-        }
-        return (sb.ToString());
-    }
-
     int getLoginDevice()
     {
         return 1;

@@ -227,14 +227,9 @@ public class ServerMain : MonoBehaviour {
             yield return 0;
 
         HttpError error = null;
-        T res = null;
         // Deserialises straight into T. Missing fields keep their defaults, so success is false
-        // unless the server sets it; a non-JSON body counts as a failed request.
-        if (work.err == null) try {
-            res = JsonMapper.ToObject<T> (work.text);
-        } catch (Exception e) {
-            work.err = e.Message;
-        }
+        // unless the server sets it.
+        T res = Reply<T> (work.text, ref work.err);
         if (work.err == null) {
             if (res.success) {
                 if (callBack != null)
@@ -276,12 +271,7 @@ public class ServerMain : MonoBehaviour {
             yield return 0;
         HttpError error = null;
         int statusCode = 0;
-        T res = null;
-        if (work.err == null) try {
-            res = JsonMapper.ToObject<T> (work.text);
-        } catch (Exception e) {
-            work.err = e.Message;
-        }
+        T res = Reply<T> (work.text, ref work.err);
         if (work.err == null) {
             statusCode = res.statusCode;
             if (res.success) {
@@ -305,6 +295,20 @@ public class ServerMain : MonoBehaviour {
             failCallBack ();
         } else if(statusCode == 401) {
             LuaFramework.Util.CallMethod ("EventManager", "Brocast", "LOGOUT");
+        }
+    }
+
+    /// <summary>
+    /// The reply as T, or null when the request already failed; a body that is not JSON counts as
+    /// a failed request, its error set in err.
+    /// </summary>
+    static T Reply<T> (string text, ref string err) where T : BaseResponse {
+        if (err != null) return null;
+        try {
+            return JsonMapper.ToObject<T> (text);
+        } catch (Exception e) {
+            err = e.Message;
+            return null;
         }
     }
 

@@ -18,6 +18,14 @@ namespace Game.Tests
             Until(() => DataMain.items != null && DataMain.userInfo != null);
         }
 
+        void ShowAndQuickFill()
+        {
+            Do("call StarLocationReadyForm.Show " + Site);
+            Until(() => Tree(Form).Contains("Treasures"));
+            Do("wait 0.5");
+            Do("click QuickBtn");
+        }
+
         static string Icons(string path) => string.Join(",", Player.Shell.Find(path).GetComponentsInChildren<UnityEngine.UI.Image>().Where(i => i.name == "Icon").Select(i => i.sprite?.name));
 
         [Fact]
@@ -34,10 +42,7 @@ namespace Game.Tests
         [Fact]
         public void QuickFillsTheSlotsAndFightSendsThem()
         {
-            Do("call StarLocationReadyForm.Show " + Site);
-            Until(() => Tree(Form).Contains("Treasures"));
-            Do("wait 0.5");
-            Do("click QuickBtn");
+            ShowAndQuickFill();
             Assert.Equal("item_10002,item_10003,item_10005,item_10101,item_10102", Icons(Form + "/Slots"));
 
             // Taking one back returns it to its school's list, and a drag puts it in again.
@@ -60,10 +65,7 @@ namespace Game.Tests
             // Only gold artifacts, and a third treasure.
             alice.Items.RemoveAll(i => (int)i["conf"] == 10003 || (int)i["conf"] == 10005);
             alice.Items.Add(new System.Collections.Generic.Dictionary<string, object>(alice.Items.Last()) { ["id"] = "1001-7", ["conf"] = 10103 });
-            Do("call StarLocationReadyForm.Show " + Site);
-            Until(() => Tree(Form).Contains("Treasures"));
-            Do("wait 0.5");
-            Do("click QuickBtn");
+            ShowAndQuickFill();
             Assert.Equal("item_10002,item_10001,item_10101,item_10102", Icons(Form + "/Slots"));
 
             // The second treasure taken back by hand goes behind the third; a quick fill takes the scroll's order.
