@@ -56,11 +56,11 @@ public class ServerMain : MonoBehaviour {
     /// Here queue also controls the loading indicator: queued sends show it, unqueued ones only log
     /// the route.
     /// </summary>
-    public static void luaSend (string path, string param, bool isSign, string signStr2, LuaFunction luaFunc, LuaFunction luaFunc1, bool queue = true, Action closeCall = null, LuaFunction failCallBack = null, int retryTime = 3) {
+    public static void luaSend (string path, string param, bool isSign, string signSuffix, LuaFunction successLuaFunc, LuaFunction signFieldsFunc, bool queue = true, Action closeCall = null, LuaFunction failCallBack = null, int retryTime = 3) {
         if (queue) {
-            instance.sendList.Add (instance.luaSendSync (path, param, isSign, signStr2, luaFunc, luaFunc1, queue, closeCall, failCallBack, retryTime));
+            instance.sendList.Add (instance.luaSendSync (path, param, isSign, signSuffix, successLuaFunc, signFieldsFunc, queue, closeCall, failCallBack, retryTime));
         } else {
-            instance.StartCoroutine (instance.luaSendSync (path, param, isSign, signStr2, luaFunc, luaFunc1, queue, closeCall, failCallBack, retryTime));
+            instance.StartCoroutine (instance.luaSendSync (path, param, isSign, signSuffix, successLuaFunc, signFieldsFunc, queue, closeCall, failCallBack, retryTime));
         }
     }
 
@@ -112,24 +112,24 @@ public class ServerMain : MonoBehaviour {
         }
     }
 
-    IEnumerator luaSendSync (string route, string req, bool isSign, string signSrc2, LuaFunction sucessfulLuaFunc, LuaFunction luaFunc1, bool showLoading, Action closeCall, LuaFunction failCallBack = null, int retryTime = 3) {
+    IEnumerator luaSendSync (string route, string req, bool isSign, string signSuffix, LuaFunction successLuaFunc, LuaFunction signFieldsFunc, bool showLoading, Action closeCall, LuaFunction failCallBack = null, int retryTime = 3) {
         if (!showLoading)
             LogManager.DebugLogError ("                   route:" + route);
         string path = route;
         string param = req;
-        string signStr1 = "";
-        string signStr2 = "";
+        string sign = "";
+        string signFields = "";
         int statusCode = 0;
         string message = "";
 
-        // luaFunc1 supplies the signed fields and signSrc2 is appended after them before hashing.
-        // For example, "a=1" and "&key=k" hash "a=1&key=k". With no luaFunc1, the hash covers
-        // signSrc2 alone.
+        // signFieldsFunc supplies the signed fields and signSuffix is appended after them before
+        // hashing. For example, "a=1" and "&key=k" hash "a=1&key=k". With no signFieldsFunc, the
+        // hash covers signSuffix alone.
         if (isSign) {
-            if (luaFunc1 != null)
-                signStr2 = luaFunc1.Invoke<string> ();
-            signStr1 = SignTool.GetMD5Name (signStr2 + signSrc2);
-            param = req + "&" + signStr2 + "&sign=" + signStr1;
+            if (signFieldsFunc != null)
+                signFields = signFieldsFunc.Invoke<string> ();
+            sign = SignTool.GetMD5Name (signFields + signSuffix);
+            param = req + "&" + signFields + "&sign=" + sign;
         }
 
         if (showLoading)
@@ -155,11 +155,11 @@ public class ServerMain : MonoBehaviour {
         }
         if (work.err == null) {
             if (success) {
-                if (sucessfulLuaFunc != null) {
+                if (successLuaFunc != null) {
                     if (objs.ContainsKey ("resultData")) {
-                        sucessfulLuaFunc.Call (objs ["resultData"].ToJson ());
+                        successLuaFunc.Call (objs ["resultData"].ToJson ());
                     } else {
-                        sucessfulLuaFunc.Call ("");
+                        successLuaFunc.Call ("");
                     }
                 }
             } else {
@@ -179,8 +179,8 @@ public class ServerMain : MonoBehaviour {
             yield break;
         if (error.retry) {
             // Retries by recursion, using the count HttpError has already decremented. The
-            // signature is built again, but the same luaFunc1 is invoked again for it.
-            yield return luaSendSync (route, req, isSign, signSrc2, sucessfulLuaFunc, luaFunc1, showLoading, closeCall, failCallBack, error.M_RetryTime);
+            // signature is built again, but the same signFieldsFunc is invoked again for it.
+            yield return luaSendSync (route, req, isSign, signSuffix, successLuaFunc, signFieldsFunc, showLoading, closeCall, failCallBack, error.M_RetryTime);
         }
         else if (failCallBack != null) {
             failCallBack.Call (statusCode);
@@ -204,7 +204,6 @@ public class ServerMain : MonoBehaviour {
         if (m_LoadingCount < 0) {
             m_LoadingCount = 0;
         }
-        m_LoadingCount = Math.Max (0, m_LoadingCount);
         loadingGo.SetActive (m_LoadingCount > 0);
     }
 
@@ -324,14 +323,14 @@ public class ServerMain : MonoBehaviour {
             if (names [i] != "")
                 names [i] = names [i].Substring (0, 1).ToLower () + names [i].Substring (1);
         }
-        object[] rquestTypes = type.GetCustomAttributes (typeof (RequestTypeAttribute), false);
+        object[] requestTypes = type.GetCustomAttributes (typeof (RequestTypeAttribute), false);
         string commonPath = "";
         // Without the attribute, the core path is used. An attribute whose name is neither "login"
         // nor "pay" leaves the prefix empty.
-        if (rquestTypes.Length == 0) {
+        if (requestTypes.Length == 0) {
             commonPath = LuaFramework.Util.GetCorePath ();
         } else {
-            RequestTypeAttribute attribute = rquestTypes [0] as RequestTypeAttribute;
+            RequestTypeAttribute attribute = requestTypes [0] as RequestTypeAttribute;
             if (attribute.name == "login") {
                 commonPath = LuaFramework.Util.GetLoginPath ();
             } else if(attribute.name == "pay") {
@@ -477,32 +476,32 @@ public class HttpWork {
     /// Initializes a new instance of the <see cref="HttpWork"/> class.
     /// do : POST/GET
     /// url : host + path
-    /// parm : query string
+    /// param : query string
     /// </summary>
-    public HttpWork (bool isSign, string path, string parm) {
+    public HttpWork (bool isSign, string path, string param) {
         Task task = new Task (() => {
             try {
                 HttpWebRequest request;
                 if (isSign) {
                     // Only '+' is escaped. Otherwise a form decoder reads '+' as a space and the
                     // signed values no longer match.
-                    string s11 = parm.Replace ("+", "%2B");
-                    byte[] data1 = System.Text.Encoding.UTF8.GetBytes (s11);
+                    string escaped = param.Replace ("+", "%2B");
+                    byte[] data = System.Text.Encoding.UTF8.GetBytes (escaped);
                     request = (WebRequest.Create (path)) as HttpWebRequest;
                     request.Method = "POST";
-                    request.ContentLength = data1.Length;
+                    request.ContentLength = data.Length;
                     request.ContentType = "application/x-www-form-urlencoded;";
                     request.ServicePoint.Expect100Continue = false;
                     // A 10-second timeout. It ends as an exception, which is recorded in err like
                     // any other failure.
                     request.Timeout = 10000;
                     using (Stream newStream = request.GetRequestStream ()) {
-                        newStream.Write (data1, 0, data1.Length);
+                        newStream.Write (data, 0, data.Length);
                         newStream.Flush ();
                     }
                     LogManager.DebugLog ("Request:" + path);
                 } else {
-                    string url = path + "?" + parm;
+                    string url = path + "?" + param;
                     request = (WebRequest.Create (url)) as HttpWebRequest;
                     request.Method = "GET";
                     request.ContentType = "application/x-www-form-urlencoded;";
@@ -531,12 +530,12 @@ public class Httpwork_upload {
     public bool isDone = false;
     public string text;
     public string err;
-    public Httpwork_upload (object req, byte[] bytes, string path, string parm) {
+    public Httpwork_upload (object req, byte[] bytes, string path, string param) {
         Task task = new Task (() => {
             try {
                 // The params go in the query string. The body carries only the image, as one
                 // multipart part named "file".
-                HttpWebRequest request = (WebRequest.Create (path + "?" + parm)) as HttpWebRequest;
+                HttpWebRequest request = (WebRequest.Create (path + "?" + param)) as HttpWebRequest;
                 request.ServicePoint.Expect100Continue = false;
                 request.Timeout = 10000;
                 request.Method = "POST";

@@ -16,10 +16,10 @@ public class SignTool
     static string GetParamSrc(Dictionary<string, string> paramsMap)
     {
         // 第一步：把字典按Key的字母顺序排序
-        IEnumerable<KeyValuePair<string, string>> myMap = from objDic in paramsMap orderby objDic.Key ascending select objDic;
+        IEnumerable<KeyValuePair<string, string>> sortedMap = from objDic in paramsMap orderby objDic.Key ascending select objDic;
         StringBuilder query = new StringBuilder(30);
 
-        foreach (KeyValuePair<string, string> pair in myMap)
+        foreach (KeyValuePair<string, string> pair in sortedMap)
         {
             // "lang" never takes part in the signature, so changing it does not change the sign.
             if (pair.Key == "lang")
@@ -52,8 +52,8 @@ public class SignTool
     /// </summary>
     public static string GetMapSign(string urlhead, Dictionary<string, string> paramMap)
     {
-        string url = GetParamSrc(paramMap);
-        string result = urlhead + url;
+        string paramSrc = GetParamSrc(paramMap);
+        string result = urlhead + paramSrc;
 
         LogManager.DebugLog("TempSign=" + result);
         string sign = SignTool.GetMD5Name(result);
@@ -65,9 +65,8 @@ public class SignTool
     /// <summary>
     /// Returns 32 upper-case hex characters from the MD5 of the UTF-8 bytes.
     /// </summary>
-    public static string GetMD5Name(string myString)
+    public static string GetMD5Name(string srcStr)
     {
-        string srcStr = myString;
         string md5Str = "";
 
         MD5 md5 = MD5.Create();

@@ -344,7 +344,7 @@ public class SocketMain : MonoBehaviour
                 }
                 catch{
                     LogManager.DebugLog("Socket-Read:异常");
-                    ReConnected();
+                    Reconnect();
                 }
 
             }, null);
@@ -374,8 +374,7 @@ public class SocketMain : MonoBehaviour
                     if (data.Length >= length + lengthSize)
                     {
                         TakeData(lengthSize);
-                        var buff = ImMsg.Parser.ParseFrom(TakeData(length));
-                        return buff;
+                        return ImMsg.Parser.ParseFrom(TakeData(length));
                     }
                 }
                 catch
@@ -401,7 +400,7 @@ public class SocketMain : MonoBehaviour
             catch
             {
                 LogManager.DebugLog("Socket-Write:异常");
-                ReConnected();
+                Reconnect();
             }
         }
 
@@ -409,7 +408,7 @@ public class SocketMain : MonoBehaviour
         /// Drops this client's pending callbacks without calling them, so their senders never
         /// receive null.
         /// </summary>
-        void ReConnected()
+        void Reconnect()
         {
             try
             {
@@ -430,10 +429,10 @@ public class SocketMain : MonoBehaviour
         {
             lock (dataLock)
             {
-                var newBytes = data;
-                data = new byte[length + newBytes.Length];
-                Array.Copy(newBytes, 0, data, 0, newBytes.Length);
-                Array.Copy(buffer, 0, data, newBytes.Length, length);
+                var oldBytes = data;
+                data = new byte[length + oldBytes.Length];
+                Array.Copy(oldBytes, 0, data, 0, oldBytes.Length);
+                Array.Copy(buffer, 0, data, oldBytes.Length, length);
             }
         }
 
@@ -444,11 +443,11 @@ public class SocketMain : MonoBehaviour
         {
             lock (dataLock)
             {
-                var newBytes = data;
-                data = new byte[newBytes.Length - length];
-                Array.Copy(newBytes, length, data, 0, data.Length);
+                var oldBytes = data;
+                data = new byte[oldBytes.Length - length];
+                Array.Copy(oldBytes, length, data, 0, data.Length);
                 byte[] temp = new byte[length];
-                Array.Copy(newBytes, temp, length);
+                Array.Copy(oldBytes, temp, length);
                 return temp;
             }
         }
