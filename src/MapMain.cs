@@ -150,7 +150,7 @@ public class MapMain : MonoBehaviour
         return location.Lon;
     }
 
-    public void ResetcameraDF()
+    public void ResetCameraDF()
     {
         cameraF = -Mathf.PI / 2;
         cameraD = 0;
@@ -316,7 +316,7 @@ public class MapMain : MonoBehaviour
     private void ScaleCamera(float d)
     {
         // cameraD is kept within 0..1; for example d = 500 raises it by 0.5.
-        cameraD = Mathf.Clamp(instance.cameraD + d / 1000, 0, 1);
+        cameraD = Mathf.Clamp(cameraD + d / 1000, 0, 1);
 
         UpdateCamera();
     }
@@ -385,17 +385,16 @@ public class MapMain : MonoBehaviour
             {
                 int x = loads[i].x;
                 int y = loads[i].y;
-                int i3 = 130560;
-                int i2 = 511;
+                int highMask = 130560;
+                int lowMask = 511;
                 // Interleaves the high bits (mask 130560) of one coordinate with the low 9 bits
                 // (mask 511) of the other to form the tile pair sent at zoom level 17; changing
                 // either mask changes which tiles are requested.
-                blocks[i] = string.Format("17,{0},{1}", x & i3 | y & i2, y & i3 | x & i2);
+                blocks[i] = string.Format("17,{0},{1}", x & highMask | y & lowMask, y & highMask | x & lowMask);
             }
 
-            string path = string.Format(
-                 LuaFramework.Util.GetMapPath() + "?mapType=normal&v=3&style=5&flds=region,road,building&t=" +
-                 string.Join(";", blocks));
+            string path = LuaFramework.Util.GetMapPath() + "?mapType=normal&v=3&style=5&flds=region,road,building&t=" +
+                 string.Join(";", blocks);
             LogManager.DebugLog("....path:" + path);
             try
             {
@@ -471,7 +470,7 @@ public class MapMain : MonoBehaviour
         foreach (Block b in blocks.Values)
         {
             if (b.data != null && b.data.Count > 0 && Time.realtimeSinceStartup < endTime)
-                b.DeCode();
+                b.Decode();
         }
     }
 
@@ -522,7 +521,7 @@ public class MapMain : MonoBehaviour
             tr.localPosition = p;
         }
 
-        public void DeCode()
+        public void Decode()
         {
             // Only the first 27 characters are used as the digit alphabet; each point takes four
             // characters, two base-27 digits per axis.
@@ -537,7 +536,7 @@ public class MapMain : MonoBehaviour
                     JsonData j1 = jd[i];
                     string t = j1[3].ToString();
                     // Regions and roads whose type has no entry in the lookup tables are skipped
-                    // here, because CreateRegion and CreateRodes index those tables directly.
+                    // here, because CreateRegion and CreateRoads index those tables directly.
                     switch(v)
                     {
                         case "region":
@@ -568,7 +567,7 @@ public class MapMain : MonoBehaviour
                                 CreateRegion(datas, tr, t, 0);
                                 break;
                             case "road":
-                                CreateRodes(datas, tr, t, 0.0001f);
+                                CreateRoads(datas, tr, t, 0.0001f);
                                 break;
                             case "building":
                                 CreateBuilding(datas, tr, t, 0.0003f, (int)j1[3]);
@@ -583,7 +582,7 @@ public class MapMain : MonoBehaviour
         // 生成一个地方的轮廓
         public void CreateRegion(List<Vector2> data, Transform tr, string type, float h)
         {
-            Mesh m = MeshUtil.Vector2Plygon(data);
+            Mesh m = MeshUtil.Vector2Polygon(data);
             GameObject go = new GameObject(type);
             go.transform.SetParent(tr, false);
             go.transform.localPosition += Vector3.back * h;
@@ -592,9 +591,9 @@ public class MapMain : MonoBehaviour
         }
 
         // 生成道路
-        public void CreateRodes(List<Vector2> data, Transform tr, string type, float h)
+        public void CreateRoads(List<Vector2> data, Transform tr, string type, float h)
         {
-            Mesh[] m = MeshUtil.Vector2Rotes(data, roads[type]);
+            Mesh[] m = MeshUtil.Vector2Roads(data, roads[type]);
             GameObject go = new GameObject(type);
             go.transform.SetParent(tr, false);
             go.transform.localPosition += Vector3.back * h;
@@ -693,7 +692,7 @@ public class MapMain : MonoBehaviour
         {
             c.fieldOfView -= 0.5f;
             c.transform.Rotate(Vector3.right, -0.3f);
-            c.transform.position += (Vector3.up * 1 + Vector3.forward * 1) * Time.deltaTime;
+            c.transform.position += (Vector3.up + Vector3.forward) * Time.deltaTime;
             yield return 0;
         }
         UIMain.CloudIn();

@@ -7,7 +7,7 @@ public class MeshUtil : MonoBehaviour {
     /// Builds a flat mesh at z = 0 with one vertex per point. It has no triangles when there are
     /// fewer than three points.
     /// </summary>
-    public static Mesh Vector2Plygon(List<Vector2> points)
+    public static Mesh Vector2Polygon(List<Vector2> points)
     {
         Mesh mesh = new Mesh();
         mesh.vertices = points.ConvertAll(m => (Vector3)m).ToArray();
@@ -26,48 +26,48 @@ public class MeshUtil : MonoBehaviour {
         int count = points.Count;
 
         List<Vector3> vertices = points.ConvertAll(m => (Vector3)m); 
-        List<int> trangles = new List<int>(Triangulate(points)); 
+        List<int> triangles = new List<int>(Triangulate(points)); 
         //侧面
-        var UVS = vertices.ConvertAll(m => new Vector2());
+        var uvs = vertices.ConvertAll(m => new Vector2());
         var a = new Vector2(1, 1);
         var b = new Vector2(1, 0);
         for (int i = 0; i < count; i++)
         {
             vertices[i] += Vector3.back * height;
             vertices.Add(vertices[i]);
-            UVS.Add(a);
+            uvs.Add(a);
         }
         for (int i = 0; i < count; i++)
         {
             vertices.Add(vertices[i] - Vector3.back * height);
-            UVS.Add(b);
+            uvs.Add(b);
         }
         // Each pass adds the side quad between ring points i and i+1 and the matching points
         // count+i and count+i+1 on the z = 0 ring.
         for (int i = count; i < count * 2 - 1; i++)
         {
-            trangles.Add(count + i);
-            trangles.Add(i);
-            trangles.Add(count + i + 1);
+            triangles.Add(count + i);
+            triangles.Add(i);
+            triangles.Add(count + i + 1);
 
-            trangles.Add(count + i + 1);
-            trangles.Add(i);
-            trangles.Add(i + 1);
+            triangles.Add(count + i + 1);
+            triangles.Add(i);
+            triangles.Add(i + 1);
         }
         // Closes the side wall between the last and first ring points. For example, with count = 4
         // the closing triangles are 11,7,8 and 8,7,4.
-        trangles.Add(count * 3 - 1);
-        trangles.Add(count * 2 - 1);
-        trangles.Add(count * 2);
-        trangles.Add(count * 2);
-        trangles.Add(count * 2 - 1);
-        trangles.Add(count);
+        triangles.Add(count * 3 - 1);
+        triangles.Add(count * 2 - 1);
+        triangles.Add(count * 2);
+        triangles.Add(count * 2);
+        triangles.Add(count * 2 - 1);
+        triangles.Add(count);
 
         Mesh mesh = new Mesh()
         {
             vertices = vertices.ToArray(),
-            triangles = trangles.ToArray(),
-            uv = UVS.ToArray(),
+            triangles = triangles.ToArray(),
+            uv = uvs.ToArray(),
         };
 
 
@@ -79,57 +79,57 @@ public class MeshUtil : MonoBehaviour {
     /// Builds a flat strip of half width w along a polyline, with two end points 30° off the
     /// segment direction at each end. Needs at least two points.
     /// </summary>
-    public static Mesh Vector2Rote(List<Vector2> points, float w)
+    public static Mesh Vector2Road(List<Vector2> points, float w)
     {
         List<float> angles = new List<float>();
         // angles[i] is the direction of segment i in radians; n points give n-1 angles.
         for (int i = 0; i < points.Count - 1; i++) angles.Add(Mathf.Atan2(points[i + 1].y - points[i].y, points[i + 1].x - points[i].x));
 
-        var UpPoints = new List<Vector2>();
+        var upPoints = new List<Vector2>();
         var downPoints = new List<Vector2>();
 
-        UpPoints.Add(points[0] + Rad2Vector(angles[0] + Mathf.PI * 7 / 6) * w);
-        UpPoints.Add(points[0] + Rad2Vector(angles[0] + Mathf.PI * 5 / 6) * w);
+        upPoints.Add(points[0] + Rad2Vector(angles[0] + Mathf.PI * 7 / 6) * w);
+        upPoints.Add(points[0] + Rad2Vector(angles[0] + Mathf.PI * 5 / 6) * w);
 
         for (var i = 0; i < points.Count; i++)
         {
-            float cell = 0;
+            float bisector = 0;
             float diff = 0;
-            if (i == 0) cell = angles[i];
+            if (i == 0) bisector = angles[i];
 
-            else if (i == points.Count - 1) cell = angles[i - 1];
+            else if (i == points.Count - 1) bisector = angles[i - 1];
             else
             {
-                // diff is half the signed turn at this joint, and cell is the bisector direction.
+                // diff is half the signed turn at this joint, and bisector the direction halfway between.
                 diff = angle_diff(angles[i - 1], angles[i]) / 2;
-                cell = angles[i - 1] - diff;
+                bisector = angles[i - 1] - diff;
             }
             // Dividing by |cos(diff)| keeps width w perpendicular to both segments at a mitred
             // joint. For example, a 90° turn gives diff 45°, so the offset is about 1.414w.
-            var norma2 = Rad2Vector(cell + Mathf.PI / 2) * w / Mathf.Abs(Mathf.Cos(diff));
+            var miter = Rad2Vector(bisector + Mathf.PI / 2) * w / Mathf.Abs(Mathf.Cos(diff));
 
             // When diff > 0 the up side gets three points (previous edge, bisector, next edge) and
             // the down side gets a single mitred point. When diff < 0 this is mirrored.
             if (diff > 0)
             {
-                UpPoints.Add(points[i] + Rad2Vector(angles[i - 1] + Mathf.PI / 2) * w);
-                UpPoints.Add(points[i] + Rad2Vector(cell + Mathf.PI / 2) * w);
-                UpPoints.Add(points[i] + Rad2Vector(angles[i] + Mathf.PI / 2) * w);
+                upPoints.Add(points[i] + Rad2Vector(angles[i - 1] + Mathf.PI / 2) * w);
+                upPoints.Add(points[i] + Rad2Vector(bisector + Mathf.PI / 2) * w);
+                upPoints.Add(points[i] + Rad2Vector(angles[i] + Mathf.PI / 2) * w);
             }
             else
             {
-                UpPoints.Add(points[i] + norma2);
+                upPoints.Add(points[i] + miter);
             }
 
             if (diff < 0)
             {
                 downPoints.Add(points[i] - Rad2Vector(angles[i - 1] + Mathf.PI / 2) * w);
-                downPoints.Add(points[i] - Rad2Vector(cell + Mathf.PI / 2) * w);
+                downPoints.Add(points[i] - Rad2Vector(bisector + Mathf.PI / 2) * w);
                 downPoints.Add(points[i] - Rad2Vector(angles[i] + Mathf.PI / 2) * w);
             }
             else
             {
-                downPoints.Add(points[i] - norma2);
+                downPoints.Add(points[i] - miter);
             }
 
         }
@@ -137,11 +137,11 @@ public class MeshUtil : MonoBehaviour {
         downPoints.Add(points[points.Count - 1] + Rad2Vector(angles[angles.Count - 1] - Mathf.PI / 6) * w);
         downPoints.Add(points[points.Count - 1] + Rad2Vector(angles[angles.Count - 1] + Mathf.PI / 6) * w);
 
-        // The down side is appended in reverse so that UpPoints forms one closed outline for
+        // The down side is appended in reverse so that upPoints forms one closed outline for
         // triangulation.
-        for (var i = downPoints.Count - 1; i >= 0; i--) UpPoints.Add(downPoints[i]);
+        for (var i = downPoints.Count - 1; i >= 0; i--) upPoints.Add(downPoints[i]);
 
-        return Vector2Plygon(UpPoints);
+        return Vector2Polygon(upPoints);
     }
 
     /// <summary>
@@ -149,104 +149,104 @@ public class MeshUtil : MonoBehaviour {
     /// triangles, which is valid because both point lists are built with equal counts in the same
     /// order.
     /// </summary>
-    public static Mesh[] Vector2Rotes(List<Vector2> points, float w)
+    public static Mesh[] Vector2Roads(List<Vector2> points, float w)
     {
         List<float> angles = new List<float>();
         for (int i = 0; i < points.Count - 1; i++) angles.Add(Mathf.Atan2(points[i + 1].y - points[i].y, points[i + 1].x - points[i].x));
 
-        float uw = w * 1.5f;
+        float outerW = w * 1.5f;
 
-        var UpPoints = new List<Vector2>();
+        var upPoints = new List<Vector2>();
         var downPoints = new List<Vector2>();
-        var UupPoints = new List<Vector2>();
-        var DdownPoints = new List<Vector2>();
+        var outerUpPoints = new List<Vector2>();
+        var outerDownPoints = new List<Vector2>();
 
-        var cell = Rad2Vector(angles[0] + Mathf.PI * 7 / 6);
-        var norma2 = Rad2Vector(angles[0] + Mathf.PI * 5 / 6);
+        var startLeft = Rad2Vector(angles[0] + Mathf.PI * 7 / 6);
+        var startRight = Rad2Vector(angles[0] + Mathf.PI * 5 / 6);
 
-        UpPoints.Add(points[0] + cell * w);
-        UpPoints.Add(points[0] + norma2 * w);
+        upPoints.Add(points[0] + startLeft * w);
+        upPoints.Add(points[0] + startRight * w);
 
-        UupPoints.Add(points[0] + cell * uw);
-        UupPoints.Add(points[0] + norma2 * uw);
+        outerUpPoints.Add(points[0] + startLeft * outerW);
+        outerUpPoints.Add(points[0] + startRight * outerW);
 
         for (var i = 0; i < points.Count; i++)
         {
-            float _cell = 0;
+            float bisector = 0;
             float diff = 0;
-            if (i == 0) _cell = angles[i];
+            if (i == 0) bisector = angles[i];
 
-            else if (i == points.Count - 1) _cell = angles[i - 1];
+            else if (i == points.Count - 1) bisector = angles[i - 1];
             else
             {
                 diff = angle_diff(angles[i - 1], angles[i]) / 2;
-                _cell = angles[i - 1] - diff;
+                bisector = angles[i - 1] - diff;
             }
-            var _norma2 = Rad2Vector(_cell + Mathf.PI / 2) / Mathf.Abs(Mathf.Cos(diff));
+            var miter = Rad2Vector(bisector + Mathf.PI / 2) / Mathf.Abs(Mathf.Cos(diff));
 
             if (diff > 0)
             {
-                var anbor1 = Rad2Vector(angles[i - 1] + Mathf.PI / 2);
-                var anbor2 = Rad2Vector(_cell + Mathf.PI / 2);
-                var anbor3 = Rad2Vector(angles[i] + Mathf.PI / 2);
+                var normal1 = Rad2Vector(angles[i - 1] + Mathf.PI / 2);
+                var normal2 = Rad2Vector(bisector + Mathf.PI / 2);
+                var normal3 = Rad2Vector(angles[i] + Mathf.PI / 2);
 
-                UpPoints.Add(points[i] + anbor1 * w);
-                UpPoints.Add(points[i] + anbor2 * w);
-                UpPoints.Add(points[i] + anbor3 * w);
+                upPoints.Add(points[i] + normal1 * w);
+                upPoints.Add(points[i] + normal2 * w);
+                upPoints.Add(points[i] + normal3 * w);
 
-                UupPoints.Add(points[i] + anbor1 * uw);
-                UupPoints.Add(points[i] + anbor2 * uw);
-                UupPoints.Add(points[i] + anbor3 * uw);
+                outerUpPoints.Add(points[i] + normal1 * outerW);
+                outerUpPoints.Add(points[i] + normal2 * outerW);
+                outerUpPoints.Add(points[i] + normal3 * outerW);
             }
             else
             {
-                UpPoints.Add(points[i] + _norma2 * w);
-                UupPoints.Add(points[i] + _norma2 * uw);
+                upPoints.Add(points[i] + miter * w);
+                outerUpPoints.Add(points[i] + miter * outerW);
             }
 
             if (diff < 0)
             {
-                var anbor1 = Rad2Vector(angles[i - 1] + Mathf.PI / 2);
-                var anbor2 = Rad2Vector(_cell + Mathf.PI / 2);
-                var anbor3 = Rad2Vector(angles[i] + Mathf.PI / 2);
+                var normal1 = Rad2Vector(angles[i - 1] + Mathf.PI / 2);
+                var normal2 = Rad2Vector(bisector + Mathf.PI / 2);
+                var normal3 = Rad2Vector(angles[i] + Mathf.PI / 2);
 
-                downPoints.Add(points[i] - anbor1 * w);
-                downPoints.Add(points[i] - anbor2 * w);
-                downPoints.Add(points[i] - anbor3 * w);
+                downPoints.Add(points[i] - normal1 * w);
+                downPoints.Add(points[i] - normal2 * w);
+                downPoints.Add(points[i] - normal3 * w);
 
-                DdownPoints.Add(points[i] - anbor1 * uw);
-                DdownPoints.Add(points[i] - anbor2 * uw);
-                DdownPoints.Add(points[i] - anbor3 * uw);
+                outerDownPoints.Add(points[i] - normal1 * outerW);
+                outerDownPoints.Add(points[i] - normal2 * outerW);
+                outerDownPoints.Add(points[i] - normal3 * outerW);
             }
             else
             {
-                downPoints.Add(points[i] - _norma2 * w);
-                DdownPoints.Add(points[i] - _norma2 * uw);
+                downPoints.Add(points[i] - miter * w);
+                outerDownPoints.Add(points[i] - miter * outerW);
             }
 
         }
-        var zuo = Rad2Vector(angles[angles.Count - 1] - Mathf.PI / 6);
-        var you = Rad2Vector(angles[angles.Count - 1] + Mathf.PI / 6);
+        var endLeft = Rad2Vector(angles[angles.Count - 1] - Mathf.PI / 6);
+        var endRight = Rad2Vector(angles[angles.Count - 1] + Mathf.PI / 6);
 
-        downPoints.Add(points[points.Count - 1] + zuo * w);
-        downPoints.Add(points[points.Count - 1] + you * w);
+        downPoints.Add(points[points.Count - 1] + endLeft * w);
+        downPoints.Add(points[points.Count - 1] + endRight * w);
 
-        DdownPoints.Add(points[points.Count - 1] + zuo * uw);
-        DdownPoints.Add(points[points.Count - 1] + you * uw);
+        outerDownPoints.Add(points[points.Count - 1] + endLeft * outerW);
+        outerDownPoints.Add(points[points.Count - 1] + endRight * outerW);
 
         for (var i = downPoints.Count - 1; i >= 0; i--)
         {
-            UpPoints.Add(downPoints[i]);
-            UupPoints.Add(DdownPoints[i]);
+            upPoints.Add(downPoints[i]);
+            outerUpPoints.Add(outerDownPoints[i]);
         }
 
-        var meshs = new Mesh[2];
-        meshs[0] = Vector2Plygon(UpPoints);
-        meshs[1] = new Mesh();
-        meshs[1].vertices = UupPoints.ConvertAll(m => (Vector3)m).ToArray();
-        meshs[1].triangles = meshs[0].triangles;
-        meshs[1].RecalculateNormals();
-        return meshs;
+        var meshes = new Mesh[2];
+        meshes[0] = Vector2Polygon(upPoints);
+        meshes[1] = new Mesh();
+        meshes[1].vertices = outerUpPoints.ConvertAll(m => (Vector3)m).ToArray();
+        meshes[1].triangles = meshes[0].triangles;
+        meshes[1].RecalculateNormals();
+        return meshes;
     }
 
     static Vector2 Rad2Vector(float rad)
@@ -269,9 +269,9 @@ public class MeshUtil : MonoBehaviour {
     //多边型 顶点 求 三角索引 https://en.wikipedia.org/wiki/Polygon_triangulation 
     static int[] Triangulate(List<Vector2> points)
     {
-        var _points = new List<int>();
+        var indices = new List<int>();
         int n = points.Count;
-        if (n < 3) return _points.ToArray();
+        if (n < 3) return indices.ToArray();
 
         int[] V = new int[n];
 
@@ -293,13 +293,12 @@ public class MeshUtil : MonoBehaviour {
         int nv = n;
 
         int count = 2 * nv;
-        int m = 0;
         for(int v = nv - 1; nv > 2; )
         {
             if ((count--) <= 0)
             {
                 //顶点错误
-                return _points.ToArray();
+                return indices.ToArray();
             }
             int u = v;
             if (nv <= u)
@@ -323,10 +322,9 @@ public class MeshUtil : MonoBehaviour {
                 a = V[u];
                 b = V[v];
                 c = V[w];
-                _points.Add(a);
-                _points.Add(b);
-                _points.Add(c);
-                m++;
+                indices.Add(a);
+                indices.Add(b);
+                indices.Add(c);
                 s = v;
                 // Drops v from the active list by shifting later entries down. The try budget
                 // restarts because the polygon has changed.
@@ -341,8 +339,8 @@ public class MeshUtil : MonoBehaviour {
         }
         // Reversing the flat list also flips each triple, e.g. a,b,c becomes c,b,a. This turns the
         // counter-clockwise triangles clockwise, which Unity treats as front-facing.
-        _points.Reverse();
-        return _points.ToArray();
+        indices.Reverse();
+        return indices.ToArray();
     }
 
     /// <summary>

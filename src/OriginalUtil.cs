@@ -50,7 +50,7 @@ public static class OriginalUtil
     {
         // Goes through the Lua event bus, then resets the map camera; MapMain.instance must exist.
         Util.CallMethod("EventManager", "Brocast", new object[] { "UI_ACTIVE", "mainMenu" });
-        MapMain.instance.ResetcameraDF();
+        MapMain.instance.ResetCameraDF();
     }
 
     /// <summary>

@@ -8,11 +8,11 @@ using System.Collections.Generic;
 public struct VectorD
 {
     /// <summary>
-    /// With OFFSET, the ellipsoid semi-major axis and squared eccentricity used by the offset
+    /// AXIS and EE are the ellipsoid's semi-major axis and squared eccentricity used by the offset
     /// formulas; Distance also uses AXIS as the sphere radius.
     /// </summary>
     static double AXIS = 6378245.0;
-    static double OFFSET = 0.00669342162296594323;
+    static double EE = 0.00669342162296594323;
     static double X_PI = Math.PI * 3000.0 / 180.0;
     /// <summary>
     /// Tile-space width: longitude -180..180 maps to X 0..131072, so one unit spans 360/131072
@@ -86,7 +86,7 @@ public struct VectorD
     }
     double lat;
 
-    const double pi = 3.14159265358979324;
+    const double pi = Math.PI;
 
     public VectorD(double[] lonlat)
     {
@@ -146,11 +146,11 @@ public struct VectorD
         double dLon = VectorD.transformLon(wgLon - 105, wgLat - 35);
         double radLat = wgLat / 180.0 * pi;
         double magic = Math.Sin(radLat);
-        magic = 1 - VectorD.OFFSET * magic * magic;
+        magic = 1 - VectorD.EE * magic * magic;
         double sqrtMagic = Math.Sqrt(magic);
         // Turns metre-like offsets into degrees using the meridional and parallel radii at this
         // latitude.
-        dLat = (dLat * 180.0) / ((VectorD.AXIS * (1 - VectorD.OFFSET)) / (magic * sqrtMagic) * pi);
+        dLat = (dLat * 180.0) / ((VectorD.AXIS * (1 - VectorD.EE)) / (magic * sqrtMagic) * pi);
         dLon = (dLon * 180.0) / (VectorD.AXIS / sqrtMagic * Math.Cos(radLat) * pi);
         latlng[0] = dLat;
         latlng[1] = dLon;
@@ -241,7 +241,7 @@ public struct VectorD
     /// </summary>
     /// <param name="rad">角度</param>
     /// <param name="distance">距离</param>
-    public VectorD Ttranslate(float rad, double distance)
+    public VectorD Translate(float rad, double distance)
     {
         // Longitude degrees shrink by cos(lat), so the same eastward distance gives a larger shift
         // at higher latitude.

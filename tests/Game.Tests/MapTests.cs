@@ -93,7 +93,7 @@ namespace Game.Tests
         {
             // An L shape: the notch at (1,1)-(2,2) must stay empty.
             var points = new List<Vector2> { new Vector2(0, 0), new Vector2(2, 0), new Vector2(2, 1), new Vector2(1, 1), new Vector2(1, 2), new Vector2(0, 2) };
-            var mesh = MeshUtil.Vector2Plygon(points);
+            var mesh = MeshUtil.Vector2Polygon(points);
             Assert.Equal((points.Count - 2) * 3, mesh.triangles.Length);
             float area = 0;
             for (int i = 0; i < mesh.triangles.Length; i += 3)
