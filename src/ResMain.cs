@@ -46,10 +46,10 @@ public class ResMain : MonoBehaviour
     /// The skeleton asset path joins the pet's configured image name and the school suffix, e.g.
     /// image "cat" with school 2 gives "Avatar/cat/cat_act_SkeletonData".
     /// </summary>
-    public static Spine.Unity.SkeletonGraphic LoadPetAvatar(int bread
+    public static Spine.Unity.SkeletonGraphic LoadPetAvatar(int breed
         , GameObject go, int school = 0)
     {
-        string name = ConfigMain.Pet[bread].image;
+        string name = ConfigMain.Pet[breed].image;
         Spine.Unity.SkeletonGraphic skeleton = go.AddComponent<Spine.Unity.SkeletonGraphic>();
         skeleton.skeletonDataAsset = Resources.Load<Spine.Unity.SkeletonDataAsset>("Avatar/" + name + "/" + name + "_" + GetSchoolResName(school) + "_SkeletonData");
         skeleton.Initialize(false);
@@ -57,9 +57,9 @@ public class ResMain : MonoBehaviour
         return skeleton;
     }
 
-    public static void LoadPetAvatar3DAsync(int bread, Transform parent, Action<GameObject> action, bool isAutoUnload = true)
+    public static void LoadPetAvatar3DAsync(int breed, Transform parent, Action<GameObject> action, bool isAutoUnload = true)
     {
-        Load3DAsync(ConfigMain.Pet[bread].image, parent, action, isAutoUnload);
+        Load3DAsync(ConfigMain.Pet[breed].image, parent, action, isAutoUnload);
     }
 
     public static void LoadPetVfx3DAsync(string res, Transform parent, Action<GameObject> action, bool isAutoUnload = true)

@@ -108,9 +108,7 @@ public class UpdateProgress : MonoBehaviour
         // The queued messages are replayed in order, so the latest one stays shown.
         while (m_Tasks.Count > 0)
         {
-            FuncInfo<int> _task;
-            _task = m_Tasks.Dequeue();
-            _task.execute();
+            m_Tasks.Dequeue().execute();
            
         }
         

@@ -22,7 +22,7 @@ public class SitesGenData
     public int conf;
     public int box_conf;
     /// <summary>
-    /// A coordinate array; the shown code does not fix its order.
+    /// The site's coordinates, as an array of numbers.
     /// </summary>
     public Double[] loc;
 }
