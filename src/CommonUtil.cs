@@ -103,15 +103,15 @@ public static class CommonUtil {
     /// <summary>
     /// 动画
     /// </summary>
-    /// <param name="arg1"></param>
-    /// <param name="arg2"></param>
+    /// <param name="animator"></param>
+    /// <param name="clipName"></param>
     /// <returns></returns>
-    public static float GetAnimationLength( Animator arg1, string arg2)
+    public static float GetAnimationLength( Animator animator, string clipName)
     {
-        AnimationClip[] acs = arg1.runtimeAnimatorController.animationClips;
+        AnimationClip[] acs = animator.runtimeAnimatorController.animationClips;
         foreach (AnimationClip ac in acs)
         {
-            if (ac.name == arg2)
+            if (ac.name == clipName)
             {
                 return ac.length;
             }
@@ -201,9 +201,9 @@ public static class CommonUtil {
             }
             else
             {
-                string ss = MiniJSON.jsonEncode(data);
-                LogManager.DebugLog(ss);
-                func.Call<string>(ss);
+                string json = MiniJSON.jsonEncode(data);
+                LogManager.DebugLog(json);
+                func.Call<string>(json);
             }
         });
     }
@@ -309,8 +309,8 @@ public static class CommonUtil {
         {
             if (m)
             {
-                Transform Background = UIMain.AddSubUI("ARBackGround", parent).transform;
-                luaFunc.Call(true, Background);
+                Transform background = UIMain.AddSubUI("ARBackGround", parent).transform;
+                luaFunc.Call(true, background);
             }else
             {
                 luaFunc.Call(false);

@@ -22,8 +22,8 @@ public class ConvertImage : MonoBehaviour
             Debug.LogError("spriteAtlas:" + (spriteAtlas != null));
             // Atlas sprites are named base, base_en and base_tc; any other language keeps the base
             // name.
-            LANGUAGE e = (LANGUAGE)Util.GetDefaultLanguage();
-            switch (e)
+            LANGUAGE language = (LANGUAGE)Util.GetDefaultLanguage();
+            switch (language)
             {
                 case LANGUAGE.en_us:
                     m_SpriteName += "_en";

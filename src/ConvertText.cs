@@ -23,7 +23,7 @@ public class ConvertText : MonoBehaviour
         {
             // Translations store a literal backslash followed by n or t; these are turned into a
             // real newline and tab.
-            m_Text.text = TranslateNMain.T(m_strTextKey).ToString().Replace("\\n", "\n");
+            m_Text.text = TranslateNMain.T(m_strTextKey).Replace("\\n", "\n");
             m_Text.text = m_Text.text.Replace("\\t", "\t");
         }
     }

@@ -149,8 +149,8 @@ public class DataMain : MonoBehaviour
             {
                 // An item counts as new when no held item has the same id and type; type 1 also
                 // needs both brill values equal, other types never match.
-                if (items.Find(late => late.id == item.id
-                    && ((late.type == 1 && item.type == 1 && late.brill[0] == item.brill[0] && late.brill[1] == item.brill[1]) || (late.type == 2 && item.type == 2))) == null)
+                if (items.Find(held => held.id == item.id
+                    && ((held.type == 1 && item.type == 1 && held.brill[0] == item.brill[0] && held.brill[1] == item.brill[1]) || (held.type == 2 && item.type == 2))) == null)
                 {
                     newItems.Add(item);
                 }

@@ -277,9 +277,6 @@ public static class FileUtils
         string path = absolutePath.Substring(0, index + 1);
 
 
-        string filename = absolutePath.Substring(index + 1);
-
-
         if (makeSurePathExist(path, true))
         {
             // Truncates an existing file to zero length.
@@ -301,9 +298,7 @@ public static class FileUtils
     /// <returns></returns>
     public static int getLastIndex(string path, string str)
     {
-        int lastIndexOf = path.LastIndexOf(str);
-
-        return lastIndexOf;
+        return path.LastIndexOf(str);
 
     }
 
@@ -316,8 +311,7 @@ public static class FileUtils
     {
 
         // Not wrapped in try, so a missing path throws to the caller.
-        string[] dirs = Directory.GetDirectories(path);
-        return dirs;
+        return Directory.GetDirectories(path);
     }
 
     /// <summary>
@@ -366,10 +360,9 @@ public static class FileUtils
 
     public static string getAssetBoundlePath(string abName)
     {
-        string res_formal_path = Util.GetRelativePath() + abName;
-        bool fileEx = File.Exists(Util.DataPath + abName);
-        LogManager.DebugLogError("................................" + res_formal_path);
-        return res_formal_path;
+        string relativePath = Util.GetRelativePath() + abName;
+        LogManager.DebugLogError("................................" + relativePath);
+        return relativePath;
     }
 
     /// <summary>
@@ -459,7 +452,7 @@ public static class FileUtils
     /// <param name="newName"></param>
     public static void renameFile(string path, string newName)
     {
-        // Ordinal-culture compare of the two full paths; the same path is a no-op.
+        // Culture-aware compare of the two full paths; the same path is a no-op.
         if (string.Compare(path, newName) == 0)
             return;
 
@@ -489,10 +482,10 @@ public static class FileUtils
 
         var dirInfo = new DirectoryInfo(path);
         // Only the top folder's .json files; names only, without the path.
-        var dirs = dirInfo.GetFiles("*.json");
-        foreach (var dir in dirs)
+        var files = dirInfo.GetFiles("*.json");
+        foreach (var file in files)
         {
-            names.Add(dir.Name);
+            names.Add(file.Name);
         }
 
         return names;

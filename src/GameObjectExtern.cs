@@ -6,19 +6,18 @@ public static class DateTimeExtern
     /// The 1970-01-01 epoch is converted to local time once, so ToUnix and FromUnix work with local
     /// DateTimes.
     /// </summary>
-    private static System.DateTime uStart = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
+    private static System.DateTime epoch = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
     public static int ToUnix(this System.DateTime time)
     {
-        return (int)(time - uStart).TotalSeconds;
+        return (int)(time - epoch).TotalSeconds;
     }
 
     public static System.DateTime FromUnix(this int timeStamp)
     {
-        // Appending seven zeros multiplies seconds by the 10^7 ticks per second; for example, 60
-        // becomes 600000000 ticks.
-        long lTime = long.Parse(timeStamp + "0000000");
+        // Seconds to ticks; for example, 60 becomes 600000000 ticks.
+        long lTime = timeStamp * System.TimeSpan.TicksPerSecond;
         System.TimeSpan toNow = new System.TimeSpan(lTime);
-        return uStart.Add(toNow);
+        return epoch.Add(toNow);
     }
 }
 

@@ -23,14 +23,14 @@ public class Hole : Mask
         RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform,sp,eventCamera, out local); // 屏幕点转换到本地点
 
         // Position inside the rect from 0 to 1, e.g. a 0.5 pivot and local 0 give 0.5.
-        Vector2 size = new Vector2((local.x + rt.pivot.x * rt.rect.width) / rt.rect.width,
+        Vector2 normalized = new Vector2((local.x + rt.pivot.x * rt.rect.width) / rt.rect.width,
                                    (local.y + rt.pivot.y * rt.rect.height) / rt.rect.height);
   
         Rect rect = sprite.textureRect;
 
         // Maps to texel coordinates inside the sprite's area of its texture.
-        int X = Mathf.FloorToInt(rect.x + (rect.width * size.x));
-        int Y = Mathf.FloorToInt (rect.y + (rect.height * size.y));
+        int X = Mathf.FloorToInt(rect.x + (rect.width * normalized.x));
+        int Y = Mathf.FloorToInt (rect.y + (rect.height * normalized.y));
 
         // 不在点击区域
         if (X < rect.x || X >= rect.xMax || Y < rect.y || Y >= rect.yMax)

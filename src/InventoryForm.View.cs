@@ -154,8 +154,8 @@ public partial class InventoryForm : MonoBehaviour
 			LogManager.DebugLog(currentList.Count);
 			// Pads each element list to at least 6 slots. Two items give 2 filled slots and 4
 			// empty ones; nine items give 9 filled slots.
-			var actualmax = currentList.Count < 6 ? 6 : currentList.Count;
-			for (int j = 0; j < actualmax; j++)
+			var slotCount = currentList.Count < 6 ? 6 : currentList.Count;
+			for (int j = 0; j < slotCount; j++)
 			{
 				if (j > currentList.Count - 1)
 				{
@@ -183,17 +183,17 @@ public partial class InventoryForm : MonoBehaviour
 		}
 		//treasure
 
-		int count2 = treasureScroll.content.childCount;
+		int treasureChildCount = treasureScroll.content.childCount;
 
-		for (int i = 0; i < count2; i++)
+		for (int i = 0; i < treasureChildCount; i++)
 		{
 			Destroy(treasureScroll.content.GetChild(i).gameObject);
 		}
 
 		// The treasure grid always shows at least 30 slots.
-		var actualmax2 = treasures.Count < 30 ? 30 : treasures.Count;
-		LogManager.DebugLog(actualmax2);
-		for (int j = 0; j < actualmax2; j++)
+		var treasureSlotCount = treasures.Count < 30 ? 30 : treasures.Count;
+		LogManager.DebugLog(treasureSlotCount);
+		for (int j = 0; j < treasureSlotCount; j++)
 		{
 			if (j > treasures.Count - 1)
 			{
@@ -345,7 +345,6 @@ public partial class InventoryForm : MonoBehaviour
 			Elements.text = TranslateNMain.T("characteristic_0" + a.school);
 			hype.text = a.brill[1].ToString();
 			cooldown.text = a.merged.ToString();
-			Description.text = ConfigMain.Item[a.conf].des;
 		}
 
 		// Clears the new flag and rebuilds the list so the new dot disappears.
@@ -380,27 +379,27 @@ public partial class InventoryForm : MonoBehaviour
 	public void DarkenItems(int element, bool a)
 	{
 		LogManager.DebugLog("something happened here");
-		int en = 0;
+		int scrollIndex = 0;
 		LogManager.DebugLog(element);
 
 		// Maps the item's school to the scroll index, as RefreshCurrentList fills them: school 1
-		// in scroll 0. Any unlisted value leaves en at 0, the same as school 1.
+		// in scroll 0. Any unlisted value leaves scrollIndex at 0, the same as school 1.
 		switch (element)
 		{
 			case 1:
-				en = 0;
+				scrollIndex = 0;
 				break;
 			case 2:
-				en = 1;
+				scrollIndex = 1;
 				break;
 			case 3:
-				en = 2;
+				scrollIndex = 2;
 				break;
 			case 4:
-				en = 3;
+				scrollIndex = 3;
 				break;
 			case 5:
-				en = 4;
+				scrollIndex = 4;
 				break;
 			default:
 				break;
@@ -409,7 +408,7 @@ public partial class InventoryForm : MonoBehaviour
 
 		for (int i = 0; i < elementScrolls.Length; i++)
 		{
-			if (i != en)
+			if (i != scrollIndex)
 			{
 				for (int j = elementScrolls[i].content.childCount, k = 0; k < j; k++)
 				{

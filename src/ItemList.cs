@@ -39,11 +39,11 @@ public class ItemList : MonoBehaviour
     }
 
 
-    private void ActivateCurrent(bool _isActive)
+    private void ActivateCurrent(bool isActive)
     {
         // With no objects the clamp range is 0 to -1 and can yield an out-of-range index, so this
         // check skips the call.
         if (m_objects.Length > 0 && m_currentIndex >= 0 && m_currentIndex < m_objects.Length)
-            m_objects[m_currentIndex].SetActive(_isActive);
+            m_objects[m_currentIndex].SetActive(isActive);
     }
 }

@@ -25,7 +25,7 @@ public class ItemSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         }
 
         DragDistance = 0;
-        clicked1 = eventData.pointerEnter;
+        pressedObject = eventData.pointerEnter;
         print(currentItem.conf);
         // Equipped slots return to the ready form on press instead of starting a tap or a drag.
         if (onEqup)
@@ -51,21 +51,20 @@ public class ItemSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
             // A tap shows the tooltip only if released over the same object it was pressed on.
             // DragDistance is reset on press and grows only by the first drag delta, so any drag
             // suppresses it.
-            if (clicked1 != null && eventData.pointerEnter != null && eventData.pointerEnter.transform == clicked1.transform && DragDistance < 1f)
+            if (pressedObject != null && eventData.pointerEnter != null && eventData.pointerEnter.transform == pressedObject.transform && DragDistance < 1f)
             {
-                InventoryForm.instance.ShowTooltip(clicked1.GetComponent<ItemSlot>().CurrentItem);
+                InventoryForm.instance.ShowTooltip(pressedObject.GetComponent<ItemSlot>().CurrentItem);
 
             }
         }
     }
 
-    public ItemSlot(){}
     public bool hasItem;
 
     public Image backgroundborder;
     public Image qualitybackground;
     public Image itemIcon;
-    private GameObject clicked1;
+    private GameObject pressedObject;
     private GameObject clicked2;
 
     public GameObject dark;
@@ -136,8 +135,8 @@ public class ItemSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                 Image image = m_DraggingIcon.AddComponent<Image>();
                 // The ghost image must not block raycasts. Otherwise it would become pointerEnter
                 // and hide the real drop target in OnEndDrag.
-                m_DraggingIcon.GetComponent<Image>().raycastTarget = false;
-                image.sprite = qualitybackground.GetComponent<Image>().sprite;
+                image.raycastTarget = false;
+                image.sprite = qualitybackground.sprite;
                 var rectTransform = m_DraggingIcon.GetComponent<RectTransform>();
                 rectTransform.sizeDelta = new Vector2(168, 167);
                 //创建snapshotImage精灵
@@ -146,8 +145,8 @@ public class ItemSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                 m_DraggingIcon2.transform.SetAsLastSibling();
                 //添加需要的image组件
                 Image image2 = m_DraggingIcon2.AddComponent<Image>();
-                m_DraggingIcon2.GetComponent<Image>().raycastTarget = false;
-                image2.sprite = itemIcon.GetComponent<Image>().sprite;
+                image2.raycastTarget = false;
+                image2.sprite = itemIcon.sprite;
                 var rectTransform2 = m_DraggingIcon2.GetComponent<RectTransform>();
                 rectTransform2.sizeDelta = itemIcon.GetComponent<RectTransform>().sizeDelta;
                 if (dragOnSurfaces)
@@ -318,7 +317,7 @@ public class ItemSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         if (item != null)
         {
             currentItem = item;
-            ResMain.LoadItemBG((int)item.quality, qualitybackground, item.type);
+            ResMain.LoadItemBG(item.quality, qualitybackground, item.type);
             // Type 2 items get a fully transparent border.
             if (item.type == 2)
             {

@@ -19,11 +19,11 @@ public class LuaDragHandler : MonoBehaviour, IDragHandler, IEventSystemHandler, 
     /// <summary>
     /// Order is drag, begin drag, end drag; null entries are skipped.
     /// </summary>
-    public void SetLuaScript(LuaFunction luaFunc1, LuaFunction luaFunc2, LuaFunction luaFunc3)
+    public void SetLuaScript(LuaFunction onDrag, LuaFunction onBeginDrag, LuaFunction onEndDrag)
     {
-        m_onDrag = luaFunc1;
-        m_onBeginDrag = luaFunc2;
-        m_onEndDrag = luaFunc3;
+        m_onDrag = onDrag;
+        m_onBeginDrag = onBeginDrag;
+        m_onEndDrag = onEndDrag;
 
     }
     public void OnBeginDrag(PointerEventData eventData)
@@ -48,7 +48,7 @@ public class LuaDragHandler : MonoBehaviour, IDragHandler, IEventSystemHandler, 
         Util.CallMethod(name, "OnDrag", eventData);
         if (m_onDrag != null)
         {
-            m_onDrag.Call((PointerEventData)eventData);
+            m_onDrag.Call(eventData);
         }
     }
     // Update is called once per frame

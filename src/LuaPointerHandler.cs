@@ -20,11 +20,11 @@ public class LuaPointerHandler : MonoBehaviour, IPointerDownHandler, IPointerUpH
     /// Argument order is click, down, up; a null argument leaves that event without a bound
     /// callback.
     /// </summary>
-    public void SetLuaScript( LuaFunction luaFunc1, LuaFunction luaFunc2,LuaFunction luaFunc3 )
+    public void SetLuaScript( LuaFunction onPointerClick, LuaFunction onPointerDown,LuaFunction onPointerUp )
     {
-        this.m_onPointerClick = luaFunc1;
-        this.m_onPointerDown = luaFunc2;
-        this.m_onPointerUp = luaFunc3;
+        this.m_onPointerClick = onPointerClick;
+        this.m_onPointerDown = onPointerDown;
+        this.m_onPointerUp = onPointerUp;
     }
 
     /// <summary>

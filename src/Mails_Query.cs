@@ -13,5 +13,5 @@ public class Mails_QueryRequest : BaseRequest
 public class Mails_QueryResponse : BaseResponse
 {
     // 邮件信息列表
-    public mailList resultData;
+    public MailList resultData;
 }

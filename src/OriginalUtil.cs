@@ -132,10 +132,10 @@ public static class OriginalUtil
         return MapMain.instance.GetLng();
     }
 
-    public static Vector3 GetMapPostion(double lng, double lan)
+    public static Vector3 GetMapPostion(double lng, double lat)
     {
         // Longitude goes first in the vector, then latitude.
-        VectorD vd = new VectorD(new double[] { lng, lan });
+        VectorD vd = new VectorD(new double[] { lng, lat });
         return MapMain.instance.GetMapPosition(vd);
     }
 

@@ -48,7 +48,7 @@ public class PersonalUserInfo
     public string username;
     public string avatar;
     public List<PetInfo> pets;
-    public _match site_match;
+    public LocationMatch site_match;
     public int fail_num;
     public int follower_num;
     public StarCoreGameInfo starCoreGame;
@@ -58,7 +58,7 @@ public class PersonalUserInfo
 /// <summary>
 /// State of one location match, holding values for both the winner and the challenger side.
 /// </summary>
-public class _match
+public class LocationMatch
 {
     public int brill_max;
     public StarLocationUserInfo winner;
@@ -84,7 +84,7 @@ public class _match
 /// <summary>
 /// One page of mail, shaped like the other paged results.
 /// </summary>
-public class mailList
+public class MailList
 {
     public int totalCount;
     public int totalPage;

@@ -4,9 +4,9 @@ public static class SchoolExtensions
     /// Maps each element to the one that supports it: Earth supports Gold, Water Wood, Gold Water,
     /// Wood Fire, Fire Earth.
     /// </summary>
-    public static School GetSupportElements(this School FiveElements)
+    public static School GetSupportElements(this School school)
     {
-        switch (FiveElements)
+        switch (school)
         {
             case School.Gold:
             return School.Earth;
@@ -27,9 +27,9 @@ public static class SchoolExtensions
     /// <summary>
     /// Returns the Chinese character for each element, or "Unknown" otherwise.
     /// </summary>
-    public static string ToWord(this School FiveElements)
+    public static string ToWord(this School school)
     {
-        switch (FiveElements)
+        switch (school)
         {
             case School.Gold:
                 return "金";

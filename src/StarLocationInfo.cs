@@ -13,9 +13,9 @@ public class StarLocationInfo
     public StarLocationUserInfo challenger;
 
     /// <summary>
-    /// The type of this field is _match.
+    /// The match at this location.
     /// </summary>
-    public _match match;
+    public LocationMatch match;
 
     public int challenger_star;
     public int challenger_init_pop;

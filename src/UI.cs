@@ -318,14 +318,12 @@ public class ScrollPoolUnsize : MonoBehaviour
 
     void ReleaseKey(int key)
     {
+        if (workingDic.TryGetValue(key, out var obj))
         {
-            if (workingDic.TryGetValue(key, out var obj))
-            {
-                workingDic.Remove(key);
-                obj.SetActive(false);
-                freePool.Add(obj);
-            }
-        };
+            workingDic.Remove(key);
+            obj.SetActive(false);
+            freePool.Add(obj);
+        }
     }
 
     GameObject AddKey(int key)
@@ -357,7 +355,7 @@ public class ScrollUnit : MonoBehaviour, IDragHandler
     public float distance;
     public int defaultIndex;
     private Vector2 lastPosition;
-    private bool dFlag;
+    private bool canTurn;
     private int index;
 
     public void Start()
@@ -369,27 +367,27 @@ public class ScrollUnit : MonoBehaviour, IDragHandler
 
     public void OnDrag(PointerEventData e)
     {
-        // A changed pressPosition marks a new gesture, and dFlag lets each gesture turn at most
+        // A changed pressPosition marks a new gesture, and canTurn lets each gesture turn at most
         // one page.
         if (e.pressPosition != lastPosition)
         {
-            dFlag = true;
+            canTurn = true;
             lastPosition = e.pressPosition;
         }
         var v = e.position - e.pressPosition;
         // Threshold is one sixth of a page, e.g. distance 600 needs a 100-unit drag.
-        var f = (float)distance / 6;
-        if (dFlag)
+        var f = distance / 6;
+        if (canTurn)
         {
             if (v.x > f)
             {
                 TurnRight();
-                dFlag = false;
+                canTurn = false;
             }
             if (v.x < -f)
             {
                 TurnLeft();
-                dFlag = false;
+                canTurn = false;
             }
         }
     }
