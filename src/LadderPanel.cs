@@ -43,19 +43,19 @@ public class LadderPanel : MonoBehaviour
     int m_RegionId;
 
     /// <summary>
-    /// A regid of 0 means the player's own ladder region (DataMain.LadderID); a null rn falls back
-    /// to the player's city name.
+    /// A regionId of 0 means the player's own ladder region (DataMain.LadderID); a null regionName
+    /// falls back to the player's city name.
     /// </summary>
-    public static void Show(int regid = 0, string rn = null)
+    public static void Show(int regionId = 0, string regionName = null)
     {
         var go = UIMain.ShowPanel("LadderPanel", false);
-        rid = regid;
-        if (regid == 0) {
+        rid = regionId;
+        if (regionId == 0) {
             rid = DataMain.LadderID;
         } 
-        LogManager.DebugLogError("LadderPanel regid:" + regid + "   rid:" + rid + " rn:" + rn);
-        if (rn != null) {
-            go.GetComponent<LadderPanel>().cityNameTxt.text = rn;
+        LogManager.DebugLogError("LadderPanel regid:" + regionId + "   rid:" + rid + " rn:" + regionName);
+        if (regionName != null) {
+            go.GetComponent<LadderPanel>().cityNameTxt.text = regionName;
         } else {
             go.GetComponent<LadderPanel>().cityNameTxt.text = DataMain.userInfo.location.city;
         }       
@@ -67,8 +67,8 @@ public class LadderPanel : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Language 3 starts the region drop-down at parent 1, every other language at parent 7.
-        if (Util.GetDefaultLanguage() == 3) {
+        // English starts the region drop-down at parent 1, every other language at parent 7.
+        if ((LANGUAGE)Util.GetDefaultLanguage() == LANGUAGE.en_us) {
             dropDown.onClick.AddListener(() => {
                 GetRegions(1);
                 
@@ -98,9 +98,9 @@ public class LadderPanel : MonoBehaviour
         setEnterDoor();
     }
 
-    public void SetCurRegionInfo(int arg1, string arg2) {
-        m_RegionId = arg1;
-        m_RegionName = arg2;
+    public void SetCurRegionInfo(int regionId, string regionName) {
+        m_RegionId = regionId;
+        m_RegionName = regionName;
     }
 
     /// <summary>
@@ -248,15 +248,15 @@ public class LadderPanel : MonoBehaviour
     /// </summary>
     void Nov_RefreshItem(GameObject go, int idx)
     {
-        var isNumber = expandPage != -1 && idx > expandPage && idx < expandPage + 11;
+        var isPlayerRow = expandPage != -1 && idx > expandPage && idx < expandPage + 11;
 
-        var back = go.GetComponent<LadderPanelItem>();
+        var row = go.GetComponent<LadderPanelItem>();
 
-        if (isNumber)
+        if (isPlayerRow)
         {
             idx = idx - expandPage - 1 + expandPage * 10;
 
-            back.SetPlayer(pets[idx], idx);
+            row.SetPlayer(pets[idx], idx);
         }
         else
         {
@@ -265,7 +265,7 @@ public class LadderPanel : MonoBehaviour
             var rankId = idx + 1;
             if (locations.ContainsKey(rankId) && locations[rankId].data != null)
             {
-                back.SetStar(locations[rankId].data, () =>
+                row.SetStar(locations[rankId].data, () =>
                 {
                     Expand(idx);
                 }, () =>
@@ -285,15 +285,15 @@ public class LadderPanel : MonoBehaviour
     /// </summary>
     void RefreshItem(GameObject go, int idx)
     {
-        var isNumber = expandPage != -1 && idx > expandPage && idx < expandPage + 11;
+        var isPlayerRow = expandPage != -1 && idx > expandPage && idx < expandPage + 11;
 
-        var back = go.GetComponent<LadderPanelItem>();
+        var row = go.GetComponent<LadderPanelItem>();
 
-        if (isNumber)
+        if (isPlayerRow)
         {
             idx = idx - expandPage - 1 + expandPage * 10;
 
-            back.SetPlayer(pets[idx], idx);  
+            row.SetPlayer(pets[idx], idx);  
         }
         else
         {
@@ -305,10 +305,10 @@ public class LadderPanel : MonoBehaviour
             // data arrives.
             if (!locations.ContainsKey(rankId) || locations[rankId].data==null)
             {
-                RequestData(back, idx);
+                RequestData(row, idx);
                 return ;
             }
-            back.SetStar(locations[rankId].data, () =>
+            row.SetStar(locations[rankId].data, () =>
             {                   
                 Expand(idx);
             }, () =>
@@ -395,11 +395,11 @@ public class LadderPanel : MonoBehaviour
                 // Pooled rows may have been reused by the time the reply arrives; only those whose
                 // name still matches the one recorded at bind time are filled, and only when the
                 // page held the site.
-                foreach (var go in locations[idx + 1].bind.Keys)
+                foreach (var boundRow in locations[idx + 1].bind.Keys)
                 {
-                    if (go != null && go.name == locations[idx + 1].bind[go] && locations[idx + 1].data != null)
+                    if (boundRow != null && boundRow.name == locations[idx + 1].bind[boundRow] && locations[idx + 1].data != null)
                     {
-                        go.SetStar(locations[idx + 1].data, () =>
+                        boundRow.SetStar(locations[idx + 1].data, () =>
                         {
                             Expand(idx);
                         }, () =>

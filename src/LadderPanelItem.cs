@@ -116,13 +116,13 @@ public class LadderPanelItem : MonoBehaviour
 		}
 
 		ResMain.DownloadImage(StarheadImgA, star.winner?.user?.avatar);
-		StartCoroutine(GameCoroutine());
+		StartCoroutine(ReloadHolderAvatar());
 	}
 
 	/// <summary>
 	/// Loads the holder avatar again after a short delay.
 	/// </summary>
-	System.Collections.IEnumerator GameCoroutine()
+	System.Collections.IEnumerator ReloadHolderAvatar()
 	{
 		yield return new WaitForSeconds(0.01f);
 		ResMain.DownloadImage(StarheadImgA, star.winner?.user?.avatar);

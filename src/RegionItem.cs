@@ -32,10 +32,10 @@ public class RegionItem : MonoBehaviour
     }
 
     /// <summary>
-    /// Language 3 uses the English name; all others use the Chinese one.
+    /// English uses the English name; all other languages use the Chinese one.
     /// </summary>
     public string GetRegionName() {
-        if (LuaFramework.Util.GetDefaultLanguage() == 3) {
+        if ((LANGUAGE)LuaFramework.Util.GetDefaultLanguage() == LANGUAGE.en_us) {
             return m_region.name_en_us;
         } else {
             return m_region.name_zh_cn;
