@@ -74,9 +74,9 @@ public static class OriginalUtil
     /// <summary>
     /// 星核小游戏界面
     /// </summary>
-    public static void StarCoreGameShowSub(Transform parent, int index, int checkpointID, bool _Practice, int resetTimes, int tipTimes)
+    public static void StarCoreGameShowSub(Transform parent, int index, int checkpointID, bool practice, int resetTimes, int tipTimes)
     {
-        StarCoreGamePanel.SubShow(parent, index, checkpointID, _Practice, resetTimes, tipTimes);
+        StarCoreGamePanel.SubShow(parent, index, checkpointID, practice, resetTimes, tipTimes);
     }
 
     //订阅重生消息
@@ -104,7 +104,7 @@ public static class OriginalUtil
         StarCoreGamePanel.instance.onConsumeCoinsRetry();
     }
 
-    public static void StarCoreGameShow(int checkpointID = 0, bool cbr = false, bool _Practice = false)
+    public static void StarCoreGameShow(int checkpointID = 0, bool cbr = false, bool practice = false)
     {
     }
 

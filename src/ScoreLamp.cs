@@ -26,38 +26,37 @@ public class ScoreLamp : MonoBehaviour {
     {
 
     }
-    public void FlyScore(int Score)
+    public void FlyScore(int score)
     {
-        StartCoroutine(_FlyScore(Score));
+        StartCoroutine(_FlyScore(score));
     }
 
-    IEnumerator _FlyScore(int Score) {
-        PersonalLog.Eric("Score:" + Score, null);
-        int current_Score = 0;
+    IEnumerator _FlyScore(int score) {
+        PersonalLog.Eric("Score:" + score, null);
+        int currentScore = 0;
         // The count starts from the number shown, or 0 if it doesn't parse.
-        int.TryParse(ScoreNum.text,out current_Score);
-        int target_Score = Score;
-        int Dvalue = target_Score - current_Score;
-        int speed = Dvalue / 20;
+        int.TryParse(ScoreNum.text,out currentScore);
+        int gap = score - currentScore;
+        int speed = gap / 20;
         // Each step is a twentieth of the gap, at least 1 either way: 0→100 steps by 5 over 20
         // frames, 0→7 by 1 over 7. A zero gap gives -1, and the loop exits at once.
-        speed = Dvalue > 0 ? (speed<1? 1 : speed) : (speed> -1?-1: speed) ;
-        while (Dvalue>0? current_Score < target_Score: current_Score > target_Score)
+        speed = gap > 0 ? (speed<1? 1 : speed) : (speed> -1?-1: speed) ;
+        while (gap>0? currentScore < score: currentScore > score)
         {
            
             yield return 0;
-            current_Score += speed;
-            ScoreNum.text = current_Score.ToString();
-            Scoreback.text = current_Score.ToString();
+            currentScore += speed;
+            ScoreNum.text = currentScore.ToString();
+            Scoreback.text = currentScore.ToString();
         }
         // Steps may overshoot, so the exact target is written at the end.
-        ScoreNum.text = Score.ToString();
-        Scoreback.text = Score.ToString();
+        ScoreNum.text = score.ToString();
+        Scoreback.text = score.ToString();
     }
 
 
-    public void SetScore(int Score) {
-        if (Score == -1)
+    public void SetScore(int score) {
+        if (score == -1)
         {
             for (int i = 0; i < ColorBlock.Length;i++ )
             {
@@ -67,18 +66,18 @@ public class ScoreLamp : MonoBehaviour {
         }
         for (int i = 0; i < ColorBlock.Length; i++)
         {
-            // Levels 0 to Score are lit. Score must be below ColorBlock.Length.
-            if (i < Score + 1)
+            // Levels 0 to score are lit. The score must be below ColorBlock.Length.
+            if (i < score + 1)
                 ColorBlock[i].gameObject.SetActive(true);
             else
                 ColorBlock[i].gameObject.SetActive(false);
         }
-        if (Score > -1)
+        if (score > -1)
         {
             ScoreLine.gameObject.SetActive(true);
             // The marker sits at the origin of the top lit block.
-            ScoreLine.parent = ColorBlock[Score];
-            ScoreLine.localPosition = Vector3.forward * 0;
+            ScoreLine.parent = ColorBlock[score];
+            ScoreLine.localPosition = Vector3.zero;
         }
         else
         {
@@ -103,13 +102,13 @@ public class ScoreLamp : MonoBehaviour {
         //6.生成背景方块
         if (round + 1 < ColorBlock.Length)
         {
-            GameObject cy = null;
+            GameObject pillar = null;
             ResMain.Load3DAsync("bg_zhuzi", null, obj =>
             {
-                cy = obj;
-                cy.transform.position = ColorBlock[round].gameObject.transform.position + ColorBlock[round].gameObject.transform.localScale *0.5f + new Vector3(-0.5f,0,0);
-                cy.transform.localScale = new Vector3(1, 1, 1);
-                cy.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+                pillar = obj;
+                pillar.transform.position = ColorBlock[round].gameObject.transform.position + ColorBlock[round].gameObject.transform.localScale *0.5f + new Vector3(-0.5f,0,0);
+                pillar.transform.localScale = Vector3.one;
+                pillar.transform.localRotation = Quaternion.identity;
                 }, true);
         }
     }

@@ -101,7 +101,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
     private static int ResetTimes = 2;
     private static int SearchTimes = 3;
 
-    private List<SkeletonGraphic> btleSpines = new List<SkeletonGraphic>();
+    private List<SkeletonGraphic> beltSpines = new List<SkeletonGraphic>();
     private Dictionary<Vector2Int, MapData> Beforemoving = new Dictionary<Vector2Int, MapData>(72);
     private Dictionary<Vector2Int, MapData> Aftermoving = new Dictionary<Vector2Int, MapData>(72);
     private List<Vector2Int> Freeblocks = new List<Vector2Int>(40);
@@ -208,7 +208,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
         new[] { new Vector2Int(0, 0), new Vector2Int(8, 0) }
     };
 
-    public static void SubShow(Transform parent, int index, int checkpointID, bool _Practice, int resetTimes,
+    public static void SubShow(Transform parent, int index, int checkpointID, bool practice, int resetTimes,
         int tipTimes)
     {
         // Only one panel may exist at a time. An old one is destroyed before the new sub-UI loads.
@@ -221,16 +221,16 @@ public partial class StarCoreGamePanel : MonoBehaviour
         CheckpointID = checkpointID;
         ResetTimes = resetTimes;
         SearchTimes = tipTimes;
-        Practice = _Practice;
+        Practice = practice;
         UIMain.AddSubUI("StarCoreGame", parent, index);
     }
 
-    public static void InitParams(int checkpointID, bool _Practice, int resetTimes, int tipTimes)
+    public static void InitParams(int checkpointID, bool practice, int resetTimes, int tipTimes)
     {
         CheckpointID = checkpointID;
         ResetTimes = resetTimes;
         SearchTimes = tipTimes;
-        Practice = _Practice;
+        Practice = practice;
     }
 
     private void Start()
@@ -268,7 +268,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
     }
 
 
-    private bool SetMapDateValue(ref int outvalue, int value, int data)
+    private bool SetMapDataValue(ref int outvalue, int value, int data)
     {
         // A field is written only while it is still 0. That makes the first matching bit win. For
         // example, data 0b1100 gives belt 2 and ignores bit 3.
@@ -291,27 +291,27 @@ public partial class StarCoreGamePanel : MonoBehaviour
         for (int i = 0; i < 24; i++)
         {
             // Bits 0-1 select block, bits 2-14 select belt, bits 15-23 select portal. Only the
-            // lowest set bit in each range is kept, because SetMapDateValue writes a field only
+            // lowest set bit in each range is kept, because SetMapDataValue writes a field only
             // while it is still 0.
             switch (intervalOfIndex(i, new[]
                     {new Vector2Int(0, 1), new Vector2Int(2, 14), new Vector2Int(15, 23)}))
             {
                 case 0:
-                    if (SetMapDateValue(ref data.block, i, mapData))
+                    if (SetMapDataValue(ref data.block, i, mapData))
                     {
                         continue;
                     }
 
                     break;
                 case 1:
-                    if (SetMapDateValue(ref data.belt, i, mapData))
+                    if (SetMapDataValue(ref data.belt, i, mapData))
                     {
                         continue;
                     }
 
                     break;
                 case 2:
-                    if (SetMapDateValue(ref data.portal, i, mapData))
+                    if (SetMapDataValue(ref data.portal, i, mapData))
                     {
                         continue;
                     }
@@ -464,12 +464,12 @@ public partial class StarCoreGamePanel : MonoBehaviour
         turns = 0;
         NativeStarCoin = 0;
         UpdateNativeStarCoin();
-        btleSpines.Clear();
+        beltSpines.Clear();
         scoreImg.gameObject.SetActive(false);
         map = new MapData[column, row];
-        foreach (Transform VARIABLE in mapTr)
+        foreach (Transform child in mapTr)
         {
-            Destroy(VARIABLE.gameObject);
+            Destroy(child.gameObject);
         }
 
         var Pieces = new List<Vector2Int>[9];
@@ -501,7 +501,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
                     SkeletonGraphic sk = go.GetComponent<SkeletonGraphic>();
                     sk.AnimationState.SetAnimation(0, "run1", false);
                     sk.skeletonDataAsset.GetAnimationStateData().defaultMix = 0;
-                    btleSpines.Add(sk);
+                    beltSpines.Add(sk);
                     beltcount += 1;
                 }
             }
@@ -586,8 +586,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
                     go.transform.localPosition = GetVector3(v2i);
                     go.transform.SetSiblingIndex(beltcount);
                     Skeleton xsk = go.GetComponent<SkeletonGraphic>().Skeleton;
-                    int _numRange = GetNumRange(v2i);
-                    xsk.SetSkin(_numRange.ToString());
+                    xsk.SetSkin(GetNumRange(v2i).ToString());
                     GameObject m = mapGoDir[v2i].go;
                     m.GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, "disappear", false);
                     m.transform.SetSiblingIndex(beltcount);
@@ -674,9 +673,9 @@ public partial class StarCoreGamePanel : MonoBehaviour
         Beforemoving.Clear();
         Aftermoving.Clear();
         Vector2Int vs2i = Vector2Int.zero;
-        foreach (SkeletonGraphic VARIABLE in btleSpines)
+        foreach (SkeletonGraphic belt in beltSpines)
         {
-            VARIABLE.AnimationState.SetAnimation(0, "run2", false);
+            belt.AnimationState.SetAnimation(0, "run2", false);
         }
 
         yield return new WaitForSeconds(0.3f);
@@ -700,9 +699,8 @@ public partial class StarCoreGamePanel : MonoBehaviour
                         newob = GameObjectExtern.Copy(stoneTemplate, mapTr);
                         newob.transform.localPosition = GetVector3(new Vector2Int(vs2i.x, row));
                         newob.transform.SetSiblingIndex(beltcount);
-                        int _numRange = GetNumRange(kvp.Key);
                         newob.GetComponent<SkeletonGraphic>().Skeleton
-                            .SetSkin(_numRange + (kvp.Value.block == -1 ? "_g" : ""));
+                            .SetSkin(GetNumRange(kvp.Key) + (kvp.Value.block == -1 ? "_g" : ""));
                         newob.transform.DOLocalMove(GetVector3(vs2i), 1);
                         Destroy(kvp.Value.go, 1);
                     }
@@ -729,9 +727,8 @@ public partial class StarCoreGamePanel : MonoBehaviour
                         newob = GameObjectExtern.Copy(stoneTemplate, mapTr);
                         newob.transform.localPosition = GetVector3(new Vector2Int(-1, vs2i.y));
                         newob.transform.SetSiblingIndex(beltcount);
-                        int _numRange = GetNumRange(kvp.Key);
                         newob.GetComponent<SkeletonGraphic>().Skeleton
-                            .SetSkin(_numRange + (kvp.Value.block == -1 ? "_g" : ""));
+                            .SetSkin(GetNumRange(kvp.Key) + (kvp.Value.block == -1 ? "_g" : ""));
                         newob.transform.DOLocalMove(GetVector3(vs2i), 1);
                         Destroy(kvp.Value.go, 1);
                     }
@@ -756,9 +753,8 @@ public partial class StarCoreGamePanel : MonoBehaviour
                         newob = GameObjectExtern.Copy(stoneTemplate, mapTr);
                         newob.transform.localPosition = GetVector3(new Vector2Int(vs2i.x, -1));
                         newob.transform.SetSiblingIndex(beltcount);
-                        int _numRange = GetNumRange(kvp.Key);
                         newob.GetComponent<SkeletonGraphic>().Skeleton
-                            .SetSkin(_numRange + (kvp.Value.block == -1 ? "_g" : ""));
+                            .SetSkin(GetNumRange(kvp.Key) + (kvp.Value.block == -1 ? "_g" : ""));
                         newob.transform.DOLocalMove(GetVector3(vs2i), 1);
                         Destroy(kvp.Value.go, 1);
                     }
@@ -781,9 +777,8 @@ public partial class StarCoreGamePanel : MonoBehaviour
                         newob = GameObjectExtern.Copy(stoneTemplate, mapTr);
                         newob.transform.localPosition = GetVector3(new Vector2Int(column, vs2i.y));
                         newob.transform.SetSiblingIndex(beltcount);
-                        int _numRange = GetNumRange(kvp.Key);
                         newob.GetComponent<SkeletonGraphic>().Skeleton
-                            .SetSkin(_numRange + (kvp.Value.block == -1 ? "_g" : ""));
+                            .SetSkin(GetNumRange(kvp.Key) + (kvp.Value.block == -1 ? "_g" : ""));
                         newob.transform.DOLocalMove(GetVector3(vs2i), 1);
                         Destroy(kvp.Value.go, 1);
                     }
@@ -804,7 +799,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
         DebugMap("------------------1------------------------------");
         // Listeners are removed before mapGoDir is rebuilt. Each button's closure captured its old
         // key, which would be wrong after the shift.
-        ReMoveAllBlockButton();
+        RemoveAllBlockButton();
         yield return new WaitForSeconds(1);
 
         // All sources are cleared first and then all destinations are written. A cell that is both
@@ -846,7 +841,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
     }
 
 
-    void ReMoveAllBlockButton()
+    void RemoveAllBlockButton()
     {
         foreach (var kvp in mapGoDir)
         {
@@ -924,7 +919,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
         yield return 0;
     }
 
-    private IEnumerator PutInElement(int Elementid, int replaceNum, int npcid)
+    private IEnumerator PutInElement(int elementId, int replaceNum, int npcid)
     {
         PersonalLog.Eric("PutInElement1");
         Freeblocks.Clear();
@@ -967,12 +962,12 @@ public partial class StarCoreGamePanel : MonoBehaviour
         yield return DoRoleAnimation(npcid);
         foreach (Vector2Int vector2Int in ElementTarget)
         {
-            PersonalLog.Eric("Elementid:" + Elementid);
+            PersonalLog.Eric("Elementid:" + elementId);
             // The block id is set before the drop animation starts. A touch during the fall
             // already sees the new item.
-            map[vector2Int.x, vector2Int.y].block = Elementid;
-            Transform _from = ConfigMain.StarCoreNpc[npcid].seat == 1 ? Npc2DPoint_Left : Npc2DPoint_Right;
-            StartCoroutine(DownObj(vector2Int, Templates[Elementid], DownTemplates[Elementid], _from));
+            map[vector2Int.x, vector2Int.y].block = elementId;
+            Transform from = ConfigMain.StarCoreNpc[npcid].seat == 1 ? Npc2DPoint_Left : Npc2DPoint_Right;
+            StartCoroutine(DownObj(vector2Int, Templates[elementId], DownTemplates[elementId], from));
         }
 
         yield return new WaitForSeconds(1);
@@ -981,23 +976,23 @@ public partial class StarCoreGamePanel : MonoBehaviour
     }
 
 
-    private IEnumerator TakeOutElement(int Elementid, int replaceNum, int npcid)
+    private IEnumerator TakeOutElement(int elementId, int replaceNum, int npcid)
     {
-        PersonalLog.Eric("Elementid" + Elementid);
+        PersonalLog.Eric("Elementid" + elementId);
         // GetElements returns a fresh list. This replaces the shared ElementTarget instance
         // instead of clearing it.
-        ElementTarget = GetElements(Elementid, replaceNum);
+        ElementTarget = GetElements(elementId, replaceNum);
         if (ElementTarget.Count == 0)
         {
             yield break;
         }
 
         yield return DoRoleAnimation(npcid);
-        PersonalLog.Eric("TakeOutElement1" + Elementid);
+        PersonalLog.Eric("TakeOutElement1" + elementId);
         foreach (Vector2Int vector2Int in ElementTarget)
         {
-            LogManager.DebugLogError(vector2Int + "    " + Elementid);
-            GameObject go = InitElement(Templates[Elementid], vector2Int);
+            LogManager.DebugLogError(vector2Int + "    " + elementId);
+            GameObject go = InitElement(Templates[elementId], vector2Int);
             yield return new WaitForSeconds(0.5f);
             // The taken cell becomes a plain stone again (block 1), so it can be touched and will
             // uncover nothing.
@@ -1008,7 +1003,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
             }); //回到位置并销毁
         }
 
-        PersonalLog.Eric("TakeOutElement2" + Elementid);
+        PersonalLog.Eric("TakeOutElement2" + elementId);
         ResetStone();
         yield return 0;
     }
@@ -1021,18 +1016,18 @@ public partial class StarCoreGamePanel : MonoBehaviour
         PersonalLog.Eric("     AnimatorName       " + ConfigMain.StarCoreNpc[npcid].actlRes);
         actOb.GetComponent<Animator>().Play(ConfigMain.StarCoreNpc[npcid].actlRes);
         yield return new WaitForSeconds(0.5f);
-        GameObject EffectGo = null;
+        GameObject effectGo = null;
         ResMain.LoadPetVfx3DAsync(ConfigMain.StarCoreNpc[npcid].effectRes,
             ConfigMain.StarCoreNpc[npcid].seat == 1 ? Npc2DPoint_Left : Npc2DPoint_Right,
-            delegate(GameObject obj) { EffectGo = obj; }, true);
+            delegate(GameObject obj) { effectGo = obj; }, true);
         // Waits each frame until the async effect load calls back. If the load never calls back,
         // this never ends.
-        while (EffectGo == null)
+        while (effectGo == null)
         {
             yield return 1;
         }
 
-        Destroy(EffectGo, 2f);
+        Destroy(effectGo, 2f);
     }
 
     private IEnumerator Touch(Vector2Int v)
@@ -1068,7 +1063,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
 
         fighting += 1;
 
-        int sbsibling = mapGoDir[v].go.transform.GetSiblingIndex();
+        int siblingIndex = mapGoDir[v].go.transform.GetSiblingIndex();
 
         //播放消除动画  播放地图
         mapGoDir[v].go.GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, "touch", false);
@@ -1083,10 +1078,10 @@ public partial class StarCoreGamePanel : MonoBehaviour
             case 2:
             {
                 cob = InitElement(fragmentTemplate, v);
-                cob.transform.SetSiblingIndex(sbsibling);
+                cob.transform.SetSiblingIndex(siblingIndex);
                 cob.GetComponent<Animator>().Play("run");
                 yield return new WaitForSeconds(0.5f);
-                Fly(cob, ((RectTransform) (scoreImg.transform)), () =>
+                Fly(cob, scoreImg.transform, () =>
                 {
                     SoundMain.instance.Play(yinxiao_xingyuncao);
                     AddScore();
@@ -1108,11 +1103,10 @@ public partial class StarCoreGamePanel : MonoBehaviour
             case 3:
             {
                 cob = InitElement(shitTemplate, v);
-                cob.transform.SetSiblingIndex(sbsibling);
+                cob.transform.SetSiblingIndex(siblingIndex);
                 bool ok = false;
                 SkeletonGraphic sg = cob.GetComponent<SkeletonGraphic>();
                 sg.AnimationState.SetAnimation(0, "run",false);
-                ok = false;
                 // Flying waits for the first Spine event of "run". If the animation fires no
                 // event, this loop never exits.
                 sg.AnimationState.Event += delegate(TrackEntry m, Event e) { ok = true; };
@@ -1120,7 +1114,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
                 {
                     yield return 0;
                 }
-                Fly(cob, ((RectTransform) (stepTxt.transform)), () =>
+                Fly(cob, stepTxt.transform, () =>
                 {
                     SoundMain.instance.Play(yinxiao_dabian);
                     AddStep(-1);
@@ -1129,7 +1123,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
             }
             case 4:
                 cob = InitElement(luckyTemplate, v);
-                cob.transform.SetSiblingIndex(sbsibling);
+                cob.transform.SetSiblingIndex(siblingIndex);
                 cob.GetComponent<SkeletonGraphic>().AnimationState.SetAnimation(0, "run", false);
                 bool ok0 = false;
                 cob.GetComponent<SkeletonGraphic>().AnimationState.Event += delegate(TrackEntry m, Event e) { ok0 = true; };
@@ -1137,7 +1131,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
                 {
                     yield return 0;
                 }
-                Fly(cob, ((RectTransform) (stepTxt.transform)), () =>
+                Fly(cob, stepTxt.transform, () =>
                 {
                     SoundMain.instance.Play(yinxiao_xingyuncao);
                     AddStep(2);
@@ -1190,11 +1184,10 @@ public partial class StarCoreGamePanel : MonoBehaviour
             case 8:
             {
                 bool ok = false;
-                GameObject Obj = InitElement(Templates[8], v);
-                Obj.transform.SetAsLastSibling();
-                SkeletonGraphic sg = Obj.GetComponent<SkeletonGraphic>();
+                GameObject obj = InitElement(Templates[8], v);
+                obj.transform.SetAsLastSibling();
+                SkeletonGraphic sg = obj.GetComponent<SkeletonGraphic>();
                 sg.AnimationState.SetAnimation(0, "run",false);
-                ok = false;
                 sg.AnimationState.Event += delegate(TrackEntry m, Event e) { ok = true; };
                 while (!ok)
                 {
@@ -1210,7 +1203,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
         // and keeps the original sibling index.
         mapGoDir[v].go = InitElement(stoneTemplate, v);
         mapGoDir[v].go.GetComponent<SkeletonGraphic>().Skeleton.SetSkin(GetNumRange(v) + "_g");
-        mapGoDir[v].go.transform.SetSiblingIndex(sbsibling);
+        mapGoDir[v].go.transform.SetSiblingIndex(siblingIndex);
         fighting -= 1;
         if (!Auto)
         {
@@ -1449,21 +1442,21 @@ public partial class StarCoreGamePanel : MonoBehaviour
     {
         // A running score animation is cut short. Its fighting count is released and the displayed
         // score snaps to the true total before the new animation starts.
-        if (_ScoreAmim != null)
+        if (_ScoreAnim != null)
         {
-            StopCoroutine(_ScoreAmim);
+            StopCoroutine(_ScoreAnim);
             fighting--;
             score = RealScore;
         }
 
-        _ScoreAmim = ScoreAmim(num);
+        _ScoreAnim = ScoreAnim(num);
         RealScore += num;
-        StartCoroutine(_ScoreAmim);
+        StartCoroutine(_ScoreAnim);
     }
 
-    private IEnumerator _ScoreAmim;
+    private IEnumerator _ScoreAnim;
 
-    private IEnumerator ScoreAmim(int num)
+    private IEnumerator ScoreAnim(int num)
     {
         fighting += 1;
 
@@ -1494,7 +1487,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
                 }
             }
 
-            barImg.fillAmount = ((float) id + p) / 5f;
+            barImg.fillAmount = (id + p) / 5f;
 
             for (int i = 0; i < 5; i++)
             {
@@ -1546,7 +1539,7 @@ public partial class StarCoreGamePanel : MonoBehaviour
             }
         }
 
-        barImg.fillAmount = ((float) eid + ep) / 5f;
+        barImg.fillAmount = (eid + ep) / 5f;
 
         for (int i = 0; i < 5; i++)
         {
@@ -1579,18 +1572,18 @@ public partial class StarCoreGamePanel : MonoBehaviour
 
         PersonalLog.Eric("score:" + score);
         fighting -= 1;
-        _ScoreAmim = null;
+        _ScoreAnim = null;
     }
 
 
-    private List<Vector2Int> GetElements(int Elementtype, int num)
+    private List<Vector2Int> GetElements(int elementType, int num)
     {
         List<Vector2Int> rt = new List<Vector2Int>();
         for (int i = 0; i < column; i++)
         {
             for (int j = 0; j < row; j++)
             {
-                if (map[i, j].block == Elementtype)
+                if (map[i, j].block == elementType)
                 {
                     rt.Add(new Vector2Int(i, j));
                 }
