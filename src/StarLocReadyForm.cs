@@ -89,9 +89,9 @@ public class StarLocReadyForm : MonoBehaviour
             {
                 if (takedItems[i] == null)
                     return;
-                var ic = Instantiate<ItemSlot>(slotP, rewardSroll.transform);
-                ic.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0F, 0F, 0F);
-                ic.SetItem(takedItems[i]);
+                var slot = Instantiate<ItemSlot>(slotP, rewardSroll.transform);
+                slot.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+                slot.SetItem(takedItems[i]);
             }
         });
 
@@ -137,12 +137,12 @@ public class StarLocReadyForm : MonoBehaviour
             UIMain.ShowMessage(TranslateNMain.T("STARLOCREADYFORM_03"));
             return;
         }
-        string a = "";
+        string ids = "";
         for (int i = 0; i < takedItems.Count; i++)
         {
             try
             {
-                a = a + takedItems[i].id + ",";
+                ids = ids + takedItems[i].id + ",";
             }
             catch
             {
@@ -156,8 +156,8 @@ public class StarLocReadyForm : MonoBehaviour
         }
 
         
-        print(a);
-        Util.CallMethod("EventManager", "Brocast", "STARLOC_JOIN", starLocation.id, a);
+        print(ids);
+        Util.CallMethod("EventManager", "Brocast", "STARLOC_JOIN", starLocation.id, ids);
     }
     public List<UserItem> artifact;
     public List<UserItem> Goldsure;

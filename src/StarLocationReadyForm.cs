@@ -167,19 +167,19 @@ public class StarLocationReadyForm : MonoBehaviour {
                 for (int j = currentList.Count < 9 ? 9 : currentList.Count, n = 0; n < j; n++) {
                     if (n > currentList.Count - 1) {
                         var item = Instantiate(slot, elementScrollsBackG[i].content.gameObject.transform);
-                        item.GetComponent<ItemSlot>().SetItem(i);
+                        item.SetItem(i);
                     }
                 }
             }
 
             // Pads the treasure background to 26 cells. It adds none when there are 26 or more
             // treasures.
-            int treNum2 = treasure.Count < 26 ? 26 : treasure.Count;
+            int treasureBackNum = treasure.Count < 26 ? 26 : treasure.Count;
             PersonalLog.ZALLETIX(treNum);
-            for (int i = 0; i < treNum2; i++) {
+            for (int i = 0; i < treasureBackNum; i++) {
                 if (i > treasure.Count - 1) {
                     var item = Instantiate(slot, treasureScrollBackG.content.gameObject.transform);
-                    item.GetComponent<ItemSlot>().SetItem(1);
+                    item.SetItem(1);
                 }
             }
 
@@ -252,10 +252,7 @@ public class StarLocationReadyForm : MonoBehaviour {
         if (artifact.Count < 3) artNum = artifact.Count;
         PersonalLog.ZALLETIX("->" + artNum);
 
-        int itemNum = 0;
         int n = 0;
-        int ArtifactNum = 3;
-        if (artifact.Count < ArtifactNum) ArtifactNum = currentList.Count;
         for (int i = 0; i < artNum; i++) {
             // n walks across the element scrolls, wrapping back to the first after the last. The
             // chain of checks skips empty scrolls so that each artifact slot takes the first item
@@ -282,7 +279,7 @@ public class StarLocationReadyForm : MonoBehaviour {
                     selectedItem[i] = elementScrolls[n].content.GetChild(0).GetComponent<ItemSlot>().CurrentItem;
                     artadditem.Add(elementScrolls[n].content.GetChild(0).GetComponent<ItemSlot>().CurrentItem);
                     var item = Instantiate(slotP, slotBtns[i].transform.parent.transform);
-                    item.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, 0);
+                    item.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
 
                     PersonalLog.ZALLETIX(elementScrolls[n].content.GetChild(0).GetComponent<ItemSlot>().CurrentItem.conf);
                     item.SetItem(elementScrolls[n].content.GetChild(0).GetComponent<ItemSlot>().CurrentItem);
@@ -292,33 +289,31 @@ public class StarLocationReadyForm : MonoBehaviour {
                     // Removed immediately rather than at frame end, so GetChild(0) on the next
                     // pass returns the next item.
                     DestroyImmediate(elementScrolls[n].content.GetChild(0).gameObject);
-                    itemNum += 1;
                     n = (n + 1) % 5;
                     addArtitem += 1;
                 }
             }
         }
 
-        int tn = 0;
-        var tNum = treasure.Count;
+        int treasureNum = 0;
 
         // At most two treasures, because only slots 3 and 4 take them.
         if (treasure.Count > 2) {
-            tn = 2;
+            treasureNum = 2;
         }
         else {
-            tn = treasure.Count;
+            treasureNum = treasure.Count;
         }
-        PersonalLog.ZALLETIX("tn" + tn);
+        PersonalLog.ZALLETIX("tn" + treasureNum);
 
-        for (var i = 0; i < tn; i++) {
+        for (var i = 0; i < treasureNum; i++) {
             if (treasure[i] != null) {
                 // The slot takes the first remaining item in the treasure scroll, which can differ
                 // from treasure[i] once slots have been filled or cleared by hand.
                 selectedItem[i + 3] = treasureScroll.content.GetChild(0).GetComponent<ItemSlot>().CurrentItem;
                 treadditem.Add(selectedItem[i + 3]);
                 var item = Instantiate(slotP, slotBtns[i + 3].transform.parent.transform);
-                item.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, 0);
+                item.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
                 item.SetItem(selectedItem[i + 3]);
                 item.cuId = i + 3;
                 item.OnAddtre += setAddItem;
@@ -351,7 +346,6 @@ public class StarLocationReadyForm : MonoBehaviour {
             }
         }
         print(itemsId);
-        var okStat = selectedItem.Length != 0;
         ServerMain.Send<Starloc_JoinResponse>(new Starloc_JoinRequest() {
             items = itemsId,
             star_id = starLocation.id
@@ -366,7 +360,6 @@ public class StarLocationReadyForm : MonoBehaviour {
             for (var i = 0; i < response.resultData.challenger.items.Length; i++) {
                 print(response.resultData.challenger.items[i].conf);
             }
-            return;
         });
     }
     private string GetRoomStr() { return ServerMain.auth.uid + "|" + starLocation.id; }
@@ -397,9 +390,9 @@ public class StarLocationReadyForm : MonoBehaviour {
     /// pointer, so slot objects must be named with their index, for example "0" to "4".
     /// </summary>
     public void setAddItem(UserItem item, PointerEventData eventData, bool tre, ItemSlot islot) {
-        var chiledId = int.Parse(eventData.pointerEnter.gameObject.name);
-        print(chiledId + "a");
-        selectedItem[chiledId] = item;
+        var slotIndex = int.Parse(eventData.pointerEnter.gameObject.name);
+        print(slotIndex + "a");
+        selectedItem[slotIndex] = item;
         // Treasures only update the counter. artadditem receives only artifacts, and putBack never
         // removes from it.
         if (item.type == 1) {
@@ -409,14 +402,14 @@ public class StarLocationReadyForm : MonoBehaviour {
         else {
             addtreItem += 1;
         }
-        var itt = Instantiate(slotP, slotBtns[chiledId].transform.parent.transform);
-        itt.onEqup = true;
-        itt.SetItem(item);
-        itt.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, 0);
-        itt.OnAddtre += setAddItem;
-        print(chiledId);
-        itt.cuId = chiledId;
-        itt.elementScrollOrder = islot.elementScrollOrder;
+        var equipped = Instantiate(slotP, slotBtns[slotIndex].transform.parent.transform);
+        equipped.onEqup = true;
+        equipped.SetItem(item);
+        equipped.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+        equipped.OnAddtre += setAddItem;
+        print(slotIndex);
+        equipped.cuId = slotIndex;
+        equipped.elementScrollOrder = islot.elementScrollOrder;
     }
     /// <summary>
     /// Moves an equipped item back to its list and clears its slot. Artifacts go back to the scroll
@@ -484,38 +477,38 @@ public class StarLocationReadyForm : MonoBehaviour {
     /// Each tracked slot is put back at its recorded sibling index. The outer loop repeats the same
     /// pass once per child.
     /// </summary>
-    void SortElementScroll(int sx) {
-        print(elementScrolls[sx].content.transform.childCount);
-        for (int i = 0; i < elementScrolls[sx].content.transform.childCount; i++) {
-            if (sx == 0) {
+    void SortElementScroll(int schoolIndex) {
+        print(elementScrolls[schoolIndex].content.transform.childCount);
+        for (int i = 0; i < elementScrolls[schoolIndex].content.transform.childCount; i++) {
+            if (schoolIndex == 0) {
                 for (int j = 0; j < GoldsureItems.Length; j++) {
                     if (GoldsureItems[j] != null) {
                         GoldsureItems[j].transform.SetSiblingIndex(GoldsureItems[j].GetComponent<ItemSlot>().elementScrollOrder);
                     }
                 }
             }
-            else if (sx == 1) {
+            else if (schoolIndex == 1) {
                 for (int j = 0; j < WoodsureItems.Length; j++) {
                     if (WoodsureItems[j] != null) {
                         WoodsureItems[j].transform.SetSiblingIndex(WoodsureItems[j].GetComponent<ItemSlot>().elementScrollOrder);
                     }
                 }
             }
-            else if (sx == 2) {
+            else if (schoolIndex == 2) {
                 for (int j = 0; j < WatersureItems.Length; j++) {
                     if (WatersureItems[j] != null) {
                         WatersureItems[j].transform.SetSiblingIndex(WatersureItems[j].GetComponent<ItemSlot>().elementScrollOrder);
                     }
                 }
             }
-            else if (sx == 3) {
+            else if (schoolIndex == 3) {
                 for (int j = 0; j < FiresureItems.Length; j++) {
                     if (FiresureItems[j] != null) {
                         FiresureItems[j].transform.SetSiblingIndex(FiresureItems[j].GetComponent<ItemSlot>().elementScrollOrder);
                     }
                 }
             }
-            else if (sx == 4) {
+            else if (schoolIndex == 4) {
                 for (int j = 0; j < EarthsureItems.Length; j++) {
                     if (EarthsureItems[j] != null) {
                         EarthsureItems[j].transform.SetSiblingIndex(EarthsureItems[j].GetComponent<ItemSlot>().elementScrollOrder);
