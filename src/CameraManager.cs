@@ -22,11 +22,9 @@ public class CameraManager : MonoBehaviour {
 
     IEnumerator MoveCamera(Camera camera1, Camera camera2)
     {
-        float  time = 1.0f;
         // Field of view changes by 10 per frame, not per second, so the speed follows frame rate.
         while (camera1.fieldOfView > 10)
         {
-            time -= Time.deltaTime;
             camera1.fieldOfView -= 10;
             yield return 0;
         }
@@ -35,10 +33,8 @@ public class CameraManager : MonoBehaviour {
         // depth draws on top.
         CameraRoom.depth = -2;
         CameraMap.depth = -1;
-        time = 1.0f;
         while (camera2.fieldOfView < 100)
         {
-            time -= Time.deltaTime;
             camera2.fieldOfView += 10;
             yield return 0;
         }

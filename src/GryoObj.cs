@@ -22,10 +22,10 @@ public class GryoObj : MonoBehaviour {
         Vector3 right = Input.gyro.attitude * Vector3.down;
         Vector3 forward = Input.gyro.attitude * Vector3.forward;
 
-        // Heading comes from the device attitude. Multiplying by 57.29578 converts radians to
-        // degrees. Only yaw changes; x and z keep their values from Start.
+        // Heading comes from the device attitude. Only yaw changes; x and z keep their values
+        // from Start.
         float angle = Mathf.Atan2(right.y + forward.y, right.x + forward.x);
-        euler.y = (-angle * 57.29578f) - delta;
+        euler.y = (-angle * Mathf.Rad2Deg) - delta;
         transform.eulerAngles = euler;
     }
 

@@ -34,11 +34,11 @@ public class HomeLandControl : MonoBehaviour, IDragHandler, IPointerClickHandler
                 MapMain.instance.M_RoomCamera.transform.position = Vector3.forward * -0.3f + Vector3.up * 0.15f;
             }
         }
-        StartCoroutine(enumerator());
+        StartCoroutine(WaitOneFrame());
         //新手引导：
         NoviceApproachManager.Complete(11);
     }
-    IEnumerator enumerator()
+    IEnumerator WaitOneFrame()
     {
         yield return 0;
     }
@@ -85,10 +85,10 @@ public class HomeLandControl : MonoBehaviour, IDragHandler, IPointerClickHandler
     {
         var ray = MapMain.instance.M_RoomCamera.ScreenPointToRay(eventData.position);
         // RaycastAll lets the telescope be hit even when other colliders are in front of it.
-        var tray = Physics.RaycastAll(ray);
-        foreach (var t in tray)
+        var hits = Physics.RaycastAll(ray);
+        foreach (var hit in hits)
         {
-            if (t.collider.tag == "Telescope")
+            if (hit.collider.tag == "Telescope")
             {
                 return true;
             }

@@ -15,10 +15,9 @@ public class MainMenuMapControl: MonoBehaviour,IDragHandler,IPointerClickHandler
     {
 
 		if (!NoviceApproachManager.IsNovice) {
-			var map = MapMain.instance;
 			// The previous point is rebuilt as position minus delta, so the camera moves by this
 			// frame's drag only.
-			map.DragCamera (eventData.position - eventData.delta, eventData.position);
+			MapMain.instance.DragCamera (eventData.position - eventData.delta, eventData.position);
 		}
     }
     public void OnPointerClick(PointerEventData eventData)

@@ -67,7 +67,5 @@ public class PlayerController : MonoBehaviour
 
     public void Click()
     {
-        var sum = totalDis;
-
     }
 }

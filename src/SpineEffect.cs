@@ -6,10 +6,10 @@ public class SpineEffect :MonoBehaviour
     private void Start()
     {
         RawImage rawImage = GetComponent<RawImage>();
-        RectTransform _rectTransform = GetComponent<RectTransform>();
+        RectTransform rectTransform = GetComponent<RectTransform>();
         // Pixel size comes from sizeDelta, which matches the rect size only when anchors don't
         // stretch.
-        RenderTexture rt = new RenderTexture((int)_rectTransform.sizeDelta.x, (int)_rectTransform.sizeDelta.y, 0);
+        RenderTexture rt = new RenderTexture((int)rectTransform.sizeDelta.x, (int)rectTransform.sizeDelta.y, 0);
         GetComponentInChildren<Camera>().targetTexture = rt;
         rawImage.texture = rt;
     }
