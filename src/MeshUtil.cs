@@ -29,7 +29,7 @@ public class MeshUtil : MonoBehaviour {
         List<int> triangles = new List<int>(Triangulate(points)); 
         //侧面
         var uvs = vertices.ConvertAll(m => new Vector2());
-        var a = new Vector2(1, 1);
+        var a = Vector2.one;
         var b = new Vector2(1, 0);
         for (int i = 0; i < count; i++)
         {

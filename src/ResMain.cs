@@ -550,7 +550,7 @@ public class ResMain : MonoBehaviour
             // Stops here when the image was destroyed during loading.
             if (image == null) return;
             Texture2D tex = rq.asset as Texture2D;
-            image.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+            image.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), Vector2.zero);
             image.enabled = true;
         };
     }
@@ -617,7 +617,7 @@ public class ResMain : MonoBehaviour
         // other requests.
         if (flag == null || image == null) yield break;
         // Pivot (0,0) is the bottom-left corner.
-        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
         image.sprite = sprite;
         flag.name = path;
         DownloadImagePool[path].Add(flag);
