@@ -65,7 +65,7 @@ public class ItemSlotPart : MonoBehaviour {
 
     protected void SetID(int id)
     {
-        iconImg.color = new Color(1f, 1f, 1f, 1f);
+        iconImg.color = Color.white;
         ResMain.LoadIDIcon(id, iconImg);
         nameTxt.text = DataMain.GetItemName( id);
 
