@@ -109,13 +109,13 @@ public class AlbumManager : MonoBehaviour
     {
         // The Lua function manualForm.getIDImage must return the target Image as its first result.
         // When that result is null, nothing is shown.
-        var CPappointmentPage = (Image)Util.CallMethod("manualForm", "getIDImage")[0];
-        if (CPappointmentPage != null)
+        var idImage = (Image)Util.CallMethod("manualForm", "getIDImage")[0];
+        if (idImage != null)
         {
             // The rect covers the whole texture. A zero pivot puts the sprite's pivot at its
             // bottom-left corner.
-            CPappointmentPage.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
-            CPappointmentPage.gameObject.SetActive(true);
+            idImage.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
+            idImage.gameObject.SetActive(true);
         }
     }
 
@@ -132,8 +132,8 @@ public class AlbumManager : MonoBehaviour
         Texture2D texture = new Texture2D(0, 0, TextureFormat.ARGB32, false);
         try
         {
-            byte[] mB64_Data = Convert.FromBase64String(base64);
-            texture.LoadImage(mB64_Data);
+            byte[] data = Convert.FromBase64String(base64);
+            texture.LoadImage(data);
         }
         catch (Exception ex)
         {

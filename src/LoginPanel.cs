@@ -28,7 +28,7 @@ public class LoginPanel : MonoBehaviour
     public InputField guestInp;
 
     private GameObject openingGo;
-    private ScrollUnit scorll;
+    private ScrollUnit scroll;
     private Button skipBtn;
     private Animator openingAnim;
     public GameObject HealthTips;
@@ -55,12 +55,12 @@ public class LoginPanel : MonoBehaviour
         // The bulletin broadcast waits on this coroutine, so it appears only after the notice
         // finishes or after one second.
         StartCoroutine (DestroyHealthTips ());
-        // Any language other than 1 swaps the login button art to Facebook and hides its text
-        // label.
-        if (Util.GetDefaultLanguage() != 1)
+        // Any language other than simplified Chinese swaps the login button art to Facebook and
+        // hides its text label.
+        if ((LANGUAGE)Util.GetDefaultLanguage() != LANGUAGE.zh_cn)
         {
-            SpriteAtlas login_atlas = Resources.Load<SpriteAtlas>("Image/login_ui");
-            loginBtn.GetComponent<Image>().sprite = login_atlas.GetSprite("login_btn_facebook");
+            SpriteAtlas loginAtlas = Resources.Load<SpriteAtlas>("Image/login_ui");
+            loginBtn.GetComponent<Image>().sprite = loginAtlas.GetSprite("login_btn_facebook");
             loginBtn.GetComponentInChildren<Text>().enabled = false;
         }
 
@@ -104,7 +104,7 @@ public class LoginPanel : MonoBehaviour
     IEnumerator DestroyHealthTips()
     {
         PersonalLog.Eric ("DestroyHealthTips");
-        if (Util.GetDefaultLanguage () == 1) {
+        if ((LANGUAGE)Util.GetDefaultLanguage () == LANGUAGE.zh_cn) {
 			HealthTips.SetActive(true);
 	        Image image = HealthTips.GetComponent<Image> ();
 	        // 100 frames at +0.01 per channel per frame brighten the colour by up to 1.0, then the
@@ -115,7 +115,7 @@ public class LoginPanel : MonoBehaviour
 	            yield return 0;
 	            time--;
 	        }
-	        image.color = new Color (1, 1, 1, 1);
+	        image.color = Color.white;
 	        // The countdown starts at 3 and fading begins below 2.5, giving about half a second of
 	        // hold; alpha drops 2 per second, so the fade takes about another half second.
 	        time = 3;
@@ -213,9 +213,9 @@ public class LoginPanel : MonoBehaviour
             LoginRequest();
             return;
         }
-        string token1 = PlayerPrefs.GetString("loginToken");
-        string user = PlayerPrefs.GetString("uid");
-        ServerMain.Send(new Users_TokenRequest { token = token1, uid = user },
+        string storedToken = PlayerPrefs.GetString("loginToken");
+        string storedUid = PlayerPrefs.GetString("uid");
+        ServerMain.Send(new Users_TokenRequest { token = storedToken, uid = storedUid },
         (GenLoginResponse response) =>
         {
             // If token login fails, the platform login runs instead.
@@ -258,14 +258,14 @@ public class LoginPanel : MonoBehaviour
         {
             string json = MiniJSON.jsonEncode(data);
             LogManager.DebugLog(json);
-			FacebookJson test = JsonMapper.ToObject<FacebookJson>(json);
-			if(test!=null)
+			FacebookJson facebook = JsonMapper.ToObject<FacebookJson>(json);
+			if(facebook!=null)
 			{
-				string id = test.id;
+				string id = facebook.id;
 				// Throws if the response has no picture data; only a null object from the mapper
 				// is handled.
 				// The request's values are URL-encoded when it is sent, so the url goes as it is.
-				string url = test.picture.data.url;
+				string url = facebook.picture.data.url;
 				ServerMain.Send<GenLoginResponse>(new FacebookLoginForShareSDKRequest
 				                {
 					facebookid = id,
@@ -320,8 +320,8 @@ public class LoginPanel : MonoBehaviour
         {
             openingGo.SetActive(false);
             openingGo.transform.SetAsLastSibling();
-            scorll = openingGo.GetComponent<ScrollUnit>();
-            scorll.OnSelect.AddListener(OnScroll);
+            scroll = openingGo.GetComponent<ScrollUnit>();
+            scroll.OnSelect.AddListener(OnScroll);
             skipBtn = openingGo.transform.Find("SkipBtn").GetComponent<Button>();
             skipBtn.onClick.AddListener(OnSkip);
             // The intro is already hidden here, so its inactive children are searched too.
