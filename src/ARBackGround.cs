@@ -34,12 +34,12 @@ public class ARBackGround : MonoBehaviour {
         while (cam.width == 16) yield return 0;
         float ratio = (float)cam.width / (float)cam.height;
         fit.aspectRatio = ratio;
-        float p_scaleY = gameObject.GetComponent<RectTransform>().rect.size.x / gameObject.GetComponent<RectTransform>().rect.size.y;
+        float panelAspect = gameObject.GetComponent<RectTransform>().rect.size.x / gameObject.GetComponent<RectTransform>().rect.size.y;
         // The feed is turned a quarter turn, so the anchors below swap width and height: for a 0.5
         // aspect panel, x spans 0.5±1.0 and y spans 0.5±0.25.
         background.rectTransform.localEulerAngles = new Vector3(0, 0, -90);
 
-        if (p_scaleY > ratio)
+        if (panelAspect > ratio)
         {
             LogManager.DebugLog("ifhappened");
             fit.aspectMode = AspectRatioFitter.AspectMode.HeightControlsWidth;
@@ -51,8 +51,8 @@ public class ARBackGround : MonoBehaviour {
         
         }
         fit.enabled = true;
-        float y_value = p_scaleY / 2f;
-        float x_value = 1f / (p_scaleY) / 2f;
+        float y_value = panelAspect / 2f;
+        float x_value = 1f / (panelAspect) / 2f;
         background.rectTransform.anchorMin = new Vector2(0.5f - x_value, 0.5f - y_value);
         background.rectTransform.anchorMax = new Vector2(0.5f + x_value, 0.5f + y_value);
     }

@@ -64,10 +64,10 @@ public class ARObject : MonoBehaviour, IScrollHandler, IDragHandler
     {
         Vector2 delta = eventData.delta;
         float aspect = 1f * Screen.width / Screen.height;
-        float dao916 = 9 / 16f;
+        float targetAspect = 9 / 16f;
         // Converts screen pixels to units of the 1080x1920 layout; screens wider than 9:16 scale
         // by height, e.g. 1440x2560 gives 1.333.
-        float scale = aspect > dao916 ? 1f * Screen.height / 1920 : 1f * Screen.width / 1080;
+        float scale = aspect > targetAspect ? 1f * Screen.height / 1920 : 1f * Screen.width / 1080;
         transform.localPosition += (Vector3)delta / scale;
     }
 }

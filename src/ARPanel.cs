@@ -69,13 +69,13 @@ public class ARPanel : MonoBehaviour
         // The texture reports a width of 16 until the camera delivers frames, so sizing waits for
         // the real width.
         while (cam.width == 16) yield return 0;
-        float cd16 = (float)cam.width / cam.height; //相机宽高比
-        fit.aspectRatio = cd16; //与相机画面保持一致
-        float pd = gameObject.GetComponent<RectTransform>().rect.size.x / gameObject.GetComponent<RectTransform>().rect.size.y; //屏幕宽高比
+        float cameraAspect = (float)cam.width / cam.height; //相机宽高比
+        fit.aspectRatio = cameraAspect; //与相机画面保持一致
+        float panelAspect = gameObject.GetComponent<RectTransform>().rect.size.x / gameObject.GetComponent<RectTransform>().rect.size.y; //屏幕宽高比
         // The camera image is turned -90 degrees, so its width runs along the screen's height.
         background.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, -90);
 
-        if (pd > cd16)
+        if (panelAspect > cameraAspect)
         {
             LogManager.DebugLog("ifhappened");
             fit.aspectMode = AspectRatioFitter.AspectMode.HeightControlsWidth;
@@ -87,10 +87,10 @@ public class ARPanel : MonoBehaviour
         }
 
         fit.enabled = true;
-        // Anchors use the swapped ratio because of the rotation, e.g. pd 0.5625 gives x anchors
-        // 0.5±0.889 and y anchors 0.5±0.281.
-        float sizeX = (pd) / 2;
-        float sizeY = (1 / pd) / 2;
+        // Anchors use the swapped ratio because of the rotation, e.g. panelAspect 0.5625 gives x
+        // anchors 0.5±0.889 and y anchors 0.5±0.281.
+        float sizeX = (panelAspect) / 2;
+        float sizeY = (1 / panelAspect) / 2;
         background.rectTransform.anchorMin = new Vector2(0.5f - sizeY, 0.5f - sizeX);
         background.rectTransform.anchorMax = new Vector2(0.5f + sizeY, 0.5f + sizeX);
 
@@ -109,19 +109,19 @@ public class ARPanel : MonoBehaviour
         yield return new WaitForEndOfFrame();
         //当宽高比小于等于16：9时用屏幕高度计算缩放比
         var aspect = 1f * Screen.width / Screen.height;
-        var dao916 = 9 / 16f;
-        var scale = aspect > dao916 ? 1f * Screen.height / 1920 : 1f * Screen.width / 1080;
+        var targetAspect = 9 / 16f;
+        var scale = aspect > targetAspect ? 1f * Screen.height / 1920 : 1f * Screen.width / 1080;
         // The crop is 1080x1680 layout units, scaled to the screen.
-        Vector2 mid2 = new Vector2(1080,1680) * scale;
+        Vector2 cropSize = new Vector2(1080,1680) * scale;
 
         // Skips 120 layout units for the status bar; on 1080x1920 the read starts at y
         // 120+120=240, counted from the bottom.
-        float statusBarHeight = 120 * (aspect > dao916 ? 1f * Screen.height / 1920 : 1f * Screen.width / 1080);
+        float statusBarHeight = 120 * (aspect > targetAspect ? 1f * Screen.height / 1920 : 1f * Screen.width / 1080);
 
-        var a1 = Mathf.RoundToInt(mid2.x);
-        var a2 = Mathf.RoundToInt(mid2.y);
-        var texture = new Texture2D(a1, a2, TextureFormat.RGB24, true);
-        texture.ReadPixels(new Rect((Screen.width - a1) / 2, (Screen.height - a2) / 2 + statusBarHeight, a1, a2), 0, 0, true);
+        var cropWidth = Mathf.RoundToInt(cropSize.x);
+        var cropHeight = Mathf.RoundToInt(cropSize.y);
+        var texture = new Texture2D(cropWidth, cropHeight, TextureFormat.RGB24, true);
+        texture.ReadPixels(new Rect((Screen.width - cropWidth) / 2, (Screen.height - cropHeight) / 2 + statusBarHeight, cropWidth, cropHeight), 0, 0, true);
         texture.Apply();
         AlbumManager.Instance.SaveToPhoto(texture);
         hideObjects.SetActive(true);
@@ -142,9 +142,9 @@ public class ARPanel : MonoBehaviour
         {
             a.HideButtons();
         }
-        ARsticker aa = GameObjectExtern.Copy(sticker).GetComponent<ARsticker>();
-        stickerList.Add(aa);
-        aa.itemImage.sprite = img;
+        ARsticker newSticker = GameObjectExtern.Copy(sticker).GetComponent<ARsticker>();
+        stickerList.Add(newSticker);
+        newSticker.itemImage.sprite = img;
     }
 
     public void ChangeFrame(Sprite img)

@@ -13,7 +13,7 @@ public class ARsticker : MonoBehaviour
     public Image border;
     public GameObject buttons;
     Dragger self;
-    Vector2 hp;
+    Vector2 corner;
     
 
     // Start is called before the first frame update
@@ -24,7 +24,7 @@ public class ARsticker : MonoBehaviour
         scaleDrag.onDrag.AddListener(OnScaleDrag);
         // Half-diagonal from the center to the bottom-right corner of the border; the scale handle
         // moves this point.
-        hp = new Vector2(borderTr.sizeDelta.x, -borderTr.sizeDelta.y) / 2;
+        corner = new Vector2(borderTr.sizeDelta.x, -borderTr.sizeDelta.y) / 2;
     }
 
     void OnSelfDrag(Vector2 delta)
@@ -34,11 +34,10 @@ public class ARsticker : MonoBehaviour
 
     void OnScaleDrag(Vector2 delta)
     {
-        var e = borderTr.localEulerAngles;
-        hp += delta;
+        corner += delta;
         // The corner distance is clamped to 150 to 500 so the sticker cannot shrink to nothing or
         // grow without limit.
-        var newPos = hp.normalized * Mathf.Clamp(hp.magnitude, 150, 500);
+        var newPos = corner.normalized * Mathf.Clamp(corner.magnitude, 150, 500);
         // The side is the half-diagonal divided by cos 45, e.g. (100,-100) is clamped to 150 and
         // gives a side of about 212.
         borderTr.sizeDelta = Vector2.one * newPos.magnitude / Mathf.Cos(45 * Mathf.Deg2Rad);
@@ -52,9 +51,9 @@ public class ARsticker : MonoBehaviour
     /// </summary>
     public void flipIt()
     {
-        Vector2 pivot = itemImage.transform.localScale;
-        pivot.x *= -1;
-        itemImage.transform.localScale = pivot;
+        Vector2 scale = itemImage.transform.localScale;
+        scale.x *= -1;
+        itemImage.transform.localScale = scale;
     }
 
     public void destroyThis()

@@ -21,7 +21,7 @@ public class ScanPanel : MonoBehaviour
     RectInt scanRect;
 
 
-    private BarcodeReader m_barcodeRender = new BarcodeReader();
+    private BarcodeReader m_barcodeReader = new BarcodeReader();
 
     private static int qrlevel;
     /// <summary>
@@ -88,17 +88,17 @@ public class ScanPanel : MonoBehaviour
             yield return 0;
         }
 
-        RectTransform t = cameraImg.GetComponent<RectTransform>();
+        RectTransform rect = cameraImg.GetComponent<RectTransform>();
         print("w-t:" + texture.width);
         print("h-t:" + texture.height);
-        float a = (float) Screen.width / Screen.height;
+        float screenAspect = (float) Screen.width / Screen.height;
         // Height and width are swapped on purpose: the camera image is treated as rotated 90
         // degrees, and the x/y of scanRect follow the same swapped axes.
-        float b = (float)texture.height / texture.width; 
+        float cameraAspect = (float)texture.height / texture.width; 
         
-        float k = a > b ? (float) texture.height / Screen.width : (float) texture.width / Screen.height;
+        float k = screenAspect > cameraAspect ? (float) texture.height / Screen.width : (float) texture.width / Screen.height;
 
-        t.sizeDelta = new Vector2(texture.width / k, texture.height / k);
+        rect.sizeDelta = new Vector2(texture.width / k, texture.height / k);
 
         // The square is 800 screen units in camera pixels. With k=0.5 it is a 400 by 400 square,
         // centred in the frame.
@@ -121,7 +121,7 @@ public class ScanPanel : MonoBehaviour
                         = texture.GetPixel(scanRect.y + i, scanRect.x + j);
                 }
             }
-            var result = m_barcodeRender.Decode(cols, scanRect.width, scanRect.height);
+            var result = m_barcodeReader.Decode(cols, scanRect.width, scanRect.height);
             if (result != null)
             {
                 string text  = null;
