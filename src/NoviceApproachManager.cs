@@ -290,7 +290,7 @@ public class NoviceApproachManager : MonoBehaviour
         Texture2D tex = new Texture2D(ApproachTosprite.width, ApproachTosprite.height, TextureFormat.ARGB32, false);
         tex.ReadPixels(rect, 0, 0);
         tex.Apply();
-        Sprite sprite = Sprite.Create(tex, rect , new Vector2(0, 0), 100, 0, SpriteMeshType.FullRect);
+        Sprite sprite = Sprite.Create(tex, rect , Vector2.zero, 100, 0, SpriteMeshType.FullRect);
         // The previous capture is no longer shown; its texture and sprite are released.
         if (captured != null) { Destroy(captured.texture); Destroy(captured); }
         captured = sprite;
@@ -345,12 +345,12 @@ public class NoviceApproachManager : MonoBehaviour
     /// </summary>
     void GetMaskRectPos(Transform point, int OffsetX = 0, int OffsetY = 0)
     {
-        var tartgetScreenPos = UIMain.instance.panelCanvas.worldCamera.WorldToScreenPoint(point.position);
+        var targetScreenPos = UIMain.instance.panelCanvas.worldCamera.WorldToScreenPoint(point.position);
 
         Vector2 holePivotLocalPos;
-        bool suc = RectTransformUtility.ScreenPointToLocalPointInRectangle(UIMain.instance.panelCanvas.transform as RectTransform, tartgetScreenPos, UIMain.instance.panelCanvas.worldCamera, out holePivotLocalPos);
+        bool converted = RectTransformUtility.ScreenPointToLocalPointInRectangle(UIMain.instance.panelCanvas.transform as RectTransform, targetScreenPos, UIMain.instance.panelCanvas.worldCamera, out holePivotLocalPos);
 
-        if (suc)
+        if (converted)
         {
             HoleImage.rectTransform.anchoredPosition = holePivotLocalPos + new Vector2(OffsetX,OffsetY);
             // Copies the target's rotation so the cut-out lines up with a tilted control.
@@ -453,7 +453,7 @@ public class NoviceApproachManager : MonoBehaviour
             PersonalLog.Eric("引导4", null);
             Set3DHoleImage(HoleImage);
             instance.HideGuide();
-            HoleImage.rectTransform.anchoredPosition = new Vector2(0, 0);
+            HoleImage.rectTransform.anchoredPosition = Vector2.zero;
             ArrowH(new Vector2(120, 90));
         });
         Guides.Add(() =>
@@ -484,7 +484,7 @@ public class NoviceApproachManager : MonoBehaviour
             GetMaskRectPos(point, 0, 0);
             HoleImage.rectTransform.localScale = Vector3.one;
             SetNativeSize(HoleImage);
-            Focus("loop", new Vector2(0, 0));
+            Focus("loop", Vector2.zero);
         });
         Guides.Add(() =>
         {
@@ -537,7 +537,7 @@ public class NoviceApproachManager : MonoBehaviour
         {
             PersonalLog.Eric("引导15", null);
             Set3DHoleImage(HoleImage);
-            HoleImage.rectTransform.anchoredPosition = new Vector2(0, 0);
+            HoleImage.rectTransform.anchoredPosition = Vector2.zero;
             ArrowV(new Vector2(268, 0));
         });
         Guides.Add(() =>

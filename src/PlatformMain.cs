@@ -23,13 +23,13 @@ public class PlatformMain : MonoBehaviour
     /// <summary>
     /// 分享额外的内容
     /// </summary>
-    /// <param name="platfsList">分享平台列表</param>
+    /// <param name="platforms">分享平台列表</param>
     /// <param name="url">分享的链接地址</param>
     /// <param name="title">分享的标题</param>
     /// <param name="des">分享的描述</param>
     /// <param name="instagramImgUrl">针对instagram分享的预览图</param>
     /// <param name="wechatImgUrl">针对wechat的分享预览图</param>
-    public static void ShareContent(cn.sharesdk.unity3d.PlatformType[] platfsList, string url, string title, string des, string instagramImgUrl, string wechatImgUrl)
+    public static void ShareContent(cn.sharesdk.unity3d.PlatformType[] platforms, string url, string title, string des, string instagramImgUrl, string wechatImgUrl)
     {
         ShareContent content = new ShareContent();
         content.SetUrl(url);
@@ -51,7 +51,7 @@ public class PlatformMain : MonoBehaviour
             content.SetShareContentCustomize(PlatformType.Instagram, shareContent);
         }
 
-        ShareMain.Instance.ShareHandler(platfsList, content, null);
+        ShareMain.Instance.ShareHandler(platforms, content, null);
     }
 
     /// <summary>

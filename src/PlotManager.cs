@@ -33,8 +33,8 @@ public class PlotManager : MonoBehaviour
 
     bool toBeContinue;
 
-    IEnumerator PlotIenumerator;
-    private IEnumerator ChooseIenumerator;
+    IEnumerator plotEnumerator;
+    private IEnumerator chooseEnumerator;
 
     /// <summary>
     /// Shows one page at a time and waits for Next before advancing; End receives -1 after the last
@@ -128,12 +128,12 @@ public class PlotManager : MonoBehaviour
 
         // Restarting stops the running dialogue before its cleanup, so the old End callback is
         // never invoked and the guide is not re-shown by it.
-        if (PlotIenumerator != null)
+        if (plotEnumerator != null)
         {
-            StopCoroutine(PlotIenumerator);
+            StopCoroutine(plotEnumerator);
         }
-        PlotIenumerator = _Plot(Conversations, End);
-        StartCoroutine(PlotIenumerator);
+        plotEnumerator = _Plot(Conversations, End);
+        StartCoroutine(plotEnumerator);
 
     }
     public void ShowChooseConversation(string Conversation, string[] option, Action<int> ChooseId)
@@ -142,13 +142,13 @@ public class PlotManager : MonoBehaviour
         Dialog.SetActive(false);
         DialogOption.SetActive(true);
         NoviceApproachManager.instance.HideGuide();
-        // Stopping an earlier prompt leaves its button listeners attached.
-        if (ChooseIenumerator != null)
+        // An earlier prompt is stopped here; _Choose then clears its button listeners.
+        if (chooseEnumerator != null)
         {
-            StopCoroutine(ChooseIenumerator);
+            StopCoroutine(chooseEnumerator);
         }
-        ChooseIenumerator = _Choose(Conversation, option, ChooseId);
-        StartCoroutine(ChooseIenumerator);
+        chooseEnumerator = _Choose(Conversation, option, ChooseId);
+        StartCoroutine(chooseEnumerator);
     }
 
     public void ToBeContinue()

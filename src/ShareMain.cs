@@ -57,9 +57,9 @@ public class ShareMain : MonoBehaviour {
 		ssdk.ShareContent (type, content);
 	}
 	//多平台分享
-	public void ShareHandler(PlatformType[] platfsList,ShareContent content,Action<Hashtable> shareResponse){
+	public void ShareHandler(PlatformType[] platforms,ShareContent content,Action<Hashtable> shareResponse){
 		this.shareHandler = shareResponse;
-		ssdk.ShowPlatformList (platfsList, content, 100, 100);
+		ssdk.ShowPlatformList (platforms, content, 100, 100);
 	}
 
 	void AuthResultHandler (int reqID, ResponseState state, PlatformType type, Hashtable data)
