@@ -159,11 +159,11 @@ public partial class InventoryForm : MonoBehaviour
 			{
 				if (j > currentList.Count - 1)
 				{
-					Instantiate(slot, elementScrolls[i].content.gameObject.transform).GetComponent<ItemSlot>().SetItem(i);
+					Instantiate(slot, elementScrolls[i].content).GetComponent<ItemSlot>().SetItem(i);
 				}
 				else
 				{
-					ItemSlot item = Instantiate(slot, elementScrolls[i].content.gameObject.transform);
+					ItemSlot item = Instantiate(slot, elementScrolls[i].content);
 					item.SetItem(currentList[j]);
 					if (currentList[j].merged == 0)
 					{
@@ -197,11 +197,11 @@ public partial class InventoryForm : MonoBehaviour
 		{
 			if (j > treasures.Count - 1)
 			{
-				Instantiate(slot, treasureScroll.content.gameObject.transform).GetComponent<ItemSlot>().SetItem(1);
+				Instantiate(slot, treasureScroll.content).GetComponent<ItemSlot>().SetItem(1);
 			}
 			else
 			{
-				ItemSlot item = Instantiate(slot, treasureScroll.content.gameObject.transform);
+				ItemSlot item = Instantiate(slot, treasureScroll.content);
 				item.SetItem(treasures[j]);
 				// Treasures can only be sold, never merged.
 				item.OnDiscard += ShowDiscard;
