@@ -106,7 +106,7 @@ public class ScoreLamp : MonoBehaviour {
             ResMain.Load3DAsync("bg_zhuzi", null, obj =>
             {
                 pillar = obj;
-                pillar.transform.position = ColorBlock[round].gameObject.transform.position + ColorBlock[round].gameObject.transform.localScale *0.5f + new Vector3(-0.5f,0,0);
+                pillar.transform.position = ColorBlock[round].position + ColorBlock[round].localScale *0.5f + new Vector3(-0.5f,0,0);
                 pillar.transform.localScale = Vector3.one;
                 pillar.transform.localRotation = Quaternion.identity;
                 }, true);

@@ -121,7 +121,7 @@ public class StarLocationReadyForm : MonoBehaviour {
                 // item. For example, 2 items give j = 4 and still only two slots.
                 for (int j = currentList.Count < 4 ? 4 : currentList.Count, n = 0; n < j; n++) {
                     if (n <= currentList.Count - 1) {
-                        var item = Instantiate(slot, elementScrolls[i].content.gameObject.transform);
+                        var item = Instantiate(slot, elementScrolls[i].content);
                         item.readyInv = true;
                         if (i == 0) {
                             GoldsureItems[n] = item.gameObject;
@@ -154,7 +154,7 @@ public class StarLocationReadyForm : MonoBehaviour {
             PersonalLog.ZALLETIX(treNum);
             for (int i = 0; i < treNum; i++) {
                 if (i <= treasure.Count - 1) {
-                    var item = Instantiate(slot, treasureScroll.content.gameObject.transform);
+                    var item = Instantiate(slot, treasureScroll.content);
                     item.SetItem(treasure[i]);
                     item.OnAddtre += setAddItem;
                     item.readyInv = true;
@@ -166,7 +166,7 @@ public class StarLocationReadyForm : MonoBehaviour {
                 currentList = artifact.FindAll((o) => { return ConfigMain.Item[o.conf].school == i + 1; });
                 for (int j = currentList.Count < 9 ? 9 : currentList.Count, n = 0; n < j; n++) {
                     if (n > currentList.Count - 1) {
-                        var item = Instantiate(slot, elementScrollsBackG[i].content.gameObject.transform);
+                        var item = Instantiate(slot, elementScrollsBackG[i].content);
                         item.SetItem(i);
                     }
                 }
@@ -178,7 +178,7 @@ public class StarLocationReadyForm : MonoBehaviour {
             PersonalLog.ZALLETIX(treNum);
             for (int i = 0; i < treasureBackNum; i++) {
                 if (i > treasure.Count - 1) {
-                    var item = Instantiate(slot, treasureScrollBackG.content.gameObject.transform);
+                    var item = Instantiate(slot, treasureScrollBackG.content);
                     item.SetItem(1);
                 }
             }
@@ -212,12 +212,12 @@ public class StarLocationReadyForm : MonoBehaviour {
     private void RefreshSlot(int school) {
 
         var data = selectedItem[school - 1];
-        var btn = slotBtns[school - 1].gameObject.transform;
+        var btn = slotBtns[school - 1].transform;
         print(data.quality);
         ResMain.LoadItemIDIcon(data.conf, btn.GetComponent<Image>());
         print(data.quality);
         ResMain.LoadItemBG(data.quality, slotBtns[school - 1].transform.parent.GetComponent<Image>(), data.type);
-        btn.transform.parent.GetComponent<Image>().enabled = true;
+        btn.parent.GetComponent<Image>().enabled = true;
     }
 
     void Update() {
@@ -278,7 +278,7 @@ public class StarLocationReadyForm : MonoBehaviour {
                 if (elementScrolls[n].content.childCount > 0) {
                     selectedItem[i] = elementScrolls[n].content.GetChild(0).GetComponent<ItemSlot>().CurrentItem;
                     artadditem.Add(elementScrolls[n].content.GetChild(0).GetComponent<ItemSlot>().CurrentItem);
-                    var item = Instantiate(slotP, slotBtns[i].transform.parent.transform);
+                    var item = Instantiate(slotP, slotBtns[i].transform.parent);
                     item.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
 
                     PersonalLog.ZALLETIX(elementScrolls[n].content.GetChild(0).GetComponent<ItemSlot>().CurrentItem.conf);
@@ -312,7 +312,7 @@ public class StarLocationReadyForm : MonoBehaviour {
                 // from treasure[i] once slots have been filled or cleared by hand.
                 selectedItem[i + 3] = treasureScroll.content.GetChild(0).GetComponent<ItemSlot>().CurrentItem;
                 treadditem.Add(selectedItem[i + 3]);
-                var item = Instantiate(slotP, slotBtns[i + 3].transform.parent.transform);
+                var item = Instantiate(slotP, slotBtns[i + 3].transform.parent);
                 item.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
                 item.SetItem(selectedItem[i + 3]);
                 item.cuId = i + 3;
@@ -402,7 +402,7 @@ public class StarLocationReadyForm : MonoBehaviour {
         else {
             addtreItem += 1;
         }
-        var equipped = Instantiate(slotP, slotBtns[slotIndex].transform.parent.transform);
+        var equipped = Instantiate(slotP, slotBtns[slotIndex].transform.parent);
         equipped.onEqup = true;
         equipped.SetItem(item);
         equipped.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
@@ -419,7 +419,7 @@ public class StarLocationReadyForm : MonoBehaviour {
         int school = itemslot.CurrentItem.school;
         if (itemslot.CurrentItem.type == 1) {
             print(school);
-            var item = Instantiate(slot, elementScrolls[school - 1].content.gameObject.transform);
+            var item = Instantiate(slot, elementScrolls[school - 1].content);
             item.SetItem(itemslot.CurrentItem);
             item.OnAddtre += setAddItem;
             addArtitem -= 1;
@@ -447,7 +447,7 @@ public class StarLocationReadyForm : MonoBehaviour {
         }
         else if (itemslot.CurrentItem.type == 2) {
             addtreItem -= 1;
-            var item = Instantiate(slot, treasureScroll.content.gameObject.transform);
+            var item = Instantiate(slot, treasureScroll.content);
             item.SetItem(itemslot.CurrentItem);
             item.OnAddtre += setAddItem;
             item.readyInv = true;
