@@ -441,20 +441,20 @@ public class MapMain : MonoBehaviour
 
         for (int i = 1; i < datas.Length; i++)
         {
-            string s1 = datas[i];
-            if (s1 == "") continue;
-            JsonData j1 = JsonMapper.ToObject(s1);
+            string record = datas[i];
+            if (record == "") continue;
+            JsonData recordJson = JsonMapper.ToObject(record);
             // Records with a single element are skipped; otherwise the first element holds
             // dash-separated fields where fields 1 and 2 give the block key.
-            if (j1.Count != 1)
+            if (recordJson.Count != 1)
             {
-                string[] strs = j1[0].ToString().Split('-');
+                string[] strs = recordJson[0].ToString().Split('-');
                 int x = int.Parse(strs[1]);
                 int y = int.Parse(strs[2]);
                 Vector2Int block = new Vector2Int(x, y);
                 // This runs on the worker thread while the main thread reads the same queues in
                 // RefreshBlocks, so both hold the blocks lock.
-                lock (blocks) blocks[block].data.Enqueue(s1);
+                lock (blocks) blocks[block].data.Enqueue(record);
             }
         }
         request.GetResponse().Close();
@@ -529,48 +529,48 @@ public class MapMain : MonoBehaviour
             s = s.Substring(0, 27);
             while (data.Count > 0)
             {
-                JsonData jd = JsonMapper.ToObject(data.Dequeue() as string);
-                string v  = jd[0].ToString().Split('-')[3];
-                for (int i = 1; i < jd.Count; i++)
+                JsonData record = JsonMapper.ToObject(data.Dequeue() as string);
+                string layer  = record[0].ToString().Split('-')[3];
+                for (int i = 1; i < record.Count; i++)
                 {
-                    JsonData j1 = jd[i];
-                    string t = j1[3].ToString();
+                    JsonData feature = record[i];
+                    string type = feature[3].ToString();
                     // Regions and roads whose type has no entry in the lookup tables are skipped
                     // here, because CreateRegion and CreateRoads index those tables directly.
-                    switch(v)
+                    switch(layer)
                     {
                         case "region":
-                            if (!regions.ContainsKey(t)) continue;
+                            if (!regions.ContainsKey(type)) continue;
                             break;
                         case "road":
-                            if (!roads.ContainsKey(t)) continue;
+                            if (!roads.ContainsKey(type)) continue;
                             break;
                     }
 
-                    for (int x = 0; x < j1[0].Count; x++)
+                    for (int x = 0; x < feature[0].Count; x++)
                     {
-                        string data = j1[0][x].ToString();
-                        List<Vector2> datas = new List<Vector2>();
-                        for (int d = 0; d < data.Length; d += 4)
+                        string encoded = feature[0][x].ToString();
+                        List<Vector2> points = new List<Vector2>();
+                        for (int d = 0; d < encoded.Length; d += 4)
                         {
                             // Each axis value is first*27 + second - 333, then divided by 256 so a
                             // tile spans about 0..1 in local units; the y value is flipped as 256
                             // minus the value.
-                            datas.Add(new Vector2(s.IndexOf(data[d]) * 27 + s.IndexOf(data[d + 1]) - 333,
-                                                  256 - (s.IndexOf(data[d + 2]) * 27 + s.IndexOf(data[d + 3]) - 333)) /
-                                      256);
+                            points.Add(new Vector2(s.IndexOf(encoded[d]) * 27 + s.IndexOf(encoded[d + 1]) - 333,
+                                                   256 - (s.IndexOf(encoded[d + 2]) * 27 + s.IndexOf(encoded[d + 3]) - 333)) /
+                                       256);
                         }
 
-                        switch (v)
+                        switch (layer)
                         {
                             case "region" :
-                                CreateRegion(datas, tr, t, 0);
+                                CreateRegion(points, tr, type, 0);
                                 break;
                             case "road":
-                                CreateRoads(datas, tr, t, 0.0001f);
+                                CreateRoads(points, tr, type, 0.0001f);
                                 break;
                             case "building":
-                                CreateBuilding(datas, tr, t, 0.0003f, (int)j1[3]);
+                                CreateBuilding(points, tr, type, 0.0003f, (int)feature[3]);
                                 break;
                         }
                     }
@@ -603,11 +603,11 @@ public class MapMain : MonoBehaviour
             // The road body sits slightly in front of its edge mesh so the edge only shows outside
             // the body width.
             h += 0.0001f;
-            GameObject go2 = new GameObject(type);
-            go2.transform.SetParent(tr, false);
-            go2.transform.localPosition += Vector3.back * h;
-            go2.AddComponent<MeshFilter>().mesh = m[0];
-            go2.AddComponent<MeshRenderer>().material = instance.roadM;
+            GameObject bodyGo = new GameObject(type);
+            bodyGo.transform.SetParent(tr, false);
+            bodyGo.transform.localPosition += Vector3.back * h;
+            bodyGo.AddComponent<MeshFilter>().mesh = m[0];
+            bodyGo.AddComponent<MeshRenderer>().material = instance.roadM;
         }
 
         private int groupindex;

@@ -195,9 +195,9 @@ public struct VectorD
         double radLng1 = a.Lon * pi / 180.0;
         double radLat2 = b.Lat * pi / 180.0;
         double radLng2 = b.Lon * pi / 180.0;
-        double a1 = radLat1 - radLat2;
-        double b1 = radLng1 - radLng2;
-        double result = 2 * Math.Asin(Math.Sqrt(Math.Pow(Math.Sin(a1 / 2), 2) + Math.Cos(radLat1) * Math.Cos(radLat2) * Math.Pow(Math.Sin(b1 / 2), 2))) * AXIS;
+        double dLat = radLat1 - radLat2;
+        double dLng = radLng1 - radLng2;
+        double result = 2 * Math.Asin(Math.Sqrt(Math.Pow(Math.Sin(dLat / 2), 2) + Math.Cos(radLat1) * Math.Cos(radLat2) * Math.Pow(Math.Sin(dLng / 2), 2))) * AXIS;
         return result;
     }
 
