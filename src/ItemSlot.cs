@@ -100,7 +100,7 @@ public class ItemSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     }
 
     private GameObject m_DraggingIcon;
-    private GameObject m_DraggingIcon2;
+    private GameObject m_DraggingItemIcon;
     private RectTransform m_DraggingPlane;
 
     public void OnDrag(PointerEventData data)
@@ -140,15 +140,15 @@ public class ItemSlot : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                 var rectTransform = m_DraggingIcon.GetComponent<RectTransform>();
                 rectTransform.sizeDelta = new Vector2(168, 167);
                 //创建snapshotImage精灵
-                m_DraggingIcon2 = new GameObject("icon");
-                m_DraggingIcon2.transform.SetParent(m_DraggingIcon.transform, false);
-                m_DraggingIcon2.transform.SetAsLastSibling();
+                m_DraggingItemIcon = new GameObject("icon");
+                m_DraggingItemIcon.transform.SetParent(m_DraggingIcon.transform, false);
+                m_DraggingItemIcon.transform.SetAsLastSibling();
                 //添加需要的image组件
-                Image image2 = m_DraggingIcon2.AddComponent<Image>();
-                image2.raycastTarget = false;
-                image2.sprite = itemIcon.sprite;
-                var rectTransform2 = m_DraggingIcon2.GetComponent<RectTransform>();
-                rectTransform2.sizeDelta = itemIcon.GetComponent<RectTransform>().sizeDelta;
+                Image iconImage = m_DraggingItemIcon.AddComponent<Image>();
+                iconImage.raycastTarget = false;
+                iconImage.sprite = itemIcon.sprite;
+                var iconRectTransform = m_DraggingItemIcon.GetComponent<RectTransform>();
+                iconRectTransform.sizeDelta = itemIcon.GetComponent<RectTransform>().sizeDelta;
                 if (dragOnSurfaces)
                 {
                     m_DraggingPlane = transform as RectTransform;

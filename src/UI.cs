@@ -168,16 +168,17 @@ public class ScrollPool : MonoBehaviour
         // Scrolled distance from the start; vertical normalized y runs 1 at the top to 0 at the
         // bottom.
         var s = (contentHeight - viewHeight) * (axis == Axis.Vertical ? (1 - f.y) : f.x);
-        var n0 = Mathf.FloorToInt(s / unitHeight);
-        // Visible row range; rows equal to n1 are kept too, so one row past the edge stays built.
-        var n1 = Mathf.Min(rowNum, Mathf.CeilToInt((s + viewHeight) / unitHeight));
+        var firstRow = Mathf.FloorToInt(s / unitHeight);
+        // Visible row range; rows equal to lastRow are kept too, so one row past the edge stays
+        // built.
+        var lastRow = Mathf.Min(rowNum, Mathf.CeilToInt((s + viewHeight) / unitHeight));
         // Covers every slot of the padded grid, so setCall can receive indices at or beyond num
         // and must handle them.
         for (int i = 0; i < rowNum * colNum; i++)
         {
             var row = i / colNum;
             var col = i % colNum;
-            if (row < n0 || row > n1)
+            if (row < firstRow || row > lastRow)
             {
                 ReleaseKey(i);
             }
