@@ -246,7 +246,7 @@ public class LadderPanel : MonoBehaviour
     /// Same as RefreshItem, except rows whose site is not cached stay as they are instead of being
     /// fetched.
     /// </summary>
-    void Nov_RefreshItem(GameObject go, int idx)
+    void NoviceRefreshItem(GameObject go, int idx)
     {
         var isPlayerRow = expandPage != -1 && idx > expandPage && idx < expandPage + 11;
 
