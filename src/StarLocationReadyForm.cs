@@ -254,24 +254,12 @@ public class StarLocationReadyForm : MonoBehaviour {
 
         int n = 0;
         for (int i = 0; i < artNum; i++) {
-            // n walks across the element scrolls, wrapping back to the first after the last. The
-            // chain of checks skips empty scrolls so that each artifact slot takes the first item
-            // from the next element that has one.
+            // n walks across the element scrolls, wrapping back to the first after the last. Up to
+            // four empty scrolls are skipped, so that each artifact slot takes the first item from
+            // the next element that has one.
             if (slotBtns[i].transform.parent.childCount == 2) {
 
-                if (elementScrolls[n].content.childCount == 0) {
-                    n = (n + 1) % 5;
-                    PersonalLog.ZALLETIX(n + "---" + artNum);
-                }
-                if (elementScrolls[n].content.childCount == 0) {
-                    n = (n + 1) % 5;
-                    PersonalLog.ZALLETIX(n + "---" + artNum);
-                }
-                if (elementScrolls[n].content.childCount == 0) {
-                    n = (n + 1) % 5;
-                    PersonalLog.ZALLETIX(n + "---" + artNum);
-                }
-                if (elementScrolls[n].content.childCount == 0) {
+                for (int skipped = 0; skipped < 4 && elementScrolls[n].content.childCount == 0; skipped++) {
                     n = (n + 1) % 5;
                     PersonalLog.ZALLETIX(n + "---" + artNum);
                 }
