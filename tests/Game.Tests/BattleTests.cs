@@ -21,7 +21,8 @@ namespace Game.Tests
         void ShowAndQuickFill()
         {
             Do("call StarLocationReadyForm.Show " + Site);
-            Until(() => Tree(Form).Contains("Treasures"));
+            // The slots are made when the inventory answers; quick fill needs it.
+            Until(() => Tree(Form).Contains("Slot(Clone)"));
             Do("wait 0.5");
             Do("click QuickBtn");
         }
